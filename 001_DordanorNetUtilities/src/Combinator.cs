@@ -1,0 +1,35 @@
+using System;
+
+namespace Dordanor.Net.Utilities
+{
+    /// <summary>
+    /// Folds operands pairwise with the given function; the first operand becomes the result
+    /// without being combined.
+    /// </summary>
+    public class Combinator<T>
+    {
+        private readonly Func<T, T, T> _combine;
+
+        public Combinator(Func<T, T, T> combine)
+        {
+            _combine = combine;
+            Result = default(T);
+        }
+
+        public void Add(T operand)
+        {
+            // Null marks "nothing added yet"; for value types this is never true, so the first
+            // operand is combined with default(T).
+            if (Result == null)
+            {
+                Result = operand;
+            }
+            else
+            {
+                Result = _combine(Result, operand);
+            }
+        }
+
+        public T Result { get; private set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Dordanor.HdmbLib.Interfaces
+{
+    /// <summary>
+    /// Count is the number of items in the array.
+    /// </summary>
+    public interface IHdmbArray : IHdmbBaseType
+    {
+        int Count { get; }
+    }
+}

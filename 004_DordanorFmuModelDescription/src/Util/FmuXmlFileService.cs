@@ -1,0 +1,35 @@
+using System.IO;
+using System.Xml.Serialization;
+using Dordanor.Diagnostics;
+using Dordanor.Net.Utilities.Io;
+
+namespace Dordanor.Fmu.ModelDescription.Util
+{
+    /// <summary>
+    /// Serializes with XmlSerializer and writes no namespace declarations.
+    /// </summary>
+    public class FmuXmlFileService : IFileService
+    {
+        public T Deserialize<T>(string filePath)
+        {
+            using var file = File.OpenRead(path: filePath);
+            var reader = new XmlSerializer(type: typeof(T));
+            using var file2 = new StreamReader(stream: file);
+            return (T) reader.Deserialize(textReader: file2);
+        }
+
+        public void Serialize<T>(string targetFileName, T data)
+        {
+            using var file = File.OpenWrite(path: targetFileName);
+            // The runtime type is used so that data passed as object still serializes as its
+            // concrete type.
+            var writer = new XmlSerializer(type: data?.GetType() ?? typeof(T));
+            var nsSerializer = new XmlSerializerNamespaces();
+            // An empty prefix with an empty namespace suppresses the default xsi and xsd
+            // declarations on the root.
+            nsSerializer.Add(prefix: "", ns: "");
+            writer.Serialize(stream: file, o: data, namespaces: nsSerializer);
+            file.Close();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace DORDANOR.VELLELIO.Lab.DataTypes
+{
+    /// <summary>
+    /// Component backed by an Excel worksheet, with no behaviour beyond the base.
+    /// </summary>
+    public class VizTypeComponentExcelWorksheet : VizTypeComponent
+    {
+        public VizTypeComponentExcelWorksheet(string id, string compId) : base(id, compId)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace DORDANOR.VELLELIO.Lab.DataTypes
+{
+    /// <summary>
+    /// Adds nothing to VizTypeVellelioCompCooler beyond its own type.
+    /// </summary>
+    public class VizTypeVellelioCompHeatingExchanger : VizTypeVellelioCompCooler
+    {
+        public VizTypeVellelioCompHeatingExchanger(string id, string compID)
+            : base(id, compID)
+        {
+        }
+    }
+}

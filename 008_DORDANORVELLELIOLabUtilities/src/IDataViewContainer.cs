@@ -1,0 +1,15 @@
+namespace DORDANOR.VELLELIO.Lab.Utilities
+{
+	using System.Windows;
+
+	using DORDANOR.VELLELIO.Lab.Utilities.Logging;
+
+	public interface IDataViewContainer
+	{
+		/// <summary>
+		/// The WPF element that this container hosts.
+		/// </summary>
+		FrameworkElement NestedControl { get; }
+	}
+
+}

@@ -1,0 +1,9 @@
+using Dordanor.Net.Physics.Units;
+
+namespace DORDANOR.VELLELIO.Interfaces
+{
+    public interface IReadOnlyAbsoluteHumidityProvider
+    {
+        Fraction AbsoluteHumidity { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DORDANOR.Common.Core.Configuration
+{
+    /// <summary>
+    /// Exposes the current project configuration.
+    /// </summary>
+    public interface IConfigurationProvider
+    {
+        SimulationProjectConfiguration Configuration { get; }
+    }
+}

@@ -1,0 +1,1 @@
+[assembly: System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "CSTYP001:Composite variable name", Justification = "<Pending>", Scope = "member", Target = "~P:DORDANOR.Common.Core.CountedIdentifier.Id")]

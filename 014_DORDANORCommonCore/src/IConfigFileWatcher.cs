@@ -1,0 +1,40 @@
+using System.IO;
+
+namespace DORDANOR.Common.Core
+{
+  /// <summary>
+  /// Defines methods and properties for the file system watcher
+  /// </summary>
+  public interface IConfigFileWatcher
+  {
+    /// <summary>
+    /// Gets or sets the path of the file system watcher
+    /// </summary>
+    string Path { set; }
+
+    /// <summary>
+    /// Filter string used to determine what files are monitored in a directory.
+    /// </summary>
+    string Filter { set; }
+
+    /// <summary>
+    /// Gets or sets the type of changes to watch. 
+    /// </summary>
+    NotifyFilters NotifyFilter { set; }
+
+    /// <summary>
+    ///  Gets or sets a value indicating whether the component is enabled.
+    /// </summary>
+    bool EnableRaisingEvents { set; }
+
+    /// <summary>
+    /// Releases the unmanaged resources and optionally the managed resources.
+    /// </summary>
+    void Dispose();
+
+    /// <summary>
+    /// Occurs when a file or directory in the specified Path is changed.
+    /// </summary>
+    event FileSystemEventHandler Changed;
+  }
+}

@@ -1,0 +1,12 @@
+namespace Dordanor.ManagedAccess
+{
+	/// <summary>
+	/// Has no members; only the default constructor exists.
+	/// </summary>
+	public class CallerMemberInfoConverter
+	{
+		public CallerMemberInfoConverter()
+		{
+		}
+	}
+}

@@ -1,0 +1,54 @@
+using System.Runtime.InteropServices;
+
+namespace Dordanor.Fmu.Common
+{
+   /// <summary>
+   /// Tells the platform of an executable from its header, using the Windows GetBinaryType
+   /// function.
+   /// </summary>
+   public class BinaryPlatformDetector
+   {
+      /// <summary>
+      /// The numbers match the values that GetBinaryType writes, so they must not be renumbered.
+      /// </summary>
+      public enum BinaryType : uint
+      {
+         Binary32Bit = 0,
+         BinaryDos = 1,
+         BinaryWow = 2,
+         BinaryPif = 3,
+         BinaryPosix = 4,
+         BinaryOs216 = 5,
+         Binary64Bit = 6
+      }
+
+      [DllImport("kernel32.dll")]
+      internal static extern bool GetBinaryType(string lpApplicationName, out BinaryType lpBinaryType);
+
+      /// <summary>
+      /// Only a Binary32Bit result counts, so DOS, WOW, PIF, POSIX and OS/2 images all return
+      /// false.
+      /// </summary>
+      public bool Is32Bit(string assemblyFilePath)
+      {
+         return GetBinaryTypeOf(assemblyFilePath) == BinaryType.Binary32Bit;
+      }
+
+      public bool Is64Bit(string assemblyFilePath)
+      {
+         return GetBinaryTypeOf(assemblyFilePath) == BinaryType.Binary64Bit;
+      }
+
+      /// <summary>
+      /// The out value starts as Binary32Bit and is returned whatever the native call reports.
+      /// </summary>
+      public static BinaryType GetBinaryTypeOf(string assemblyFilePath)
+      {
+         var binaryType = BinaryType.Binary32Bit;
+
+         GetBinaryType(assemblyFilePath, out binaryType);
+
+         return binaryType;
+      }
+   }
+}
