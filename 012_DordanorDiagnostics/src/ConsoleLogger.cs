@@ -75,6 +75,7 @@ namespace Dordanor.Diagnostics
 
         private void PrintLog(string message)
         {
+            System.Console.WriteLine(message);
         }
 
         public override bool IsEnabled(LogLevel level)
