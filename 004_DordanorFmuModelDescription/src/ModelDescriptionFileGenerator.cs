@@ -85,7 +85,7 @@ namespace Dordanor.Fmu.ModelDescription
             // document would keep the old file's trailing bytes.
             if(File.Exists(path: target.FileName))
                 File.Delete(path: target.FileName);
-            FileService.Serialize(targetFileName: target.FileName, data: modelDescription);
+            FileService.Serialize(filePath: target.FileName, data: modelDescription);
             // The cancelled flag only reports the token; the work itself is not stopped, because
             // Create never checks the token.
             AsyncCompleted?.Invoke(sender: this,

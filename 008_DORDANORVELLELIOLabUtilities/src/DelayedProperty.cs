@@ -7,6 +7,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 {
     /// <summary>
     /// Functionality for DelayedProperty, i.e. notification on Commit and Rollback.
+    /// Holds a pending change. Commit applies it and Rollback discards it.
     /// </summary>
     public interface IDelayedProperty
     {

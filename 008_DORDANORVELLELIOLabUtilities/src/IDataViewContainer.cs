@@ -2,7 +2,6 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 {
 	using System.Windows;
 
-	using DORDANOR.VELLELIO.Lab.Utilities.Logging;
 
 	public interface IDataViewContainer
 	{

@@ -2,7 +2,6 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace DORDANOR.VELLELIO.Lab.Utilities
 {
-    using DORDANOR.VELLELIO.Lab.Utilities.Logging;
 
     public interface IExportToExcel
 	{

@@ -1,6 +1,7 @@
 using System.Windows;
 using DORDANOR.VELLELIO.Lab.DataTypes;
 using HdmbComparer.Util;
+using HdmbComparer.ViewModels;
 using HdmbComparer.Views;
 using Telerik.Windows;
 using Telerik.Windows.Automation.Peers;
@@ -27,6 +28,8 @@ namespace HdmbComparer
             LogStartupArguments(unityContainer, startupEventArgs);
             var mainWindow = unityContainer.Resolve<HdmbComparerWindow>();
             mainWindow.Show();
+            // The update button shows whether a newer release exists, so the check runs at start.
+            unityContainer.Resolve<IHdmbComparerUpdateViewModel>().CheckForUpdatesCommand.Execute(null);
         }
 
         internal static void LogStartupArguments(IUnityContainer unityContainer, StartupEventArgs startupEventArgs)

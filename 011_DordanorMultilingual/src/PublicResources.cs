@@ -310,9 +310,9 @@ namespace Dordanor.Multilingual
             {
                 index2 = int.MaxValue;
             }
-            // Subtracting int.MaxValue from a small negative index overflows, so an unknown id
-            // compared with a static or dynamic node can give the wrong sign.
-            return index1 - index2;
+            // Compared rather than subtracted, so int.MaxValue against a negative index keeps its
+            // sign.
+            return index1.CompareTo(index2);
         }
 
         private static int ComparePartNames(string id1, string id2)

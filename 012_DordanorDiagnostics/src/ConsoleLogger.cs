@@ -5,8 +5,8 @@ using NLog;
 namespace Dordanor.Diagnostics
 {
     /// <summary>
-    /// Passes null to the base, so any base member that reads the NLog logger, such as
-    /// CreateLogEventInfo reading its Name, throws NullReferenceException here.
+    /// Passes null to the base; Name, IsEnabled and Log, the base members that read the NLog
+    /// logger, are overridden here.
     /// </summary>
     public class ConsoleLogger : Logger
     {

@@ -180,7 +180,7 @@ namespace Dordanor.Diagnostics
                 Message = message,
                 Exception = exception,
                 Parameters = args,
-                LoggerName = _logger.Name,
+                LoggerName = Name,
             };
             
             if (callerMemberInfo != null) {

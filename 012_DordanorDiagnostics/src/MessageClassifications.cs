@@ -3,11 +3,12 @@ using System;
 namespace Dordanor.Diagnostics
 {
     /// <summary>
-    /// Each value is a separate bit so they can be combined; none is zero.
+    /// Each value is a separate bit so they can be combined; None (zero) carries no classification.
     /// </summary>
     [Flags]
     public enum MessageClassifications
     {
+        None = 0,
         Default = 1,
         Notification = 2,
         ProgressOutline = 4,

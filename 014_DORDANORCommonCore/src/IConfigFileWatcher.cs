@@ -5,7 +5,7 @@ namespace DORDANOR.Common.Core
   /// <summary>
   /// Defines methods and properties for the file system watcher
   /// </summary>
-  public interface IConfigFileWatcher
+  public interface IConfigFileWatcher : System.IDisposable
   {
     /// <summary>
     /// Gets or sets the path of the file system watcher
@@ -34,6 +34,7 @@ namespace DORDANOR.Common.Core
 
     /// <summary>
     /// Occurs when a file or directory in the specified Path is changed.
+    /// Events arrive only once EnableRaisingEvents has been set to true.
     /// </summary>
     event FileSystemEventHandler Changed;
   }

@@ -12,6 +12,12 @@ namespace DORDANOR.Common.Core
         /// </summary>
         Inside,
         Outside,
-        Unknown
+        Unknown,
+
+        /// <summary>
+        /// Signal-path connectors; their captions are shown in the Default 2D view model.
+        /// </summary>
+        Signal,
+        Default
     }
 }

@@ -111,12 +111,14 @@ namespace DORDANOR.Common.Core
 
     void IXmlSerializable.ReadXml(XmlReader reader)
     {
-      // An empty element means an empty dictionary; reading into it would consume the next
-      // sibling.
+      // An empty element means an empty dictionary; only the element itself is consumed.
       if (reader.IsEmptyElement)
       {
+        reader.Read();
         return;
       }
+
+      reader.ReadStartElement();
 
       // Each pass consumes one Item element until the enclosing end tag.
       while (reader.NodeType != XmlNodeType.EndElement)
@@ -157,6 +159,8 @@ namespace DORDANOR.Common.Core
         // Skips whitespace so the loop condition sees the next Item or the end tag.
         reader.MoveToContent();
       }
+
+      reader.ReadEndElement();
     }
 
     XmlSchema IXmlSerializable.GetSchema()

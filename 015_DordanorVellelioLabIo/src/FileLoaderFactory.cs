@@ -15,12 +15,12 @@ namespace Dordanor.VellelioLab.Io
         }
 
         /// <summary>
-        /// Returns null for a format without an importer entry. The loader type needs a public
+        /// Returns null for a format without a loader entry. The loader type needs a public
         /// constructor taking only the container.
         /// </summary>
         public IFileLoaderAsync Create(FileFormat fileFormat)
         {
-            if (_fileFormatRelationships.SupportedImporterTypesPerFileFormat.ContainsKey(fileFormat) == false)
+            if (_fileFormatRelationships.SupportedLoaderTypesPerFileFormat.ContainsKey(fileFormat) == false)
             {
                 return null;
             }

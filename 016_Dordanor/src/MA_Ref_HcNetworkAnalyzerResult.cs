@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
-using QuickGraph;
+using QuikGraph;
 
 /// <summary>
 /// Plain holder for network analysis results; the public fields are filled by the caller and are

@@ -7,6 +7,7 @@ namespace Dordanor.Fmu.Common
    {
       Component,
       Medium,
-      RuntimeDependency
+      RuntimeDependency,
+      PluginDll
    }
 }

@@ -69,7 +69,7 @@ namespace FmuGenerator
             {
                 switch (dependency.Value)
                 {
-                    case DependencyType.ScsFile:
+                    case DependencyType.Component:
                         // Only .aem and .dat files are packaged for this type; a model file with
                         // any other extension is skipped without a log entry or an error.
                         if (dependency.Key.ToLower().EndsWith(".aem"))
@@ -80,6 +80,9 @@ namespace FmuGenerator
                         {
                             AddFile(dependency.Key, @".\resources\CabinCFDs\", null);
                         }
+                        break;
+                    case DependencyType.Medium:
+                        AddFile(dependency.Key, @".\resources\Media\", null);
                         break;
                     case DependencyType.PluginDll:
                         // The file's own folder and its parent give the target path, e.g.

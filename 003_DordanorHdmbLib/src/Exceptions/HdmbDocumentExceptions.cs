@@ -1,4 +1,3 @@
-using Dordanor.HdmbLib.Helpers;
 using System;
 
 namespace Dordanor.HdmbLib.Exceptions

@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using Dordanor.HdmbLib.Atrributes;
 using Dordanor.HdmbLib.Interfaces;
+using Unity;
 using Resources = Dordanor.HdmbLib.Properties.Resources;
 
 namespace Dordanor.HdmbLib.Types

@@ -4,6 +4,7 @@ using System.Xml;
 using Dordanor.Diagnostics;
 using Dordanor.HdmbLib.Atrributes;
 using Dordanor.HdmbLib.Interfaces;
+using Unity;
 using Resources = Dordanor.HdmbLib.Properties.Resources;
 
 namespace Dordanor.HdmbLib.Types

@@ -54,6 +54,14 @@ namespace Dordanor.HdmbLib.Types
     {
       // A null backing array counts as zero elements.
       get => val?.Length ?? 0;
+      set
+      {
+        // Keeps the first min(old, new) elements; the typed arrays override this with their defaults.
+        var tmp = Array.CreateInstance(val?.GetType().GetElementType() ?? typeof(object), value);
+        if (val != null)
+          Array.Copy(val, tmp, Math.Min(value, val.Length));
+        val = tmp;
+      }
     }
 
     #endregion Properties

@@ -6,14 +6,10 @@ using Dordanor.Diagnostics;
 using Dordanor.HdmbLib.Exceptions;
 using Dordanor.HdmbLib.Interfaces;
 using Dordanor.HdmbLib.Properties;
+using Unity;
 
 namespace Dordanor.HdmbLib.Types
 {
-    /// <summary>
-    /// Raised through FireOnLockIt; it takes no arguments.
-    /// </summary>
-    public delegate void LockItHandler();
-
     public abstract class HdmbBaseTable : HdmbBaseType, IHdmbTable
     {
         private int _numberOfRows;

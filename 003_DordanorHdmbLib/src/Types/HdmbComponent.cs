@@ -17,7 +17,7 @@ namespace Dordanor.HdmbLib.Types
   ///<inheritdoc cref="IHdmbComponent"/>
   [HdmbLegacyType("DORDANOR.HDMBLib.HDMBComponent")]
   [HdmbLegacyType("DORDANOR.HDMBLib.Types.HDMBComponent")]
-  public class HdmbComponent : HdmbBaseType, IHdmbComponent
+  public class HdmbComponent : HdmbBaseType, IHdmbComponent, IHdmbType
   {
     #region Members
 
@@ -485,6 +485,23 @@ namespace Dordanor.HdmbLib.Types
       // Ignored here
     }
 
+    /// <summary>
+    /// Reads back what <see cref="WriteToXml"/> writes: ids and the static and dynamic values.
+    /// </summary>
+    internal override void ReadFromXml(XmlElement xmlElement)
+    {
+      id = xmlElement.GetAttribute(Resources.ID);
+      ComponentId = xmlElement.GetAttribute(Resources.ComponentID);
+      foreach (XmlElement data in xmlElement.GetElementsByTagName("Data"))
+        foreach (XmlElement group in data.ChildNodes)
+        {
+          if (group.GetAttribute(Resources.ID) == Resources.StaticGroupID)
+            _staticValues.ReadFromXml(group);
+          else if (group.GetAttribute(Resources.ID) == Resources.DynamicGroupID)
+            _dynamicValues.ReadFromXml(group);
+        }
+    }
+
     internal override void FreeMemory()
     {
       base.FreeMemory();
@@ -630,6 +647,8 @@ namespace Dordanor.HdmbLib.Types
     #region IHdmbComponent
 
     IHdmbValueGroup IHdmbComponent.StaticValues => GetStaticVal();
+
+    IHdmbValueGroup IHdmbComponent.DynamicValues => _dynamicValues;
 
     /// <summary>
     /// Gets or sets the subsystem name of this component. The subsystem name is stored as a tag.

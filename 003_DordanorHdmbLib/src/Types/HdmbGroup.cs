@@ -7,7 +7,6 @@ using Dordanor.Diagnostics;
 using Dordanor.HdmbLib.Atrributes;
 using Dordanor.HdmbLib.Exceptions;
 using Dordanor.HdmbLib.Interfaces;
-using Dordanor.Net.Physics.Units;
 using Dordanor.Translation;
 using Dordanor.HdmbLib.Properties;
 using Unity;
@@ -17,7 +16,7 @@ namespace Dordanor.HdmbLib.Types
 {
     [HdmbLegacyType("DORDANOR.HDMBLib.HDMBGroup")]
     [HdmbLegacyType("DORDANOR.HDMBLib.Types.HDMBGroup")]
-    public class HdmbGroup : HdmbBaseType, IHdmbGroup
+    public class HdmbGroup : HdmbBaseType, IHdmbValueGroup
     {
         private readonly IMultilingualDictionary _multilingualDictionary;
         private const string KeywordElementValues = "GroupValues";
@@ -801,6 +800,18 @@ namespace Dordanor.HdmbLib.Types
             writer.WriteEndElement();
         }
         
+        /// <summary>
+        /// Reads back what <see cref="WriteToXml"/> writes; children are matched by their ID.
+        /// </summary>
+        internal override void ReadFromXml(XmlElement xmlElement)
+        {
+            id = xmlElement.GetAttribute(Resources.ID);
+            foreach (XmlElement item in xmlElement.ChildNodes)
+            {
+                types[item.GetAttribute(Resources.ID)].ReadFromXml(item);
+            }
+        }
+
         private void LogTypeRegistered(string id, string message, CallerMemberInfo callerMemberInfo)
         {
             if (Logger != null && Logger.IsEnabled(LogLevel.Debug))

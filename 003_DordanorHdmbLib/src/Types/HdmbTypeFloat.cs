@@ -4,6 +4,7 @@ using System.Xml;
 using Dordanor.HdmbLib.Atrributes;
 using Dordanor.HdmbLib.Exceptions;
 using Dordanor.HdmbLib.Properties;
+using Unity;
 
 namespace Dordanor.HdmbLib.Types
 {

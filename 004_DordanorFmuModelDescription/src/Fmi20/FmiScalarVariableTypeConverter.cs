@@ -8,9 +8,9 @@ namespace Dordanor.Fmu.ModelDescription.Fmi20
 	public class FmiScalarVariableTypeConverter : BijectiveTypeConverter<ModelConnectorDescription, FmiScalarVariable>
 	{
 		/// <summary>
-		/// Null connectors are not considered equal to each other.
+		/// Converts connectors to scalar variables only, not back.
 		/// </summary>
-		public FmiScalarVariableTypeConverter() : base(equalWhenBothNull:false)
+		public FmiScalarVariableTypeConverter() : base(supportsConversionFromDestinationToSource:false)
 		{
 		}
 

@@ -24,14 +24,14 @@ namespace Dordanor.Fmu.ModelDescription.ModelInterface
             var reader = new ScsFileAnalyzer(scsFile: new ScsFile(fileName: dataSource.FileName));
             // .Value is taken directly, so a missing parameter throws here if GetFirstNumericValue
             // returns null.
-            var stationaer = reader.SimulationParameters.GetFirstNumericValue(name: "Stationaer").Value;
+            var stationaer = reader.SimulationParameters.GetFirstNumericValue(designator: "Stationaer").Value;
             // Only a Stationaer value of zero or less is accepted; a missing or positive value
             // rejects the model.
             if(!stationaer.HasValue || stationaer.Value > 0d)
                 throw new FmuInvalidSimulationModelException();
-            var startTime = reader.SimulationParameters.GetFirstNumericValue(name: "STARTZEIT").Value;
-            var endTime = reader.SimulationParameters.GetFirstNumericValue(name: "ENDZEIT").Value;
-            var stepSize = reader.SimulationParameters.GetFirstNumericValue(name: "ZEITSCHRITT").Value;
+            var startTime = reader.SimulationParameters.GetFirstNumericValue(designator: "STARTZEIT").Value;
+            var endTime = reader.SimulationParameters.GetFirstNumericValue(designator: "ENDZEIT").Value;
+            var stepSize = reader.SimulationParameters.GetFirstNumericValue(designator: "ZEITSCHRITT").Value;
             // All three times must be present; partial data is not defaulted.
             if(!(startTime.HasValue && endTime.HasValue && stepSize.HasValue))
                 throw new InvalidOperationException(

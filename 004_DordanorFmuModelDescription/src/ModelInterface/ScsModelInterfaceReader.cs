@@ -82,13 +82,13 @@ namespace Dordanor.Fmu.ModelDescription.ModelInterface
 
         private static double GetNumericPropertyValue(string key, IObjectGroup group, double defaultValue = double.NaN)
         {
-            var numericValue = group.GetFirstNumericValueOrNull(name: key);
+            var numericValue = group.GetFirstNumericValueOrNull(designator: key);
             return numericValue?.Value ?? defaultValue;
         }
 
         private static string GetTextualPropertyValue(string key, IObjectGroup group, string defaultValue = "")
         {
-            var textValue = group.GetFirstTextValueOrNull(name: key);
+            var textValue = group.GetFirstTextValueOrNull(designator: key);
             return textValue?.Value ?? defaultValue;
         }
     }

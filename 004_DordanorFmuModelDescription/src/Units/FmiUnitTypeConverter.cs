@@ -7,9 +7,9 @@ namespace Dordanor.Fmu.ModelDescription.Units
     public class FmiUnitTypeConverter : BijectiveTypeConverter<UnitDescription, FmiUnit>
     {
         /// <summary>
-        /// With equalWhenBothNull set to false, two null values are not treated as equal.
+        /// Converts unit descriptions to FMI units only, not back.
         /// </summary>
-        public FmiUnitTypeConverter() : base(equalWhenBothNull:false)
+        public FmiUnitTypeConverter() : base(supportsConversionFromDestinationToSource:false)
         {
         }
 

@@ -19,9 +19,9 @@ namespace Dordanor.Io.NeutralFile.Comparer {
         #region IEqualityComparer<INdfProperty> Members
 
         public bool Equals(Property x, Property y) {
-            // Everything below runs only when the properties' own Equals already holds, so
-            // tolerance can narrow equality but never widen it.
-            var result = object.Equals(x, y);
+            // Two properties are compared below by designator and value (with tolerance when both
+            // values are numeric); a null on one side only is unequal.
+            var result = ReferenceEquals(x, y) || (x != null && y != null);
 
             if (x == null || y == null) {
                 return result;

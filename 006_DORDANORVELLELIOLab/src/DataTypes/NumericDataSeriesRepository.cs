@@ -1,5 +1,3 @@
-using DORDANOR.VELLELIO.Lab.DataTypes.ParameterTrees;
-using Visualizer.Contracts;
 
 namespace DORDANOR.VELLELIO.Lab.DataTypes
 {

@@ -58,6 +58,14 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             }
         }
 
+        /// <summary>
+        /// A new observable holding the same value, without client actions or event handlers.
+        /// </summary>
+        public Observable<T> Copy()
+        {
+            return new Observable<T> { _value = _value };
+        }
+
         public override int GetHashCode()
         {
             // The hash follows the current value, so it changes when the value changes.

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Dordanor.Diagnostics;
+using Dordanor.Diagnostics.ExtensionMethods;
 using Dordanor.Multilingual;
 
 namespace DORDANOR.VELLELIO.Lab.DataTypes

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using DORDANOR.VELLELIO.Lab.DataTypes.DataSource;
-using DORDANOR.VELLELIO.Lab.DataTypes.ParameterTrees;
 
 namespace DORDANOR.VELLELIO.Lab.DataTypes
 {

@@ -1,7 +1,3 @@
-using DORDANOR.MultiLingual;
-using DORDANOR.Observer;
-using DORDANOR.Physics.Units.Measures;
-using UnitCategory=DORDANOR.Physics.Units.UnitCategory;
 
 namespace DORDANOR.VELLELIO.Lab.DataTypes
 {

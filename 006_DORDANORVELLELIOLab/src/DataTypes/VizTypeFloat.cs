@@ -14,8 +14,8 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         protected override bool ConvertValues()
         {
             bool res = base.ConvertValues();
-            _min = MinMaxValue<float>.GetMin(this);
-            _max = MinMaxValue<float>.GetMax(this);
+            _min = MinMaxValue<float>.GetMin(this, null);
+            _max = MinMaxValue<float>.GetMax(this, null);
             return res;
 
         }
@@ -48,7 +48,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                 // runs.
                 if (!_min.HasValue)
                 {
-                    _min = MinMaxValue<float>.GetMin(this);
+                    _min = MinMaxValue<float>.GetMin(this, null);
                 }
                 return _min.Value;
             }
@@ -60,7 +60,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             {
                 if (!_max.HasValue)
                 {
-                    _max = MinMaxValue<float>.GetMax(this);
+                    _max = MinMaxValue<float>.GetMax(this, null);
                 }
                 return _max.Value;
             }

@@ -217,7 +217,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             VizTypeBase val = null;
             if (part != null)
             {
-                var path = VizTypeVellelioCompParts3d.GetPartPathname(VizTypeVellelioCompBatteryModule.PartsNodeHeightName, partPos.Row, partPos.Colomn, partPos.Layer);
+                var path = VizTypeVellelioCompParts3d.GetPartPathname("\\" + VizTypeVellelioCompBatteryModule.PartHeightNameConst, partPos.Row, partPos.Colomn, partPos.Layer);
                 val = part.GetVizTypeByPathname(path);
                 if (val != null)
                 {
@@ -241,7 +241,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             VizTypeBase val = null;
             if (part != null)
             {
-                var path = VizTypeVellelioCompParts3d.GetPartPathname(VizTypeVellelioCompBatteryModule.PartsNodeHeightName, partPos.Row, partPos.Colomn, partPos.Layer);
+                var path = VizTypeVellelioCompParts3d.GetPartPathname("\\" + VizTypeVellelioCompBatteryModule.PartHeightNameConst, partPos.Row, partPos.Colomn, partPos.Layer);
                 val = part.GetVizTypeByPathname(path);
                 if (val != null)
                 {
@@ -261,7 +261,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             VizTypeBase val = null;
             if (part != null)
             {
-                var path = VizTypeVellelioCompParts3d.GetPartPathname(VizTypeVellelioCompBatteryModule.PartsNodeWidthName, partPos.Row, partPos.Colomn, partPos.Layer);
+                var path = VizTypeVellelioCompParts3d.GetPartPathname("\\" + VizTypeVellelioCompBatteryModule.PartWidthNameConst, partPos.Row, partPos.Colomn, partPos.Layer);
                 val = part.GetVizTypeByPathname(path);
                 if (val != null)
                 {
@@ -280,7 +280,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             VizTypeBase val = null;
             if (part != null)
             {
-                var path = VizTypeVellelioCompParts3d.GetPartPathname(VizTypeVellelioCompBatteryModule.PartsNodeDepthName, partPos.Row, partPos.Colomn, partPos.Layer);
+                var path = VizTypeVellelioCompParts3d.GetPartPathname("\\" + VizTypeVellelioCompBatteryModule.PartDepthNameConst, partPos.Row, partPos.Colomn, partPos.Layer);
                 val = part.GetVizTypeByPathname(path);
                 if (val != null)
                 {

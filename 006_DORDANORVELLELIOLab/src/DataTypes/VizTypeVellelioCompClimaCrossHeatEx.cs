@@ -121,6 +121,14 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         }
 
         /// <summary>
+        /// Nothing here depends on a displayed unit: the depth elements carry their own unit
+        /// category, so a unit change needs no recalculation.
+        /// </summary>
+        public override void ObservableChangedCallback(object sender)
+        {
+        }
+
+        /// <summary>
         /// The hash uses only the column, so positions that differ only in row or layer share a
         /// bucket, while Equals still compares all three.
         /// </summary>

@@ -79,7 +79,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
 		#region DynamicNodes
 	    public virtual string ReynoldsNoIMPartsName
         {
-            get { return base.DynamicNodeName + DataNodeShortName + @"\ReyNoInner"; }
+            get { return DynamicNodeName + DataNodeShortName + @"\ReyNoInner"; }
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Dordanor.Diagnostics;
-using DORDANOR.VELLELIO.Lab.DataTypes.ParameterTrees;
 using Visualizer.Tools;
 
 namespace DORDANOR.VELLELIO.Lab.DataTypes

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Threading;
-using DORDANOR.VELLELIO.Lab.DataTypes.ParameterTrees;
 
 namespace DORDANOR.VELLELIO.Lab.DataTypes
 {

@@ -127,7 +127,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             if (operPressNumber == null)
             {
                 operPressNumber = new VizTypeFloat();
-                (GetVizTypeByPathname(this.DynamicNodeName) as VizTypeNode).AddNode(OperatingPressureNumberId, operPressNumber);
+                (GetVizTypeByPathname(DynamicNodeName) as VizTypeNode).AddNode(OperatingPressureNumberId, operPressNumber);
             }
 
             operPressNumber.AssignUnitCategory();
@@ -156,7 +156,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             if(operFlowNumber == null)
             {
                 operFlowNumber = new VizTypeFloat();
-                (GetVizTypeByPathname(this.DynamicNodeName) as VizTypeNode).AddNode(OperatingFlowNumberId, operFlowNumber);
+                (GetVizTypeByPathname(DynamicNodeName) as VizTypeNode).AddNode(OperatingFlowNumberId, operFlowNumber);
             }
             
             operFlowNumber.AssignUnitCategory();

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DORDANOR.VELLELIO.Lab.VizDataAccess.AdminAdapters;
 
 namespace DORDANOR.VELLELIO.Lab.DataTypes
 {

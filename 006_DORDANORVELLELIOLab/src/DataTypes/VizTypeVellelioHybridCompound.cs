@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using DORDANOR.VELLELIO.Lab.DataTypes.ParameterTrees;
 
 namespace DORDANOR.VELLELIO.Lab.DataTypes
 {

@@ -108,6 +108,11 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             return !(value1 == value2);
         }
 
+        public static bool operator == (T value1, WriteOnce<T> value2)
+        {
+            return value2 == value1;
+        }
+
         public static bool operator != (T value1, WriteOnce<T> value2)
         {
             return !(value2 == value1);

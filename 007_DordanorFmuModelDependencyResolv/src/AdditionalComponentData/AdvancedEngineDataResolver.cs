@@ -58,7 +58,7 @@ namespace Dordanor.Fmu.ModelDependencyResolver.AdditionalComponentData
           }
 
           // Add throws if two engines name the same file.
-          result.Add(engineFilePath, DependencyType.Resource);
+          result.Add(engineFilePath, DependencyType.Component);
         }
       }
 

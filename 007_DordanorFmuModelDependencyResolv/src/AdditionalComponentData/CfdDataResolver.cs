@@ -1,4 +1,5 @@
 using Dordanor.Diagnostics;
+using Dordanor.Diagnostics.ExtensionMethods;
 using Dordanor.Fmu.Common;
 using Dordanor.Io.NeutralFile;
 using Dordanor.Vellelio.Io.ScsFileAccess;
@@ -82,7 +83,7 @@ namespace Dordanor.Fmu.ModelDependencyResolver.AdditionalComponentData
         {
             if (!string.IsNullOrEmpty(fileName?.Value))
             {
-                dictionary[Path.Combine(folder, fileName.Value)] = DependencyType.RequiredPublic;
+                dictionary[Path.Combine(folder, fileName.Value)] = DependencyType.Component;
             }
         }
     }

@@ -33,7 +33,7 @@ namespace Dordanor.Fmu.ModelDependencyResolver.Media
         .Distinct()
         .ToList().Select(foundMedium => MediaPathProvider.GetFullPathToMedium(scsFileAnalyzer.Version, foundMedium))
         .ToDictionary(fullMediumPath => fullMediumPath,
-          fullMediumPath => DependencyType.Data);
+          fullMediumPath => DependencyType.Medium);
 
 
       Logger?.Info($"Media files successfully resolved from {dataSource.FileName}.");

@@ -1,5 +1,4 @@
 using DORDANOR.VELLELIO.Lab.DataTypes.DataSource;
-using DORDANOR.VELLELIO.Lab.DataTypes.Storage;
 using Dordanor.Diagnostics;
 using Excel = Microsoft.Office.Interop.Excel;
 using Marshal = System.Runtime.InteropServices.Marshal;
@@ -80,7 +79,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities.Excel
             r = ws.Range[excelRow1, excelRow2];
             COMObjects.Add(r);
 
-            _logger?.Log(LogLevel.Information, CallerMemberInfo.Create(GetType()), 
+            _logger?.Log(LogLevel.Info, CallerMemberInfo.Create(GetType()), 
                 $"Added Excel range object (row/column): {r.Row}/{r.Column}, updated number of {nameof(COMObjects)}: {COMObjects.Count}");
 
             // The corner cells are needed only to build the range, so their COM references are

@@ -1,5 +1,5 @@
+using Dordanor.Fmu.Common.UiServices;
 using HdmbComparer.Events;
-using HdmbComparer.UIServices;
 using HdmbComparer.Util;
 using Prism.Events;
 using System;

@@ -7,6 +7,7 @@ using HdmbComparer.Util;
 using Prism.Events;
 using Unity;
 using Dordanor.Diagnostics;
+using Dordanor.Diagnostics.ExtensionMethods;
 using Dordanor.Net.Utilities.Io;
 
 namespace HdmbComparer.Commands

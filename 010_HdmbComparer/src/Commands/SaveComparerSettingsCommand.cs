@@ -5,6 +5,7 @@ using HdmbComparer.Configuration;
 using HdmbComparer.Util;
 using Unity;
 using Dordanor.Diagnostics;
+using Dordanor.Diagnostics.ExtensionMethods;
 using Dordanor.Net.Utilities.Io;
 
 namespace HdmbComparer.Commands

@@ -8,6 +8,7 @@ using HdmbComparer.Exceptions;
 using Prism.Events;
 using Unity;
 using Dordanor.Diagnostics;
+using Dordanor.Diagnostics.ExtensionMethods;
 using DORDANOR.VELLELIO.Lab.DataTypes;
 using DORDANOR.VELLELIO.Lab.DataTypes.DataSource;
 using Dordanor.VellelioLab.Io.Hdmb;

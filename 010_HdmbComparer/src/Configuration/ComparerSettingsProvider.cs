@@ -4,6 +4,7 @@ using HdmbComparer.Events;
 using Prism.Events;
 using Unity;
 using Dordanor.Diagnostics;
+using Dordanor.Diagnostics.ExtensionMethods;
 
 namespace HdmbComparer.Configuration
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Windows;
+using Dordanor.Fmu.Common.UiServices;
 
 using Microsoft.Win32;
 

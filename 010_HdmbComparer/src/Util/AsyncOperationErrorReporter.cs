@@ -11,15 +11,15 @@ using Unity;
 namespace HdmbComparer.Util
 {
 	/// <summary>
-	/// Shows a message box for every AsyncOperationCompleted event that carries an error and was
-	/// not cancelled; unsubscribes on Dispose.
+	/// Shows a message box for every AsyncOperationCompleted event that reports a failure: the
+	/// comparer and the update service send it cancelled with the error set. Unsubscribes on Dispose.
 	/// </summary>
 	public class AsyncOperationErrorReporter : IDisposable
 	{
 		internal const string ErrorMessageBoxTitleKey = "ErrorMessageBoxTitle";
 		internal const string UpdateFailedContentKey = "UpdateFailedText";
-		internal const string ComparisonFailedContentKey = "UpdateFailedText";
-		internal const string UnknownErrorContentKey = "UpdateFailedText";
+		internal const string ComparisonFailedContentKey = "ComparisonFailedText";
+		internal const string UnknownErrorContentKey = "UnknownErrorText";
 		private readonly IEventAggregator _eventAggregator;
 		private readonly ILogger _logger;
 		private readonly ILocalizedResourceProvider _resourceProvider;
@@ -38,8 +38,8 @@ namespace HdmbComparer.Util
 
 		internal void OnAsyncOperationCompleted(AsyncCompletedEventArgs args)
 		{
-			// Cancelled operations stay silent even when an Error is set.
-			if (args.Cancelled is false && args.Error != null)
+			// A completion without an error stays silent.
+			if (args.Cancelled && args.Error != null)
 			{
 				var content = EvaluateException(args.Error);
 				_messageBoxService.Show(content, _resourceProvider.GetTranslation(ErrorMessageBoxTitleKey), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);

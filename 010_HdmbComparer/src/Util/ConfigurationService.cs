@@ -1,15 +1,19 @@
+using System.Collections.Generic;
 using System.Configuration;
 
 namespace HdmbComparer.Util
 {
 	public class ConfigurationService : IConfigurationService
 	{
+		// ConfigurationManager.AppSettings is read-only, so changed values are held here.
+		private readonly Dictionary<string, string> _changedValues = new Dictionary<string, string>();
+
 		/// <summary>
 		/// Returns null when the key is absent.
 		/// </summary>
 		public string? GetConfigurationValue(string key)
 		{
-			return ConfigurationManager.AppSettings[key];
+			return _changedValues.TryGetValue(key, out var value) ? value : ConfigurationManager.AppSettings[key];
 		}
 
 		/// <summary>
@@ -17,7 +21,7 @@ namespace HdmbComparer.Util
 		/// </summary>
 		public void SetConfigurationValue(string key, string value)
 		{
-			ConfigurationManager.AppSettings[key] = value;
+			_changedValues[key] = value;
 		}
 	}
 }

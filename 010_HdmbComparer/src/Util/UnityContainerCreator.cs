@@ -77,6 +77,10 @@ namespace HdmbComparer.Util
 		{
 			var settingsViewModel = new ComparerSettingsViewModel(unityContainer);
 			unityContainer.RegisterInstance<IComparerSettingsViewModel>(settingsViewModel);
+			// The settings provider learns the settings only from the event, so it is built before
+			// the saved settings are loaded for the first comparison.
+			unityContainer.Resolve<IComparerSettingsProvider>();
+			settingsViewModel.LoadEmbeddedComparerSettingsCommand.Execute(null);
 		}
 
 		internal static IUnityContainer CreateUnityContainer(UnityConfigurationSection? section = null)

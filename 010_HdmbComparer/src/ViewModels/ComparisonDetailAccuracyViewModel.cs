@@ -47,7 +47,7 @@ namespace HdmbComparer.ViewModels
             // Null entries, entries not reported for a comparison, and string-typed objects have
             // no numeric accuracy condition, so they show nothing.
             if (reportEntry == null || 
-                reportEntry.ErrorReason != ReportingReason.Comparison ||
+                reportEntry.ErrorReason != ReportingReason.ValuesDifferent ||
                 reportEntry.ObjectDescription?.Type == typeof(VizTypeString))
             {
                 return;

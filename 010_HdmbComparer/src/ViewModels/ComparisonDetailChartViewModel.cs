@@ -62,7 +62,7 @@ namespace HdmbComparer.ViewModels
             // Entries with infinity or NaN values, or of a type the chart cannot show, leave the
             // chart empty after the reset.
             if (reportEntry == null ||
-                reportEntry.ErrorReason != ReportingReason.Comparison ||
+                reportEntry.ErrorReason != ReportingReason.ValuesDifferent ||
                 _comparisonHelper.ContainsInfinity(reportEntry) || _comparisonHelper.ContainsNaN(reportEntry)
                 || !_comparisonHelper.IsSupportedByChart(reportEntry))
             {

@@ -45,15 +45,15 @@ namespace HdmbComparer.ViewModels
         }
 
         /// <summary>
-        /// The table is always emptied first, so a null entry or a non-Unknown entry leaves an
-        /// empty table rather than the previous entry's points.
+        /// The table is always emptied first, so a null entry or an entry without differing values
+        /// leaves an empty table rather than the previous entry's points.
         /// </summary>
         internal void OnComparisonEntrySelectionChanged(DORDANOR.VELLELIO.Lab.DataTypes.ReportEntry reportEntry)
         {
             DataPoints.Clear();
-            if (reportEntry is null || reportEntry.ErrorReason != DORDANOR.VELLELIO.Lab.DataTypes.ReportingReason.Unknown)
+            if (reportEntry is null || reportEntry.ErrorReason != DORDANOR.VELLELIO.Lab.DataTypes.ReportingReason.ValuesDifferent)
             {
-                // Only show the detail table for ReportEntries of the type "Unknown"
+                // Only show the detail table for ReportEntries of the type "ValuesDifferent"
                 return;
             }
 

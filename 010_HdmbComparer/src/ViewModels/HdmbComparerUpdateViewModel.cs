@@ -1,3 +1,4 @@
+using Dordanor.Diagnostics.ExtensionMethods;
 using Dordanor.Translation;
 using HdmbComparer.Commands;
 using HdmbComparer.Events;
@@ -64,7 +65,7 @@ namespace HdmbComparer.ViewModels
             if (dialogResult == MessageBoxResult.Yes)
             {
                 _logger.Info("Initiating application restart...");
-                _updateService.RestartApplication();
+                _updateService.RestartApplication(string.Empty);
             }
         }
 

@@ -1,4 +1,5 @@
 using Dordanor.Diagnostics;
+using Dordanor.Diagnostics.ExtensionMethods;
 using System;
 using System.Configuration;
 using System.IO;
@@ -45,7 +46,7 @@ namespace DORDANOR.Common.Core.Configuration
 
             _id = id;
             var map = CreateFileMap();
-            Configuration configuration;
+            System.Configuration.Configuration configuration;
             try
             {
                 configuration = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
@@ -75,7 +76,7 @@ namespace DORDANOR.Common.Core.Configuration
         /// Initializes with the specified configuration.
         /// </summary>
         /// <param name="configuration">The configuration.</param>
-        private void Initialize(Configuration configuration)
+        private void Initialize(System.Configuration.Configuration configuration)
         {
             // Registers an empty section when the file lacks one, so PathSettings is never null
             // after construction.
@@ -98,7 +99,7 @@ namespace DORDANOR.Common.Core.Configuration
         /// Updates the specified configuration.
         /// </summary>
         /// <param name="configuration">The configuration.</param>
-        private void Update(Configuration configuration)
+        private void Update(System.Configuration.Configuration configuration)
         {
             // Cloning again is needed because the held section may already be bound to an earlier
             // Configuration.

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Dordanor.Diagnostics;
+using Dordanor.Diagnostics.ExtensionMethods;
 using Dordanor.HdmbLib.Exceptions;
 using Dordanor.HdmbLib.Interfaces;
 using Dordanor.HdmbLib.Types;

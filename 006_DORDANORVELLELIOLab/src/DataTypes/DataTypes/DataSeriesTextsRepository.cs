@@ -1,4 +1,3 @@
-using DORDANOR.VELLELIO.ResCom.ResParameters;
 
 namespace DORDANOR.VELLELIO.Lab.DataTypes.DataTypes
 {

@@ -1,5 +1,6 @@
 using DORDANOR.VELLELIO.Lab.DataTypes;
 using System.ComponentModel;
+using System.Linq;
 
 namespace Visualizer.Tools
 {
@@ -18,6 +19,8 @@ namespace Visualizer.Tools
         /// </summary>
         public BindingListWithCourier() { ListChanged += Courier.SourceEventHandler; }
         public BindingListWithCourier(T[] t) : base(t) { ListChanged += Courier.SourceEventHandler; }
+
+        public IBindingListWithCourier Copy() { return new BindingListWithCourier<T>(this.ToArray()); }
 
         public void Dispose()
         {

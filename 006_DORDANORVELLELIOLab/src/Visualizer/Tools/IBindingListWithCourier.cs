@@ -11,5 +11,10 @@ namespace Visualizer.Tools
         /// gets the event courier
         /// </summary>
         EventCourier<ListChangedEventHandler, ListChangedEventArgs> Courier { get; }
+
+        /// <summary>
+        /// gets a new list with the same items and a courier of its own
+        /// </summary>
+        IBindingListWithCourier Copy();
     }
 }

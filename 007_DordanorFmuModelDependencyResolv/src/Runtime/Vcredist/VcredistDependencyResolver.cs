@@ -43,7 +43,7 @@ namespace Dordanor.Fmu.ModelDependencyResolver.Runtime.Vcredist
       return runtimeDependencies
         .ToDictionary(
           (file) => Path.Combine(Directory.GetCurrentDirectory(), _relativeRuntimeDllLocation, file),
-          (file) => DependencyType.File);
+          (file) => DependencyType.RuntimeDependency);
     }
   }
 }

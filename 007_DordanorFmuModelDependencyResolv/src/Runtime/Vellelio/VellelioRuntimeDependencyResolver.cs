@@ -77,7 +77,7 @@ namespace Dordanor.Fmu.ModelDependencyResolver.Runtime.Vellelio
       return runtimeDependencies
         .ToDictionary(
           (file) => Path.Combine(vellelioInstallationFolder, file),
-          (file) => DependencyType.File);
+          (file) => DependencyType.RuntimeDependency);
     }
   }
 }
