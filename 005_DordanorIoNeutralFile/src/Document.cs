@@ -34,7 +34,7 @@ namespace Dordanor.Io.NeutralFile
 	    /// </summary>
 	    public static Document Load(string filePath)
 		{
-			using (var fileStream = System.IO.File.Open(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+			using (var fileStream = System.IO.File.Open(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
 			{
 				var result = new VariableReferenceSupportingFormatter().Deserialize(fileStream);
 				return result as Document;

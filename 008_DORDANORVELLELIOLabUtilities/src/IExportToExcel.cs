@@ -9,7 +9,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 		/// Writes into an existing workbook. nameProvider is passed in so generated names stay
 		/// unique across exporters.
 		/// </summary>
-		void ExportToExcel(Excel.Workbook wb, UniqueNameProvider nameProvider);
+		void ExportToExcel(Excel::Workbook wb, UniqueNameProvider nameProvider);
 
 		bool CanExportToExcel();
 	}

@@ -127,7 +127,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         /// values must be sorted ascending. A number below or above all values clamps to the first
         /// or last index, even for directed searches.
         /// </summary>
-        public virtual int FindNearestIndex(List<double> possibleValues, double number, bool searchUp, bool searchDown)
+        public virtual int FindNearestIndex(List<double> possibleValues, double number, bool searchUp = false, bool searchDown = false)
         {
             if (possibleValues == null)
                 return -1;

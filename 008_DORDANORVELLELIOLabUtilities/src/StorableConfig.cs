@@ -244,9 +244,9 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         /// parameters.
         /// </summary>
         private static bool PropertyIsStorable(PropertyInfo property, object source) {
-            if (property.IsDefined(typeof(DesignerSerializationVisibility), true)) {
-                foreach (object attribute in property.GetCustomAttributes(typeof(DesignerSerializationVisibility), true)) {
-                    if ((DesignerSerializationVisibility)attribute == DesignerSerializationVisibility.Hidden) {
+            if (property.IsDefined(typeof(DesignerSerializationVisibilityAttribute), true)) {
+                foreach (object attribute in property.GetCustomAttributes(typeof(DesignerSerializationVisibilityAttribute), true)) {
+                    if (((DesignerSerializationVisibilityAttribute)attribute).Visibility == DesignerSerializationVisibility.Hidden) {
                         return false;
                     }
                 }

@@ -28,11 +28,6 @@ namespace DORDANOR.Common.Core
     bool EnableRaisingEvents { set; }
 
     /// <summary>
-    /// Releases the unmanaged resources and optionally the managed resources.
-    /// </summary>
-    void Dispose();
-
-    /// <summary>
     /// Occurs when a file or directory in the specified Path is changed.
     /// Events arrive only once EnableRaisingEvents has been set to true.
     /// </summary>

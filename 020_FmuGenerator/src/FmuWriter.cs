@@ -149,6 +149,12 @@ namespace FmuGenerator
                 await createModelDescriptionTask;
                 await processorTask;
 
+                // A cancelled run ends here, before anything is packaged.
+                if (_cancellationTokenSource.IsCancellationRequested)
+                {
+                    return;
+                }
+
                 var packageDefinitionBuilder =
                     UnityContainer.Resolve<IPackageDefinitionBuilder>(new ParameterOverride("modelIdentifier",
                                                                                             modelDescriptionMetaData.ModelIdentifier));

@@ -7,9 +7,8 @@ namespace FmuGenerator
     {
         void Cancel();
         /// <summary>
-        /// The output directory is passed in as the working directory; the standard version is a
-        /// plain string.
+        /// The FMU is written to the output directory; the standard version is a plain string.
         /// </summary>
-        Task CreateFmuAsync(ModelDescriptionMetaData modelDescriptionMetaData, string iconFilePath, string helpDirectoryPath, string workingDirectory, string fmiStandard);
+        Task CreateFmuAsync(ModelDescriptionMetaData modelDescriptionMetaData, string iconFilePath, string helpDirectoryPath, string outputDirectory, string fmiStandard);
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Telerik's docking layout (RadDocking, RadSplitContainer, RadPaneGroup, RadPane in
 // Telerik.Windows.Controls) as plain WPF layout: the docking control docks its split containers in
-// a DockPanel, a split container lays its pane groups side by side (Orientation), a pane group is a
+// a DockPanel, a split container lays its pane groups side by side, a pane group is a
 // TabControl and a pane a TabItem with a Header and the pane's Content.
 using System.Windows;
 using System.Windows.Controls;
@@ -18,25 +18,10 @@ namespace Telerik.Windows.Controls
 
     public class RadSplitContainer : ItemsControl
     {
-        public static readonly DependencyProperty OrientationProperty = DependencyProperty.Register(
-            nameof(Orientation), typeof(Orientation), typeof(RadSplitContainer),
-            new PropertyMetadata(Orientation.Horizontal, (d, e) => ((RadSplitContainer)d).UpdatePanel()));
-
         public RadSplitContainer()
         {
-            UpdatePanel();
-        }
-
-        public Orientation Orientation
-        {
-            get => (Orientation)GetValue(OrientationProperty);
-            set => SetValue(OrientationProperty, value);
-        }
-
-        private void UpdatePanel()
-        {
             var panel = new FrameworkElementFactory(typeof(UniformGrid));
-            panel.SetValue(Orientation == Orientation.Horizontal ? UniformGrid.RowsProperty : UniformGrid.ColumnsProperty, 1);
+            panel.SetValue(UniformGrid.RowsProperty, 1);
             ItemsPanel = new ItemsPanelTemplate(panel);
         }
     }

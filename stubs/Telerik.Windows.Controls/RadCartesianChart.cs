@@ -9,7 +9,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
-using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
@@ -34,9 +33,6 @@ namespace Telerik.Windows.Controls
 
         public static readonly DependencyProperty VerticalAxisProperty = DependencyProperty.Register(
             nameof(VerticalAxis), typeof(CartesianAxis), typeof(RadCartesianChart), new PropertyMetadata(null, OnLogicalChildChanged));
-
-        public static readonly DependencyProperty GridProperty = DependencyProperty.Register(
-            nameof(Grid), typeof(object), typeof(RadCartesianChart), new PropertyMetadata(null));
 
         public static readonly DependencyProperty SeriesProviderProperty = DependencyProperty.Register(
             nameof(SeriesProvider), typeof(ChartSeriesProvider), typeof(RadCartesianChart), new PropertyMetadata(null, OnSeriesProviderChanged));
@@ -76,12 +72,6 @@ namespace Telerik.Windows.Controls
         {
             get => (CartesianAxis)GetValue(VerticalAxisProperty);
             set => SetValue(VerticalAxisProperty, value);
-        }
-
-        public object Grid
-        {
-            get => GetValue(GridProperty);
-            set => SetValue(GridProperty, value);
         }
 
         public ChartSeriesProvider SeriesProvider
@@ -135,49 +125,18 @@ namespace Telerik.Windows.Controls.ChartView
         public static readonly DependencyProperty TitleProperty = DependencyProperty.Register(
             nameof(Title), typeof(object), typeof(CartesianAxis), new PropertyMetadata(null));
 
-        public static readonly DependencyProperty LabelFormatProperty = DependencyProperty.Register(
-            nameof(LabelFormat), typeof(string), typeof(CartesianAxis), new PropertyMetadata(null));
-
         public object Title
         {
             get => GetValue(TitleProperty);
             set => SetValue(TitleProperty, value);
         }
-
-        public string LabelFormat
-        {
-            get => (string)GetValue(LabelFormatProperty);
-            set => SetValue(LabelFormatProperty, value);
-        }
-    }
-
-    public class CategoricalAxis : CartesianAxis
-    {
     }
 
     public class LinearAxis : CartesianAxis
     {
-        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register(
-            nameof(Minimum), typeof(double), typeof(LinearAxis), new PropertyMetadata(double.NegativeInfinity));
-
-        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register(
-            nameof(Maximum), typeof(double), typeof(LinearAxis), new PropertyMetadata(double.PositiveInfinity));
-
-        public double Minimum
-        {
-            get => (double)GetValue(MinimumProperty);
-            set => SetValue(MinimumProperty, value);
-        }
-
-        public double Maximum
-        {
-            get => (double)GetValue(MaximumProperty);
-            set => SetValue(MaximumProperty, value);
-        }
     }
 
     /// <summary>Reads one value of a data point from a data item.</summary>
-    [TypeConverter(typeof(DataPointBindingConverter))]
     public abstract class DataPointBinding
     {
         public abstract object GetValue(object instance);
@@ -186,27 +145,14 @@ namespace Telerik.Windows.Controls.ChartView
     /// <summary>Reads the (dotted) property path PropertyName from a data item.</summary>
     public class PropertyNameDataPointBinding : DataPointBinding
     {
-        public PropertyNameDataPointBinding()
-        {
-        }
-
         public PropertyNameDataPointBinding(string propertyName)
         {
             PropertyName = propertyName;
         }
 
-        public string PropertyName { get; set; }
+        public string PropertyName { get; }
 
         public override object GetValue(object instance) => PathReader.Read(instance, PropertyName);
-    }
-
-    /// <summary>Lets XAML write ValueBinding="Y" for a property-name binding.</summary>
-    public class DataPointBindingConverter : TypeConverter
-    {
-        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => sourceType == typeof(string);
-
-        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
-            => new PropertyNameDataPointBinding((string)value);
     }
 
     internal static class PathReader
@@ -276,27 +222,6 @@ namespace Telerik.Windows.Controls.ChartView
         }
     }
 
-    public class LineSeries : CategoricalSeries
-    {
-        public static readonly DependencyProperty StrokeProperty = DependencyProperty.Register(
-            nameof(Stroke), typeof(Brush), typeof(LineSeries), new PropertyMetadata(null));
-
-        public static readonly DependencyProperty StrokeThicknessProperty = DependencyProperty.Register(
-            nameof(StrokeThickness), typeof(double), typeof(LineSeries), new PropertyMetadata(1d));
-
-        public Brush Stroke
-        {
-            get => (Brush)GetValue(StrokeProperty);
-            set => SetValue(StrokeProperty, value);
-        }
-
-        public double StrokeThickness
-        {
-            get => (double)GetValue(StrokeThicknessProperty);
-            set => SetValue(StrokeThicknessProperty, value);
-        }
-    }
-
     public class BarSeries : CategoricalSeries
     {
     }
@@ -314,37 +239,14 @@ namespace Telerik.Windows.Controls.ChartView
         }
     }
 
-    public class ScatterLineSeries : ScatterPointSeries
-    {
-        public static readonly DependencyProperty StrokeProperty = DependencyProperty.Register(
-            nameof(Stroke), typeof(Brush), typeof(ScatterLineSeries), new PropertyMetadata(null));
-
-        public static readonly DependencyProperty StrokeThicknessProperty = DependencyProperty.Register(
-            nameof(StrokeThickness), typeof(double), typeof(ScatterLineSeries), new PropertyMetadata(1d));
-
-        public Brush Stroke
-        {
-            get => (Brush)GetValue(StrokeProperty);
-            set => SetValue(StrokeProperty, value);
-        }
-
-        public double StrokeThickness
-        {
-            get => (double)GetValue(StrokeThicknessProperty);
-            set => SetValue(StrokeThicknessProperty, value);
-        }
-    }
-
     /// <summary>
-    /// Makes a series for one item of a series provider's source: of the type TypePath names, else
-    /// the type its Style targets, else the descriptor's default; with that Style, the item as
-    /// DataContext and the item's ItemsSourcePath value as ItemsSource.
+    /// Makes a series for one item of a series provider's source: of the type its Style targets, else
+    /// the descriptor's default; with that Style, the item as DataContext and the item's
+    /// ItemsSourcePath value as ItemsSource.
     /// </summary>
     public abstract class ChartSeriesDescriptor : DependencyObject
     {
         public string ItemsSourcePath { get; set; }
-
-        public string TypePath { get; set; }
 
         public Style Style { get; set; }
 
@@ -352,8 +254,7 @@ namespace Telerik.Windows.Controls.ChartView
 
         public virtual ChartSeries CreateInstance(object context)
         {
-            var type = (TypePath != null ? PathReader.Read(context, TypePath) as Type : null)
-                       ?? (typeof(ChartSeries).IsAssignableFrom(Style?.TargetType) ? Style.TargetType : DefaultSeriesType);
+            var type = typeof(ChartSeries).IsAssignableFrom(Style?.TargetType) ? Style.TargetType : DefaultSeriesType;
             var series = (ChartSeries)Activator.CreateInstance(type);
             if (Style != null) series.Style = Style;
             series.DataContext = context;
@@ -512,10 +413,6 @@ namespace Telerik.Windows.Controls.ChartView
     /// </summary>
     public class ChartTrackBallBehavior : ChartBehavior
     {
-        public bool ShowIntersectionPoints { get; set; }
-
-        public bool ShowTrackInfo { get; set; } = true;
-
         public event EventHandler<TrackBallInfoEventArgs> TrackInfoUpdated;
 
         internal override void Attach(RadCartesianChart chart) => chart.MouseMove += OnMouseMove;
@@ -554,22 +451,6 @@ namespace Telerik.Windows.Controls.ChartView
             }
             TrackInfoUpdated?.Invoke(this, new TrackBallInfoEventArgs(new ChartDataContext(infos)));
         }
-    }
-
-    public enum ChartPanZoomMode
-    {
-        None,
-        Horizontal,
-        Vertical,
-        Both
-    }
-
-    /// <summary>Panning and zooming of the chart (Zoom and PanOffset).</summary>
-    public class ChartPanAndZoomBehavior : ChartBehavior
-    {
-        public ChartPanZoomMode ZoomMode { get; set; } = ChartPanZoomMode.Both;
-
-        public ChartPanZoomMode PanMode { get; set; } = ChartPanZoomMode.Both;
     }
 
     public class DataPointInfo

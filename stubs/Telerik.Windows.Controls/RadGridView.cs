@@ -1,7 +1,7 @@
 // Stand-in for Telerik's RadGridView (Telerik.Windows.Controls) as a WPF DataGrid: typed Columns
 // (GridViewColumn), FilterDescriptors whose notifications can be suspended, SortDescriptors, 
 // ScrollIndexIntoView and the CellEditEnded event with the cell, the edit action and the old and
-// new data. Like Telerik's grid it shows no new-row placeholder, and it generates GridViewDataColumns.
+// new data. Like Telerik's grid it shows no new-row placeholder.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -19,6 +19,7 @@ namespace Telerik.Windows.Controls
     public class RadGridView : DataGrid
     {
         private object _oldData;
+        private readonly Dictionary<DataGridColumn, Binding> _headerBindings = new Dictionary<DataGridColumn, Binding>();
 
         public RadGridView()
         {
@@ -26,6 +27,8 @@ namespace Telerik.Windows.Controls
             Columns = new GridViewColumnCollection(base.Columns);
             FilterDescriptors = new FilterDescriptorCollection();
             FilterDescriptors.CollectionChanged += (s, e) => ApplyFilters();
+            DataContextChanged += (s, e) => BindColumnHeaders();
+            base.Columns.CollectionChanged += (s, e) => BindColumnHeaders();
         }
 
         public new GridViewColumnCollection Columns { get; }
@@ -44,25 +47,41 @@ namespace Telerik.Windows.Controls
             }
         }
 
+        /// <summary>
+        /// DataGrid columns are outside the element tree, so a column header bound without an
+        /// explicit source is bound here to the grid's DataContext (as Telerik's columns are).
+        /// </summary>
+        private void BindColumnHeaders()
+        {
+            foreach (var column in base.Columns)
+            {
+                var binding = BindingOperations.GetBinding(column, DataGridColumn.HeaderProperty);
+                if (binding == null)
+                {
+                    continue;
+                }
+                var original = _headerBindings.TryGetValue(column, out var stored) ? stored : binding;
+                if (original.Source != null || original.RelativeSource != null || original.ElementName != null)
+                {
+                    continue;
+                }
+                _headerBindings[column] = original;
+                BindingOperations.SetBinding(column, DataGridColumn.HeaderProperty, new Binding
+                {
+                    Path = original.Path,
+                    Converter = original.Converter,
+                    ConverterParameter = original.ConverterParameter,
+                    StringFormat = original.StringFormat,
+                    Mode = BindingMode.OneWay,
+                    Source = DataContext
+                });
+            }
+        }
+
         private void ApplyFilters()
         {
             var filters = FilterDescriptors.ToList();
             Items.Filter = filters.Count == 0 ? null : item => filters.All(f => f.SatisfiesFilter(item));
-        }
-
-        protected override void OnAutoGeneratingColumn(DataGridAutoGeneratingColumnEventArgs e)
-        {
-            base.OnAutoGeneratingColumn(e);
-            if (!e.Cancel && !(e.Column is GridViewColumn))
-            {
-                e.Column = new GridViewDataColumn
-                {
-                    Header = e.Column.Header,
-                    IsReadOnly = e.Column.IsReadOnly,
-                    DataType = e.PropertyType,
-                    DataMemberBinding = new Binding(e.PropertyName)
-                };
-            }
         }
 
         protected override void OnBeginningEdit(DataGridBeginningEditEventArgs e)
@@ -81,11 +100,10 @@ namespace Telerik.Windows.Controls
             var commit = e.EditAction == DataGridEditAction.Commit;
             CellEditEnded?.Invoke(this, new GridViewCellEditEndedEventArgs
             {
-                Cell = new GridViewCell(e.Column as GridViewColumn, e.Row.Item),
+                Cell = new GridViewCell(e.Column as GridViewColumn),
                 EditAction = commit ? GridViewEditAction.Commit : GridViewEditAction.Cancel,
                 OldData = _oldData,
-                NewData = commit ? EditorValue(e.EditingElement) : _oldData,
-                EditingElement = e.EditingElement
+                NewData = commit ? EditorValue(e.EditingElement) : _oldData
             });
         }
 
@@ -175,7 +193,7 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>
-    /// A grid column (shown and edited as text unless CellTemplate / CellEditTemplate are given), with a
+    /// A grid column (shown and edited as text, edited through CellEditTemplate if given), with a
     /// UniqueName, a SortingState over the DataGrid's SortDirection, and ClearFilters removing the
     /// grid's filter descriptors that belong to this column.
     /// </summary>
@@ -195,8 +213,6 @@ namespace Telerik.Windows.Controls
             set => SortDirection = value == SortingState.None ? (ListSortDirection?)null : value == SortingState.Ascending ? ListSortDirection.Ascending : ListSortDirection.Descending;
         }
 
-        public DataTemplate CellTemplate { get; set; }
-
         public DataTemplate CellEditTemplate { get; set; }
 
         public void ClearFilters()
@@ -209,9 +225,6 @@ namespace Telerik.Windows.Controls
                 }
             }
         }
-
-        protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
-            => CellTemplate != null ? new ContentPresenter { ContentTemplate = CellTemplate, Content = dataItem } : base.GenerateElement(cell, dataItem);
 
         protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem)
             => CellEditTemplate != null ? new ContentPresenter { ContentTemplate = CellEditTemplate, Content = dataItem } : base.GenerateEditingElement(cell, dataItem);
@@ -246,15 +259,14 @@ namespace Telerik.Windows.Controls
             set => Binding = value;
         }
 
-        public Type DataType { get; set; }
-
         protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
-            => IsBool && CellTemplate == null ? CheckBox(false) : base.GenerateElement(cell, dataItem);
+            => IsBool(dataItem) ? CheckBox(false) : base.GenerateElement(cell, dataItem);
 
         protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem)
-            => IsBool && CellEditTemplate == null ? CheckBox(true) : base.GenerateEditingElement(cell, dataItem);
+            => IsBool(dataItem) && CellEditTemplate == null ? CheckBox(true) : base.GenerateEditingElement(cell, dataItem);
 
-        private bool IsBool => DataType == typeof(bool) || DataType == typeof(bool?);
+        /// <summary>Bool values (read without a converter) are shown as check boxes.</summary>
+        private bool IsBool(object dataItem) => DataMemberBinding?.Converter == null && ReadValue(this, dataItem) is bool;
 
         private CheckBox CheckBox(bool editable)
         {
@@ -319,18 +331,15 @@ namespace Telerik.Windows.Controls.GridView
         Cancel
     }
 
-    /// <summary>The cell an edit happened in: its column and its row item.</summary>
+    /// <summary>The cell an edit happened in.</summary>
     public class GridViewCell
     {
-        public GridViewCell(GridViewColumn column, object dataItem)
+        public GridViewCell(GridViewColumn column)
         {
             Column = column;
-            DataItem = dataItem;
         }
 
         public GridViewColumn Column { get; }
-
-        public object DataItem { get; }
     }
 
     public class GridViewCellEditEndedEventArgs : RadRoutedEventArgs
@@ -342,7 +351,5 @@ namespace Telerik.Windows.Controls.GridView
         public object OldData { get; set; }
 
         public object NewData { get; set; }
-
-        public FrameworkElement EditingElement { get; set; }
     }
 }

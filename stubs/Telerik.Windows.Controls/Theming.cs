@@ -14,7 +14,6 @@ namespace Telerik.Windows.Controls
     /// <summary>A named theme.</summary>
     public abstract class Theme
     {
-        public string Name => GetType().Name;
     }
 
     public class Windows8Theme : Theme

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
@@ -9,23 +10,22 @@ using Dordanor.Diagnostics;
 using Dordanor.Multilingual;
 using Dordanor.VellelioLab.Io;
 using Dordanor.VellelioLab.Io.Excel;
-using Dordanor.VellelioLab.Io.Excel.Converter;
 using Dordanor.VellelioLab.Io.Excel.Data;
+using Dordanor.VellelioLab.Io.Excel.Events;
 using Dordanor.VellelioLab.Io.Hdmb;
 using DORDANOR.VELLELIO.Lab.DataTypes;
 using DORDANOR.VELLELIO.Lab.DataTypes.DataSource;
 using Prism.Events;
-using Telerik.Windows.Documents.Spreadsheet.Model;
 using Unity;
 using Unity.Injection;
 using Xunit;
-using EditorSelection = Telerik.Windows.Controls.Spreadsheet.Worksheets.Selection;
 
 namespace Excel.Tests
 {
     public class ExcelImportTests
     {
-        // Column A: time (reference), B: temperature (numbers), C: flag (booleans); row 1 names, row 2 units.
+        // Column A: time (reference), B: temperature (numbers), C: flag (booleans), D: mode (text);
+        // row 1 names, row 2 units.
         private static string WriteWorkbook(string name)
         {
             var path = Path.Combine(Path.GetTempPath(), name);
@@ -36,8 +36,8 @@ namespace Excel.Tests
                 var sheetPart = workbookPart.AddNewPart<WorksheetPart>();
                 var rows = new[]
                 {
-                    new object[] {"Time", "Temp", "Flag"}, new object[] {"s", "K", ""},
-                    new object[] {0.0, 20.5, true}, new object[] {1.0, 21.0, false}, new object[] {2.0, 22.25, true}
+                    new object[] {"Time", "Temp", "Flag", "Mode"}, new object[] {"s", "K", "", ""},
+                    new object[] {0.0, 20.5, true, "on"}, new object[] {1.0, 21.0, false, "off"}, new object[] {2.0, 22.25, true, "on"}
                 };
                 sheetPart.Worksheet = new DocumentFormat.OpenXml.Spreadsheet.Worksheet(new SheetData(rows.Select((row, r) =>
                     new Row(row.Select((v, c) => new Cell
@@ -53,102 +53,78 @@ namespace Excel.Tests
             return path;
         }
 
-        private static FileFormat ExcelFormat = new FileFormat(() => "Excel", null, Resource.ExcelDataFileFileExt.Split(';'), Resource.ExcelFileExtFilter);
-        private static FileFormat HdmbFormat = new FileFormat(() => "HDMB", null, new[] {Resource.DefaultDataFileFileExt}, Resource.DataFileExtFilter);
+        private static readonly FileFormat ExcelFormat = new FileFormat(() => "Excel", null, Resource.ExcelDataFileFileExt.Split(';'), Resource.ExcelFileExtFilter);
+        private static readonly FileFormat HdmbFormat = new FileFormat(() => "HDMB", null, new[] {Resource.DefaultDataFileFileExt}, Resource.DataFileExtFilter);
 
         // The registrations the program's container creator (008) and configuration make.
-        private static IUnityContainer CreateContainer(IReadOnlyDocumentRepository repository = null)
+        private static IUnityContainer CreateContainer()
         {
             var container = new UnityContainer();
-            var relationships = new FileFormatRelationships(new List<Tuple<FileFormat, Type, Type, Type>>
+            var relationships = new FileFormatRelationships(new List<System.Tuple<FileFormat, Type, Type, Type>>
             {
-                Tuple.Create(HdmbFormat, typeof(FileBinding), typeof(HdmbImporter), typeof(HdmbFileLoader)),
-                Tuple.Create(ExcelFormat, typeof(ExcelFileBinding), typeof(ExcelImporter), typeof(ExcelFileLoader))
+                System.Tuple.Create(HdmbFormat, typeof(FileBinding), typeof(HdmbImporter), typeof(HdmbFileLoader)),
+                System.Tuple.Create(ExcelFormat, typeof(ExcelFileBinding), typeof(ExcelImporter), typeof(ExcelFileLoader))
             });
             container.RegisterInstance<ILogger>(Logger.GetLogger("Excel.Tests"));
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
             container.RegisterInstance<IFileFormatRelationships>(relationships);
-            container.RegisterInstance<IReadOnlyDocumentRepository>(repository ?? VizPersistentData.Data);
+            container.RegisterInstance(typeof(IFileFormatConverter), relationships);
+            container.RegisterInstance<IReadOnlyDocumentRepository>(VizPersistentData.Data);
             container.RegisterType<IDataSeriesFactory, DataSeriesFactory>(new InjectionConstructor(new Func<string>(() => "Series")));
             container.RegisterType<IFileBindingFactory, FileBindingFactory>();
             container.RegisterType<IFileLoaderFactory, FileLoaderFactory>();
             container.RegisterType<IImporterFactory, ImporterFactory>();
             container.RegisterType<IExcelWorkbookReader, FormatProviderWrapper>();
             container.RegisterType<IExcelDocumentFactory, ExcelDocumentFactory>();
-            container.RegisterType<IExcelFileBindingConverter, UserSelectionsToExcelFileBindingConverter>();
             return container;
         }
 
-        // "col 0", "cols 1-2", "rows 2-4", "row 0;row 0" (two ranges), "" (nothing marked), as the
-        // spreadsheet editor holds them.
-        private static ISelection Select(string ranges)
+        // The binding the wizard makes for the sheet (reference column A, series B to D, names in
+        // row 1, units in row 2), saved with the project and read back.
+        private static ExcelFileBinding CreateBinding(IUnityContainer container, string path)
         {
-            var selection = new EditorSelection();
-            foreach (var part in ranges.Split(new[] {';'}, StringSplitOptions.RemoveEmptyEntries))
-            {
-                var words = part.Split(' ');
-                var bounds = words[1].Split('-').Select(int.Parse).ToArray();
-                var last = bounds.Last();
-                selection.Select(words[0].StartsWith("col")
-                    ? new CellRange(0, bounds[0], EditorSelection.RowCount - 1, last)
-                    : new CellRange(bounds[0], 0, last, EditorSelection.ColumnCount - 1), false);
-            }
+            var binding = (ExcelFileBinding) container.Resolve<IFileBindingFactory>().Create(path);
+            var table = new ExcelTableBinding("Measurements") {Reference = new DataSeriesBinding("A1", "A2", "A3:A5")};
+            table.DataSeries.AddRange("BCD".Select(c => new DataSeriesBinding($"{c}1", $"{c}2", $"{c}3:{c}5")));
+            binding.TableBindings.Add(table);
 
-            return new SelectionWrapper(selection);
-        }
-
-        private static UserSelections SelectAll(string filename)
-        {
-            var selections = new UserSelections {ImportFilename = filename, WorksheetName = "Measurements"};
-            var pages = new[] {"col 0", "cols 1-2", "rows 2-4", "row 0", "row 1"};
-            for (var page = 1; page <= pages.Length; page++)
-            {
-                Assert.True(selections.StoreSelection(page, Select(pages[page - 1]), "Measurements", out var error), error);
-            }
-
-            return selections;
+            var reloaded = (ExcelFileBinding) container.Resolve<IFileBindingFactory>().Create(path);
+            reloaded.Deserialize(binding.Serialize());
+            return reloaded;
         }
 
         [Theory]
-        [InlineData(1, "", "Measurements", nameof(Resource.SelectSingleFullRowOrColumnOnly))]
-        [InlineData(1, "cols 0-1", "Measurements", nameof(Resource.SelectSingleFullColumnOnly))]
-        [InlineData(2, "rows 1-2", "Measurements", nameof(Resource.SelectFullColumnsOnly))]
-        [InlineData(3, "cols 1-2", "Measurements", nameof(Resource.SelectFullRowsOnly))]
-        [InlineData(4, "row 0;row 0", "Measurements", nameof(Resource.SelectSingleFullRowOnly))]
-        [InlineData(5, "rows 1-2", "Measurements", nameof(Resource.SelectSingleFullRowOnly))]
-        [InlineData(4, "row 0", "Other", nameof(Resource.MakeAllSelectionsOnSameWorksheet))]
-        public void L4_RangeRulesRejectSelectionAndKeepThePreviousOne(int page, string ranges, string worksheet, string errorName)
+        [InlineData("excel_tests_read.xlsx", true)]
+        [InlineData("excel_tests_broken.xlsx", false)]
+        public async Task L4_FormatProviderWrapperPublishesWorkbookOrCancel(string name, bool valid)
         {
-            var selections = SelectAll("data.xlsx");
-            var stored = selections[page];
+            var path = WriteWorkbook(name);
+            if (!valid) File.WriteAllText(path, "no zip package");
+            var container = CreateContainer();
+            var results = new List<ExcelFileImportCompletedEventArgs>();
+            container.Resolve<IEventAggregator>().GetEvent<ExcelFileImportCompleted>().Subscribe(results.Add);
 
-            Assert.False(selections.StoreSelection(page, Select(ranges), worksheet, out var error));
-            Assert.Equal(Resource.ResourceManager.GetString(errorName), error);
-            Assert.Same(stored, selections[page]);
+            await container.Resolve<IExcelWorkbookReader>().ReadWorkbookAsync(path);
+
+            Assert.Equal(!valid, results.Single().Cancelled);
+            Assert.Equal(valid ? new[] {"Measurements"} : null, results.Single().Workbook?.Worksheets.Select(ws => ws.Name));
         }
 
         [Fact]
-        public void L4_SelectionsConvertToBindingAndLoadIntoDocument()
+        public async Task L4_ExcelFileLoaderBuildsDocumentFromBinding()
         {
             var path = WriteWorkbook("excel_tests_load.xlsx");
             var container = CreateContainer();
 
-            var binding = container.Resolve<IExcelFileBindingConverter>().Convert(SelectAll(path));
-
-            var table = binding.TableBindings.Single();
-            Assert.Equal("Measurements", table.Worksheet);
-            Assert.Equal(new[] {"A1", "A2", "A3:A5"}, new[] {table.Reference.NameCell, table.Reference.UnitCell, table.Reference.DataRange});
-            Assert.Equal(new[] {"B1|B2|B3:B5", "C1|C2|C3:C5"}, table.DataSeries.Select(s => $"{s.NameCell}|{s.UnitCell}|{s.DataRange}"));
-
-            var document = new ExcelFileLoader(container).LoadFileAsync(binding).GetAwaiter().GetResult();
+            var document = await new ExcelFileLoader(container).LoadFileAsync(CreateBinding(container, path));
 
             var component = (VizTypeNode) document.Nodes["Measurements"];
             var time = (VizTypeDouble) component.Nodes["Time"];
-            var temp = (VizTypeDouble) component.Nodes["Temp"];
             Assert.Equal(new[] {0.0, 1.0, 2.0}, time.OrigValue);
             Assert.Equal("s", time.OrigUnit);
-            Assert.Equal(new[] {20.5, 21.0, 22.25}, temp.OrigValue);
+            Assert.Equal(new[] {20.5, 21.0, 22.25}, ((VizTypeDouble) component.Nodes["Temp"]).OrigValue);
             Assert.Equal(new[] {true, false, true}, ((VizTypeBool) component.Nodes["Flag"]).OrigValue);
+            Assert.Equal(new[] {"on", "off", "on"}, ((VizTypeString) component.Nodes["Mode"]).OrigValue);
             Assert.Equal("Measurements\\Time", document.ReferenceValuePath);
         }
 
@@ -156,7 +132,7 @@ namespace Excel.Tests
         [InlineData("data.xlsx", typeof(ExcelFileBinding), typeof(ExcelFileLoader))]
         [InlineData("run.hdmb", typeof(FileBinding), typeof(HdmbFileLoader))]
         [InlineData("notes.txt", null, null)]
-        public void L4_FactoriesPickByExtension(string filename, Type bindingType, Type loaderType)
+        public void L4_FactoriesPickByExtension(string filename, Type? bindingType, Type? loaderType)
         {
             var container = CreateContainer();
 
@@ -175,14 +151,15 @@ namespace Excel.Tests
         {
             var path = WriteWorkbook("excel_tests_import.xlsx");
             var container = CreateContainer();
-            var binding = container.Resolve<IExcelFileBindingConverter>().Convert(SelectAll(path));
+            var binding = CreateBinding(container, path);
             var importer = container.Resolve<IImporterFactory>().Create(ExcelFormat);
             var results = new List<ImportCompletedEventArgs>();
             var issues = new List<ImportIssue>();
             importer.ProgressCompleted += (s, e) => results.Add(e);
             importer.ImportIssueOccurred += (s, e) => issues.Add(e.Issue);
 
-            importer.Import(new List<FileBinding> {binding});
+            var missing = container.Resolve<IFileBindingFactory>().Create(Path.Combine(Path.GetTempPath(), "excel_tests_missing.xlsx"));
+            importer.Import(new List<FileBinding> {missing, binding});
             var loaded = results.Single().LoadedDocuments.Single();
             VizPersistentData.Data.AddDataSource(loaded);
             try
@@ -196,7 +173,7 @@ namespace Excel.Tests
 
             Assert.Equal(binding.Hash, loaded.ID);
             Assert.Empty(results[1].LoadedDocuments);
-            Assert.Equal(new[] {ImportIssue.FileAlreadyInProject}, issues);
+            Assert.Equal(new[] {ImportIssue.ReadError, ImportIssue.FileAlreadyInProject}, issues.ToArray());
         }
     }
 }

@@ -137,7 +137,9 @@ namespace Dordanor.HdmbLib.Types
     public IHdmbGroup StaticValues => _staticValues;
 
     ///<inheritdoc/>
-    public IHdmbGroup DynamicValues => _dynamicValues;
+    public IHdmbValueGroup DynamicValues => _dynamicValues;
+
+    IHdmbGroup IHdmbType.DynamicValues => _dynamicValues;
 
     ///<inheritdoc/>
     public override int Size => _dynamicValues.Size * Iterationcount;
@@ -647,8 +649,6 @@ namespace Dordanor.HdmbLib.Types
     #region IHdmbComponent
 
     IHdmbValueGroup IHdmbComponent.StaticValues => GetStaticVal();
-
-    IHdmbValueGroup IHdmbComponent.DynamicValues => _dynamicValues;
 
     /// <summary>
     /// Gets or sets the subsystem name of this component. The subsystem name is stored as a tag.

@@ -575,9 +575,9 @@ namespace Dordanor.HdmbLib.Types
         private static string CreateCompleteTypeSegment(string filename)
         {
             string retName = CreateCOM_NeutralName(filename);
-            // Part paths use a backslash as separator. For example, type ID "COM1" becomes
-            // "$$COM1" inside the type pool folder.
-            return String.Concat(Resources.TypePool, "\\", retName, ".", Resources.TypeFileExtension);
+            // Part paths use a slash as separator, the pack URI form on every platform. For
+            // example, type ID "COM1" becomes "$$COM1" inside the type pool folder.
+            return String.Concat(Resources.TypePool, "/", retName, ".", Resources.TypeFileExtension);
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ namespace Dordanor.HdmbLib.Types
         {
             string retName = CreateCOM_NeutralName(filename);
 
-            return String.Concat(Resources.ResourcePool, "\\", retName, ".", Resources.IconExtension);
+            return String.Concat(Resources.ResourcePool, "/", retName, ".", Resources.IconExtension);
         }
 
         private static string CreateCOM_NeutralName(string name)
@@ -610,23 +610,23 @@ namespace Dordanor.HdmbLib.Types
         internal static String CreateCompleteComponentSegmentDyn(String name)
         {
             string retName = CreateCOM_NeutralName(name);
-            // For example, component "Pump" maps to DataPool\Pump\Pump.dyn.<DataFileExtension>,
+            // For example, component "Pump" maps to DataPool/Pump/Pump.dyn.<DataFileExtension>,
             // with one folder per component.
-            return string.Concat(Resources.DataPool, "\\", retName, "\\", retName, ".dyn.",
+            return string.Concat(Resources.DataPool, "/", retName, "/", retName, ".dyn.",
                 Resources.DataFileExtension);
         }
 
         internal static String CreateCompleteComponentSegmentStat(String name)
         {
             string retName = CreateCOM_NeutralName(name);
-            return string.Concat(Resources.DataPool, "\\", retName, "\\", retName, ".stat.",
+            return string.Concat(Resources.DataPool, "/", retName, "/", retName, ".stat.",
                 Resources.DataFileExtension);
         }
 
         internal static String CreateCompleteCompExtSeg(String name)
         {
             string retName = CreateCOM_NeutralName(name);
-            return string.Concat(Resources.DataPool, "\\", retName, "\\", retName, ".",
+            return string.Concat(Resources.DataPool, "/", retName, "/", retName, ".",
                 Resources.TypeFileExtension);
         }
 

@@ -1,4 +1,3 @@
-
 namespace DORDANOR.VELLELIO.Lab.DataTypes
 {
     /// <summary>

@@ -43,7 +43,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities.Excel
             // Excel.
             bool result = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("Excel.Application") != null;
 
-            _logger?.TraceEntry(CallerMemberInfo.Create(GetType()), this, result);
+            _logger?.TraceExit(CallerMemberInfo.Create(GetType()), this, result);
 
             return result;
         }
@@ -63,16 +63,16 @@ namespace DORDANOR.VELLELIO.Lab.Utilities.Excel
             int top,
             int right,
             int bottom,
-            Excel.Worksheet ws,
-            out Excel.Range r)
+            Excel::Worksheet ws,
+            out Excel::Range r)
         {
             _logger?.TraceEntry(CallerMemberInfo.Create(GetType()), this,
                 left, top, right, bottom, ws, "Range");
 
             // The parameters are zero-based and Excel cells are one-based. For example, left 0 and
             // top 0 map to row 1, column 1, which is A1.
-            var excelRow1 = ws.Cells[top + 1, left + 1] as Excel.Range;
-            var excelRow2 = ws.Cells[bottom + 1, right + 1] as Excel.Range;
+            var excelRow1 = ws.Cells[top + 1, left + 1] as Excel::Range;
+            var excelRow2 = ws.Cells[bottom + 1, right + 1] as Excel::Range;
 
             // The range is tracked here and released in Dispose, so it stays usable until the
             // proxy is disposed.
@@ -110,7 +110,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities.Excel
             {
                 Marshal.ReleaseComObject(obj);
             }
-            _logger?.TraceEntry(CallerMemberInfo.Create(GetType()), this);
+            _logger?.TraceExit(CallerMemberInfo.Create(GetType()), this);
         }
         #endregion
 

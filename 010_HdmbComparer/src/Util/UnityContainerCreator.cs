@@ -18,17 +18,27 @@ namespace HdmbComparer.Util
 	public class UnityContainerCreator
 	{
 		/// <summary>
-		/// Order matters: the logger is needed by the update service, and the settings view model
-		/// and data sources resolve from the configured container.
+		/// Hands the startup arguments on to CreateWithArguments.
 		/// </summary>
 		public static IUnityContainer Create(StartupEventArgs? startupEventArgs, UnityConfigurationSection? section = null, UpdateServiceSettings? updateServiceSettings = null)
+		{
+			return CreateWithArguments(startupEventArgs?.Args, section, updateServiceSettings);
+		}
+
+		/// <summary>
+		/// Order matters: the logger is needed by the update service, and the settings view model
+		/// and data sources resolve from the configured container. Takes the startup arguments
+		/// alone (under its own name), so the container can also be made where WPF's
+		/// StartupEventArgs cannot be loaded.
+		/// </summary>
+		public static IUnityContainer CreateWithArguments(string[]? startupArguments, UnityConfigurationSection? section = null, UpdateServiceSettings? updateServiceSettings = null)
 		{
 			var unityContainer = CreateUnityContainer(section);
 			RegisterLogger(unityContainer);
 			RegisterResourceProvider(unityContainer);
 			RegisterUpdateService(unityContainer, updateServiceSettings);
 			RegisterSettingsViewModel(unityContainer);
-			SetDataSources(unityContainer, startupEventArgs?.Args);
+			SetDataSources(unityContainer, startupArguments);
 			unityContainer.Resolve<ILogger>().Info(CallerMemberInfo.Create(), "Unity container successfully created.");
 			return unityContainer;
 		}

@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Dordanor.Diagnostics;
+using Dordanor.Diagnostics.ExtensionMethods;
 using Dordanor.Fmu.Common;
 using Dordanor.Fmu.Common.Exceptions;
 using Dordanor.Io.NeutralFile;

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using Dordanor.Diagnostics;
+using Dordanor.Diagnostics.ExtensionMethods;
 using Dordanor.Fmu.Common;
 using Dordanor.Fmu.Common.Exceptions;
 using Dordanor.Fmu.Common.UiServices;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using Dordanor.Diagnostics;
+using Dordanor.Diagnostics.ExtensionMethods;
 using Dordanor.Fmu.Common;
 using Dordanor.Fmu.Common.Exceptions;
 using Dordanor.Fmu.Common.UiServices;

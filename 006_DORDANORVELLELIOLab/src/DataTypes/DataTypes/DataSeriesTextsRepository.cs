@@ -1,4 +1,3 @@
-
 namespace DORDANOR.VELLELIO.Lab.DataTypes.DataTypes
 {
     public class DataSeriesTextsRepository : IDataSeriesTextsRepository

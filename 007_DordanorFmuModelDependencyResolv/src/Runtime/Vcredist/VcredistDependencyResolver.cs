@@ -4,6 +4,7 @@ using System.Linq;
 using Dordanor.Diagnostics;
 using Dordanor.Diagnostics.ExtensionMethods;
 using Dordanor.Fmu.Common;
+using Dordanor.Fmu.Common.Exceptions;
 using Dordanor.Vellelio.Io.ScsFileAccess;
 
 namespace Dordanor.Fmu.ModelDependencyResolver.Runtime.Vcredist
@@ -35,8 +36,14 @@ namespace Dordanor.Fmu.ModelDependencyResolver.Runtime.Vcredist
 
       var provider = new ScsFileVersionProvider(dataSource.FileName);
 
-      // A version without an entry yields null, which makes ToDictionary below throw.
       var runtimeDependencies = VcredistDependencyRepository.GetFiles(provider.Version);
+
+      // A version without an entry is not supported.
+      if (runtimeDependencies == null)
+      {
+        Logger?.Error($"Unable to resolve VCredist runtime dependencies for VELLELIO version {provider.Version}.");
+        throw new FmuVersionNotSupportedException(provider.Version);
+      }
 
       Logger?.Info($"Dependencies for VELLELIO version {provider.Version} successfully resolved.");
 

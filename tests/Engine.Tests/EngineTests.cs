@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using System.Globalization;
+using Dordanor.HdmbLib.Atrributes;
+using Dordanor.HdmbLib.Types;
+using Dordanor.Net.Physics.Units;
+using Dordanor.Translation;
+using DORDANOR.VELLELIO.Lab.DataTypes;
+using DORDANOR.VELLELIO.Lab.DataTypes.DataSource;
+using Dordanor.VellelioLab.Io.Hdmb;
+using Prism.Events;
+using Xunit;
+
+// HdmbDocument keeps class versions in static tables: files are written and loaded one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Engine.Tests
+{
+    public class EngineTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "EngineTests_" + Guid.NewGuid().ToString("N"));
+
+        public EngineTests() => Directory.CreateDirectory(_dir);
+
+        public void Dispose() => Directory.Delete(_dir, true);
+
+        private string Sample(string name, params SampleValue[] values)
+        {
+            var path = Path.Combine(_dir, name + ".hdmb");
+            HdmbSampleFile.Write(path, true, new[] { 0f, 1f, 2f }, values);
+            return path;
+        }
+
+        private static VizDocument Load(string path)
+            => new HdmbFileLoader(HdmbSampleFile.CreateContainer()).LoadFileAsync(new FileBinding(path)).GetAwaiter().GetResult();
+
+        private static SampleValue Pressure(params float[] bar) => new SampleValue("PUMP1", "p", "bar", "Pressure", bar);
+
+        /// <summary>H3 engine half as AsyncHdmbFileComparer runs it.</summary>
+        private static IList<ReportEntry> Compare(string referencePath, string targetPath, string pressureAccuracyPa = "1")
+        {
+            var settings = XDocument.Parse(
+                "<HdmbComparerSettings><VizTypeNodeComparerSettings ComponentsToSkip=\"\" /><ComparerAccuracySettings>" +
+                "<ComparerAccuracySetting UnitCategory=\"default\" Accuracy=\"0.001\" ConsiderAsZeroThreshold=\"1E-10\" Unit=\"%\" />" +
+                $"<ComparerAccuracySetting UnitCategory=\"Pressure\" Accuracy=\"{pressureAccuracyPa}\" Unit=\"Pa\" />" +
+                "</ComparerAccuracySettings></HdmbComparerSettings>");
+            var reference = Load(referencePath);
+            var target = Load(targetPath);
+            var time = (VizTypeFloat)reference.GetVizTypeByPathname(HdmbSampleFile.SimComponent + "\\Dynamic node\\Time");
+            using (var strategy = new HdmbReportingStrategy(time.OrigValue.Cast<float>().ToList(), true))
+            {
+                var comparer = new VizTypeNodeComparer
+                {
+                    UnityContainer = HdmbSampleFile.CreateContainer(),
+                    EventAggregator = new EventAggregator(),
+                    ReportingStrategy = strategy
+                };
+                comparer.SetSessionConfiguration(settings);
+                comparer.Equals(reference, target);
+                return comparer.GetReport();
+            }
+        }
+
+        [Fact]
+        public void L1_L2_WrittenFileLoadsBackWithValuesUnitsAndIterations()
+        {
+            var path = Sample("a", Pressure(1f, 1.5f, 2f));
+            var doc = Load(path);
+
+            Assert.NotNull(doc);
+            var isTransient = (VizTypeBool)doc.GetVizTypeByPathname(HdmbSampleFile.SimComponent + "\\Static node\\IsTransient");
+            Assert.True(isTransient.OrigValue[0]);
+            var time = (VizTypeFloat)doc.GetVizTypeByPathname(HdmbSampleFile.SimComponent + "\\Dynamic node\\Time");
+            Assert.Equal(new[] { 0f, 1f, 2f }, time.OrigValue.Cast<float>());
+            var p = (VizTypeFloat)doc.GetVizTypeByPathname("PUMP1\\Dynamic node\\p");
+            Assert.Equal(new[] { 1f, 1.5f, 2f }, p.OrigValue.Cast<float>());
+            Assert.Equal("bar", p.OrigUnit);
+            p.AssignUnitCategory();
+            Assert.Equal("Pressure", p.UnitCategory.Id);
+        }
+
+        [Fact]
+        public void L1_XmlExportHoldsComponentsAndStaticValues()
+        {
+            var xmlPath = Path.Combine(_dir, "export.xml");
+            HdmbSampleFile.Write(Path.Combine(_dir, "x.hdmb"), true, new[] { 0f }, new[] { Pressure(1f) }, doc => doc.SaveAsXml(xmlPath));
+
+            var components = XDocument.Load(xmlPath).Root.Element("ComponentData").Elements("Component").ToList();
+            Assert.Equal(new[] { HdmbSampleFile.SimComponent, "PUMP1" }, components.Select(c => (string)c.Attribute("ComponentID")));
+            var isTransient = components[0].Descendants("BoolValue").Single(v => (string)v.Attribute("ID") == "IsTransient");
+            Assert.Equal("True", isTransient.Value);
+        }
+
+        public class PumpModel
+        {
+            [HdmbOutput(OutputType = HdmbOutputType.Static)]
+            public bool On { get; set; } = true;
+
+            [HdmbOutput(OutputType = HdmbOutputType.Dynamic, ValueContext = HdmbValueContext.Difference)]
+            public Pressure Dp { get; set; }
+        }
+
+        [Fact]
+        public void L1_HdmbWriterWritesAttributedModel()
+        {
+            var path = Path.Combine(_dir, "w.hdmb");
+            var model = new PumpModel();
+            var doc = new HdmbDocument(HdmbSampleFile.CreateContainer());
+            doc.SetFileName(path);
+            var writer = new HdmbWriter(doc, model, new CascadedResourceProvider(CultureInfo.GetCultureInfo("en-US"), new Dictionary<string, Dictionary<string, string>>()), null);
+            writer.Register("PUMP", "PUMP1");
+            foreach (var pa in new[] { 100.0, 250.0 })
+            {
+                model.Dp = new Pressure(pa);
+                writer.WriteResults();
+            }
+            doc.Close();
+
+            var loaded = Load(path);
+            Assert.True(((VizTypeBool)loaded.GetVizTypeByPathname("PUMP1\\Static node\\On")).OrigValue[0]);
+            var dp = (VizTypeFloat)loaded.GetVizTypeByPathname("PUMP1\\Dynamic node\\Dp");
+            Assert.Equal(new[] { 100f, 250f }, dp.OrigValue.Cast<float>());
+            Assert.Equal("Pa", dp.OrigUnit);
+            dp.AssignUnitCategory();
+            Assert.Equal("Pressure_differences", dp.UnitCategory.Id);
+        }
+
+        [Fact]
+        public void H3_EqualFilesGiveNoEntry()
+        {
+            Assert.Empty(Compare(Sample("r", Pressure(1f, 1.5f, 2f)), Sample("t", Pressure(1f, 1.5f, 2f))));
+        }
+
+        [Theory]
+        [InlineData("500", 0)] // 0.004 bar = 400 Pa lies within 500 Pa
+        [InlineData("300", 1)] // ... but not within 300 Pa: the accuracy is taken in Pa, the values in bar
+        public void H3_AbsoluteAccuracyInAnotherUnitIsConverted(string accuracyPa, int expectedEntries)
+        {
+            var report = Compare(Sample("r", Pressure(1f, 1.5f, 2f)), Sample("t", Pressure(1f, 1.504f, 2f)), accuracyPa);
+
+            Assert.Equal(expectedEntries, report.Count);
+            Assert.All(report, e => Assert.Equal(ReportingReason.ValuesDifferent, e.ErrorReason));
+            Assert.All(report, e => Assert.Equal(new object[] { 1f, 1.5f, 2f }, e.ReferenceValueList));
+        }
+
+        [Theory]
+        [InlineData(false, ReportingReason.MissingInTarget)]
+        [InlineData(true, ReportingReason.MissingInReference)]
+        public void H3_MissingValueIsReported(bool extraInTarget, ReportingReason expected)
+        {
+            var one = Sample("one", Pressure(1f, 1f, 1f));
+            var two = Sample("two", Pressure(1f, 1f, 1f), new SampleValue("PUMP1", "n", "1/min", "Revolution", 5f, 5f, 5f));
+
+            var report = extraInTarget ? Compare(one, two) : Compare(two, one);
+
+            var entry = Assert.Single(report);
+            Assert.Equal(expected, entry.ErrorReason);
+            Assert.Equal("n", entry.ObjectDescription.Identifier);
+            Assert.Equal("PUMP1", entry.ObjectDescription.Component);
+        }
+
+        [Fact]
+        public void L5_UnitManagerConvertsByGroupAndByCategory()
+        {
+            Assert.Equal(150000.0, UnitManager.Convert(new[] { 1.5 }, "Pressure", "bar", "Pa")[0], 6);
+            // Temperature_absolute shows °C (UnitCategoriesDictionary.xml)
+            Assert.Equal(26.85, UnitManager.Convert("Temperature_absolute", new[] { 300.0 }, "K")[0], 6);
+        }
+    }
+}

@@ -1,0 +1,200 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using Dordanor.Fmu.Common;
+using Dordanor.Fmu.Common.Exceptions;
+using Dordanor.Fmu.Common.UiServices;
+using Dordanor.Fmu.ModelDescription.ModelDefinition;
+using Dordanor.Translation;
+using FmuGenerator.Commands;
+using FmuGenerator.Events;
+using FmuGenerator.Update;
+using FmuGenerator.ViewModels;
+using Ionic.Zip;
+using Microsoft.Win32;
+using Prism.Events;
+using Unity;
+using Xunit;
+
+namespace FmuGenerator.Tests
+{
+    public class FmuGeneratorTests
+    {
+        /// <summary>What the window's view model hands to GenerateFmuCommand (its defaults for Cooler.scs).</summary>
+        private sealed class UserData : IUserDataProvider
+        {
+            private readonly string _output;
+            public UserData(string output) => _output = output;
+            public ModelDescriptionMetaData GetModelDescriptionMetaData() => new ModelDescriptionMetaData
+                { ModelIdentifier = "Cooler", FmuName = "Cooler", Author = "Tester", Version = "1.0", FmuDescription = "Test" };
+            public string GetOutputDirectoryPath() => _output;
+            public string GetIconFilePath() => Path.Combine(Directory.GetCurrentDirectory(), "Resources", "Fmu", "model.png");
+            public string GetHelpDirectoryPath() => Path.Combine(Directory.GetCurrentDirectory(), "Resources", "Fmu", "documentation");
+            public string GetRequestedFmiStandard() => "FMI20";
+        }
+
+        private static async Task<AsyncOperationCompletedEventArgs> Generate(Host host, IUnityContainer container)
+        {
+            var completion = Program.Completion(container);
+            container.Resolve<GenerateFmuCommand>().Execute(new UserData(Path.GetDirectoryName(host.ModelPath)));
+            Assert.Same(completion, await Task.WhenAny(completion, Task.Delay(60000)));
+            return completion.Result;
+        }
+
+        [Fact]
+        public async Task F3_GenerateFmu_PacksModelDescriptionAndDependencies()
+        {
+            using (var host = new Host())
+            {
+                var container = Program.Start(host.ModelPath);
+                var result = await Generate(host, container);
+                Assert.Null(result.Error);
+                Assert.False(result.Cancelled);
+
+                var fmu = Path.Combine(Path.GetDirectoryName(host.ModelPath), "Cooler.fmu");
+                using (var zip = ZipFile.Read(fmu))
+                {
+                    var names = zip.EntryFileNames.Select(n => n.TrimStart('.', '/')).ToList();
+                    foreach (var entry in new[] { "sources/", "model.png", "documentation/index.html", "modelDescription.xml",
+                                 "resources/CoolingSystems/Cooler.scs", "binaries/win32/Cooler.dll", "binaries/win64/Cooler.dll",
+                                 "resources/Components/engine.aem", "resources/CabinCFDs/cabin_conv.dat", "resources/CabinCFDs/cabin_diff.dat",
+                                 "resources/Media/Glysantin50.dat", "binaries/vellelio/msvcp140.dll", "binaries/vellelio/vcruntime140.dll" })
+                        Assert.Contains(entry, names);
+                    foreach (var runtimeFile in new[] { "Vellelio.Engine.dll", "Vellelio.Gui.dll", "Vellelio.System.dll", "Vellelio.Db.dll", "Vellelio.Plugin.dll" })
+                        Assert.Contains(names, n => n.StartsWith("binaries/") && n.EndsWith(runtimeFile));
+
+                    var scs = new StreamReader(zip.Entries.Single(e => e.FileName.EndsWith("Cooler.scs")).OpenReader()).ReadToEnd();
+                    Assert.Contains("PathDefinedByRoot", scs);
+                    Assert.DoesNotContain("CabinCFDs", scs);
+
+                    var description = XDocument.Load(zip.Entries.Single(e => e.FileName.EndsWith("modelDescription.xml")).OpenReader()).Root;
+                    Assert.Equal("fmiModelDescription", description.Name.LocalName);
+                    Assert.Equal("{6C3E9F2A-4B1D-4E57-9A0C-3D2F8B7E1A50}", (string)description.Attribute("guid"));
+                    Assert.Equal("Cooler", (string)description.Element("CoSimulation").Attribute("modelIdentifier"));
+                    var experiment = description.Element("DefaultExperiment");
+                    Assert.Equal(new[] { "0", "600", "0.5" }, new[] { "startTime", "stopTime", "stepSize" }.Select(a => (string)experiment.Attribute(a)));
+                    var variables = description.Element("ModelVariables").Elements("ScalarVariable").ToList();
+                    Assert.Equal(new[] { "COM_FanSpeed|input|1|1500|1/min", "COM_CoolantTemp|output|2|90|degC" },
+                        variables.Select(v => string.Join("|", (string)v.Attribute("name"), (string)v.Attribute("causality"),
+                            (string)v.Attribute("valueReference"), (string)v.Element("Real").Attribute("start"), (string)v.Element("Real").Attribute("unit"))));
+                    Assert.Equal("2", (string)description.Element("ModelStructure").Element("Outputs").Element("Unknown").Attribute("index"));
+                    var celsius = description.Element("UnitDefinitions").Elements("Unit").Single(u => (string)u.Attribute("name") == "degC");
+                    Assert.Equal("273.15", (string)celsius.Element("BaseUnit").Attribute("offset"));
+                }
+            }
+        }
+
+        [Fact]
+        public async Task F4_Cancel_StopsGenerationBeforePackaging()
+        {
+            using (var host = new Host())
+            {
+                var container = Program.Start(host.ModelPath);
+                var completion = Program.Completion(container);
+                container.Resolve<IEventAggregator>().GetEvent<AsyncOperationStarted>()
+                    .Subscribe(_ => container.Resolve<CancelFmuGenerationCommand>().Execute(null));
+                var data = new UserData(Path.GetDirectoryName(host.ModelPath));
+                await container.Resolve<IAsyncFmuWriter>().CreateFmuAsync(data.GetModelDescriptionMetaData(), data.GetIconFilePath(),
+                    data.GetHelpDirectoryPath(), data.GetOutputDirectoryPath(), "FMI20");
+                Assert.True(completion.Result.Cancelled);
+                await Task.Delay(1000);
+                Assert.False(File.Exists(Path.Combine(data.GetOutputDirectoryPath(), "Cooler.fmu")));
+            }
+        }
+
+        [Theory]
+        [InlineData("131000", 1, typeof(FmuInvalidSimulationModelException), "ErrorSteadyStateScsFilesNotSupported")]
+        [InlineData("990000", 0, typeof(FmuVersionNotSupportedException), "ErrorScsFileVersionIsNotSupported")]
+        public async Task F5_RejectedModel_EndsWithItsError(string version, int stationaer, Type error, string translationKey)
+        {
+            using (var host = new Host(version, stationaer))
+            {
+                var container = Program.Start(host.ModelPath);
+                var result = await Generate(host, container);
+                Assert.True(result.Cancelled);
+                // AsyncOperationErrorReporter (not loadable under Mono: its Parent is a WPF Window)
+                // reports the first inner exception with this translation.
+                var exception = (result.Error as AggregateException)?.InnerExceptions.First() ?? result.Error;
+                Assert.IsType(error, exception);
+                Assert.NotEmpty(container.Resolve<ILocalizedResourceProvider>().GetTranslation(translationKey));
+            }
+        }
+
+        [Fact]
+        public void F1_FirstRun_RecordsProgramPathInRegistry()
+        {
+            var container = Program.Start("--squirrel-firstrun");
+            var key = ConfigurationManager.AppSettings["ApplicationRegistryKey"];
+            var value = Registry.GetValue(key, ConfigurationManager.AppSettings["ApplicationRegistryValue"], null);
+            Assert.Equal(Path.Combine(container.Resolve<IUpdateService>().RootAppDirectory, AppDomain.CurrentDomain.FriendlyName), value);
+            Assert.Equal("", container.Resolve<IDataSource>().FileName);
+        }
+
+        [Theory]
+        [InlineData("/models/Cooler.scs", "/models/Cooler.scs")]
+        [InlineData("--squirrel-install", "")]
+        public void F1_FirstArgument_IsTheModel(string argument, string model)
+        {
+            Assert.Equal(model, Program.Start(argument).Resolve<IDataSource>().FileName);
+        }
+
+        /// <summary>The folder dialog, answering OK with a chosen folder.</summary>
+        private sealed class FolderDialog : IFolderBrowserDialogService
+        {
+            public bool ShowNewFolderButton { get; set; }
+            public string SelectedPath { get; set; }
+            public Environment.SpecialFolder RootFolder { get; set; }
+            public string Description { get; set; }
+            public event EventHandler HelpRequest { add { } remove { } }
+            public void Reset() { }
+            public object Tag { get; set; }
+            public System.Windows.Forms.DialogResult ShowDialog() => System.Windows.Forms.DialogResult.OK;
+            public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner) => ShowDialog();
+        }
+
+        /// <summary>
+        /// The view model (not constructible under Mono: UserPrincipal) sets the property the
+        /// selection names; the browse buttons pass that name as their parameter.
+        /// </summary>
+        [Fact]
+        public void F2_BrowseFolder_PublishesSelectionForNamedProperty()
+        {
+            var container = Program.Start();
+            container.RegisterInstance<IFolderBrowserDialogService>(new FolderDialog { SelectedPath = "/models/out" });
+            FileOrFolderSelectionCompletedEventArgs selection = null;
+            container.Resolve<IEventAggregator>().GetEvent<FileOrFolderSelectionCompleted>().Subscribe(a => selection = a);
+            container.Resolve<BrowseFolderCommand>().Execute("OutputDirectoryPath");
+            Assert.Equal("/models/out|OutputDirectoryPath", selection.FileOrFolderName + "|" + selection.Target);
+        }
+
+        private sealed class ReleaseFolder : IUpdateSource
+        {
+            public string ConnectionString { get; set; }
+            public string PackageId => ConfigurationManager.AppSettings["PackageId"];
+        }
+
+        [Fact]
+        public async Task F6_CheckForUpdates_ReportsNewerRelease()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "fmugen-releases-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "RELEASES"), "0000000000000000000000000000000000000000 FmuGenerator-99.0.0-full.nupkg 1\n");
+                var container = Program.Start();
+                container.RegisterInstance<IUpdateSource>(new ReleaseFolder { ConnectionString = folder });
+                var update = container.Resolve<IFmuGeneratorUpdateViewModel>();
+                await container.Resolve<IUpdateService>().CheckForUpdatesAsync();
+                Assert.True(update.UpdateAvailable);
+                Assert.Contains("99.0.0", update.UpdateAvailableToolTip);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}

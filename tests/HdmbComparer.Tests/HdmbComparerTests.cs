@@ -1,0 +1,177 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Threading.Tasks;
+using Dordanor.ApplicationUpdateService.Configuration;
+using DORDANOR.VELLELIO.Lab.DataTypes;
+using Engine.Tests;
+using HdmbComparer.Commands;
+using HdmbComparer.Configuration;
+using HdmbComparer.Events;
+using HdmbComparer.Exceptions;
+using HdmbComparer.Util;
+using HdmbComparer.ViewModels;
+using Prism.Events;
+using Unity;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace HdmbComparer.Tests
+{
+    /// <summary>
+    /// Each test starts the program's container the way App.Application_Startup does, from the
+    /// program's own App.config (linked as this assembly's config), translations and settings files.
+    /// Parts whose code calls WPF (message boxes, dialogs, windows) are not resolved here.
+    /// </summary>
+    public class HdmbComparerTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "HdmbComparerTests_" + Guid.NewGuid().ToString("N"));
+
+        public HdmbComparerTests() => Directory.CreateDirectory(_dir);
+
+        public void Dispose() => Directory.Delete(_dir, true);
+
+        private static IUnityContainer Create(params string[] args) => UnityContainerCreator.CreateWithArguments(args);
+
+        /// <summary>Runs the action and returns the payload of the next event of type TEvent.</summary>
+        private static T Next<TEvent, T>(IUnityContainer container, Action action) where TEvent : PubSubEvent<T>, new()
+        {
+            var received = new TaskCompletionSource<T>();
+            container.Resolve<IEventAggregator>().GetEvent<TEvent>().Subscribe(args => received.TrySetResult(args));
+            action();
+            Assert.True(received.Task.Wait(TimeSpan.FromMinutes(1)), typeof(TEvent).Name + " not published");
+            return received.Task.Result;
+        }
+
+        private string Hdmb(string name, float value)
+        {
+            var path = Path.Combine(_dir, name + ".hdmb");
+            HdmbSampleFile.Write(path, true, new[] { 0f, 1f, 2f }, new[] { new SampleValue("PUMP1", "p", "bar", "Pressure", 1f, value, 2f) });
+            return path;
+        }
+
+        [Fact]
+        public void H1_StartArgumentsFillTheDataSourcesAndTheSettingsAreLoaded()
+        {
+            var container = Create("RF:C:\\data\\reference.hdmb", "cf:/data/comparative.hdmb");
+
+            var dataSources = container.Resolve<RunComparisonCommand>().DataSourcesProvider;
+            Assert.Equal("C:\\data\\reference.hdmb", dataSources.ReferenceFilePath);
+            Assert.Equal("/data/comparative.hdmb", dataSources.ComparativeFilePath);
+            Assert.Same(dataSources, container.Resolve<IDataSourcesProvider>());
+            Assert.Equal("default", container.Resolve<IComparerSettingsProvider>().GetCurrentHdmbComparerSettings().AccuracySettings[0].UnitCategory);
+            Assert.Throws<InvalidOperationException>(() => Create("rf:a.hdmb", "RF:b.hdmb"));
+        }
+
+        [Fact]
+        public void H3_to_H7_ComparisonReportsTheDifferenceAndTheSelectedEntryFillsTheDetailViews()
+        {
+            var container = Create("rf:" + Hdmb("reference", 1.5f), "cf:" + Hdmb("comparative", 1.6f));
+            var progress = container.Resolve<IProgressViewModel>();
+
+            var report = Next<ComparisonSuccessfullyCompleted, ComparisonSuccessfullyCompletedEventArgs>(container,
+                () => container.Resolve<RunComparisonCommand>().Execute(null)).ComparisonReport;
+
+            var entry = Assert.Single(report);
+            Assert.Equal(ReportingReason.ValuesDifferent, entry.ErrorReason);
+            Assert.Equal("p", entry.ObjectDescription.Identifier);
+            Assert.False(progress.IsBusy);
+            Assert.Equal((90, "Creating report..."), (progress.ProgressValue, progress.BusyContent));
+
+            var table = container.Resolve<IComparisonDetailTableViewModel>();
+            var chart = container.Resolve<IComparisonDetailChartViewModel>();
+            var accuracy = container.Resolve<IComparisonDetailAccuracyViewModel>();
+            container.Resolve<IComparisonViewModel>().SelectedReportEntry = entry;
+
+            Assert.Equal(new[] { true, false, true }, table.DataPoints.Select(point => point.IsEqual));
+            Assert.Equal("Time", table.FirstColumnName);
+            Assert.Equal(new[] { "ComparativeValues", "MinimumReferenceValues", "MaximumReferenceValues" }, chart.DataSeries.Select(series => series.SeriesName));
+            Assert.Equal(1.6, chart.DataSeries[0].Points[1].Y, 5);
+            Assert.Equal("Time [s]", chart.HorizontalAxisTitle);
+            Assert.Equal((false, 0.001), (accuracy.IsAbsoluteAccuracy, accuracy.Accuracy));
+        }
+
+        [Fact]
+        public void H8_AccuracySettingsAreSavedLoadedAndRestoredToFactoryDefaults()
+        {
+            var container = Create();
+            var settingsFile = Path.Combine(_dir, "settings.xml");
+            File.Copy("ComparerSettings.xml", settingsFile);
+            container.Resolve<IConfigurationService>().SetConfigurationValue("ComparerSettingsFilePath", settingsFile);
+            var settings = container.Resolve<IComparerSettingsViewModel>();
+            settings.LoadEmbeddedComparerSettingsCommand.Execute(null);
+
+            settings.ComparerAccuracySettings[1].Accuracy = 5;
+            settings.ComparerAccuracySettings[1].SelectedUnit = "bar";
+            settings.SaveComparerSettingsCommand.Execute(null);
+            settings.LoadEmbeddedComparerSettingsCommand.Execute(null);
+
+            Assert.Equal((5d, "bar"), (settings.ComparerAccuracySettings[1].Accuracy, settings.ComparerAccuracySettings[1].SelectedUnit));
+            var document = container.Resolve<IComparerSettingsProvider>().GetCurrentHdmbComparerSettingsAsDocument();
+            Assert.Equal("5", document.Root.Element("ComparerAccuracySettings").Elements().ElementAt(1).Attribute("Accuracy").Value);
+
+            settings.RestoreDefaultConfigurationCommand.Execute(null);
+            Assert.Equal((0.001, "%"), (settings.ComparerAccuracySettings[1].Accuracy, settings.ComparerAccuracySettings[1].SelectedUnit));
+            Assert.Equal(File.ReadAllText("FactoryDefaults.xml"), File.ReadAllText(settingsFile));
+        }
+
+        [Fact]
+        public void H9_UpdateInTheReleaseFolderIsOfferedInstalledAndThenNoLongerOffered()
+        {
+            var name = "HdmbComparerTest" + Guid.NewGuid().ToString("N");
+            var releases = Directory.CreateDirectory(Path.Combine(_dir, "releases")).FullName;
+            var package = Path.Combine(releases, name + "-2.0.0-full.nupkg");
+            using (var zip = ZipFile.Open(package, ZipArchiveMode.Create))
+            using (var writer = new StreamWriter(zip.CreateEntry("HdmbComparer.exe").Open()))
+                writer.Write("new version");
+            using (var stream = File.OpenRead(package))
+            using (var sha1 = SHA1.Create())
+                File.WriteAllText(Path.Combine(releases, "RELEASES"),
+                    $"{BitConverter.ToString(sha1.ComputeHash(stream)).Replace("-", "")} {Path.GetFileName(package)} {stream.Length}\n");
+            var root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), name);
+            Directory.CreateDirectory(Path.Combine(root, "app-1.0.0"));
+            try
+            {
+                var container = UnityContainerCreator.CreateWithArguments(new string[0], null, new UpdateServiceSettings
+                {
+                    UpdateManagerType = Type.GetType("Dordanor.ApplicationUpdateService.UpdateManager.Squirrel.SquirrelUpdateManagerWrapper, Dordanor.ApplicationUpdateService"),
+                    SquirrelSettings = new SquirrelSettings { ConnectionString = releases, ApplicationName = name }
+                });
+                var update = container.Resolve<IHdmbComparerUpdateViewModel>();
+
+                Next<CheckForUpdatesCompleted, CheckForUpdatesCompletedEventArgs>(container, () => update.CheckForUpdatesCommand.Execute(null));
+                Assert.True(update.UpdateAvailable);
+                Assert.Equal("Installed version: 1.0.0. Version 2.0.0 is available, click to install.", update.UpdateAvailableToolTip);
+
+                // The view model answers a finished update with a restart prompt (a message box).
+                ((IDisposable)update).Dispose();
+                var installed = Next<AsyncOperationCompleted, AsyncCompletedEventArgs>(container, () => update.UpdateApplicationCommand.Execute(null));
+                Assert.Null(installed.Error);
+                Assert.Equal("new version", File.ReadAllText(Path.Combine(root, "app-2.0.0", "HdmbComparer.exe")));
+
+                var secondCheck = Next<CheckForUpdatesCompleted, CheckForUpdatesCompletedEventArgs>(container, () => update.CheckForUpdatesCommand.Execute(null));
+                Assert.False(secondCheck.UpdateAvailable);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void H11_FailedComparisonIsReportedAsFailureForTheErrorReporter()
+        {
+            var missing = Path.Combine(_dir, "missing.hdmb");
+            var container = Create("rf:" + missing, "cf:" + missing);
+
+            var completed = Next<AsyncOperationCompleted, AsyncCompletedEventArgs>(container, () => container.Resolve<RunComparisonCommand>().Execute(null));
+
+            Assert.True(completed.Cancelled);
+            Assert.IsType<ComparisonFailedException>(completed.Error);
+        }
+    }
+}

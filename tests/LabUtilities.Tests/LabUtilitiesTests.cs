@@ -1,0 +1,180 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using DORDANOR.VELLELIO.Lab.Utilities;
+using Xunit;
+
+namespace LabUtilities.Tests
+{
+    class ValueMemento : MementoIUndoable
+    {
+        public readonly int Value;
+        public ValueMemento(int value) { Value = value; }
+    }
+
+    /// <summary>An undoable client as the program's views are: each change saves a memento first.</summary>
+    class Counter : IUndoable
+    {
+        public int Value;
+        public readonly UndoRedoHistory<IUndoable> History;
+        public Counter(int maxHistory) { History = new UndoRedoHistory<IUndoable>(this, maxHistory); }
+        public void Set(int value) { History.SaveMemento(new ClientMemento(this, new ValueMemento(Value))); Value = value; }
+        public IMemento<IUndoable> RestoreFrom(IMemento<IUndoable> memento)
+        {
+            var previous = new ValueMemento(Value);
+            Value = ((ValueMemento)memento).Value;
+            return previous;
+        }
+    }
+
+    public class Part { public int Size { get; set; } public string Tag { get; set; } }
+
+    public class Setup
+    {
+        public int Count { get; set; }
+        public string Name { get; set; }
+        public Part Main { get; set; } = new Part();
+        public List<Part> Parts { get; set; } = new List<Part>();
+        [NonStorableProperty] public int Scratch { get; set; }
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)] public int Hidden { get; set; }
+    }
+
+    public class LabUtilitiesTests
+    {
+        [Fact] // L6: undo/redo history
+        public void UndoRedoHistory_UndoesAndRedoesStepsAndNewStepDropsRedo()
+        {
+            var counter = new Counter(10);
+            int changes = 0;
+            counter.History.UndoRedoHistoryChanged += () => changes++;
+            counter.Set(1); counter.Set(2); counter.Set(3);
+
+            counter.History.Undo(); counter.History.Undo();
+            Assert.Equal(1, counter.Value);
+            counter.History.Redo();
+            Assert.Equal(2, counter.Value);
+            Assert.True(counter.History.RedoPossible);
+
+            counter.Set(9);
+            Assert.False(counter.History.RedoPossible);
+            Assert.Equal(7, changes);
+        }
+
+        [Fact]
+        public void UndoRedoHistory_CompoundGroupsAreOneStepAndDisprovedOrEmptyGroupsAreDropped()
+        {
+            var counter = new Counter(10);
+            counter.History.StartCompoundUndoableEvent(counter);
+            counter.Set(5);
+            counter.History.StartCompoundUndoableEvent(counter);
+            counter.Set(6);
+            counter.History.EndCompoundUndoableEvent();
+            counter.History.EndCompoundUndoableEvent();
+
+            counter.History.Undo();
+            Assert.Equal(0, counter.Value);
+            Assert.False(counter.History.UndoPossible);
+            counter.History.Redo();
+            Assert.Equal(6, counter.Value);
+
+            counter.History.StartCompoundUndoableEvent(counter);
+            counter.Set(7);
+            counter.History.DisproveCompoundUndoableEvent();
+            counter.History.EndCompoundUndoableEvent();
+            counter.History.StartCompoundUndoableEvent(counter);
+            counter.History.EndCompoundUndoableEvent();
+            counter.History.Undo();
+            Assert.Equal(0, counter.Value);
+            Assert.False(counter.History.UndoPossible);
+        }
+
+        [Fact]
+        public void UndoRedoHistory_KeepsOnlyTheNewestStepsUpToItsLimit()
+        {
+            var counter = new Counter(2);
+            counter.Set(1); counter.Set(2); counter.Set(3);
+            counter.History.Undo(); counter.History.Undo();
+            Assert.Equal(1, counter.Value);
+            Assert.False(counter.History.UndoPossible);
+        }
+
+        [Theory] // L6: step-selection parsing
+        [InlineData("1;2-4", true, new[] { 0, 1, 2, 3 })]
+        [InlineData(" 1 ; 5 ;", true, new[] { 0, 4 })]
+        [InlineData("1.5-3.5", true, new[] { 1, 2 })]
+        [InlineData("2.4", false, new[] { 1 })]
+        [InlineData("9", false, new[] { 4 })]
+        [InlineData("", false, new int[0])]
+        public void StepSelection_ParsesValuesAndRangesToIndices(string selection, bool multiple, int[] expected)
+        {
+            var indices = new List<int>();
+            new SimulationStepSelectionUtil().ParseSelection(selection, indices, new List<double> { 1, 2, 3, 4, 5 }, multiple);
+            Assert.Equal(expected, indices);
+        }
+
+        [Theory]
+        [InlineData("1;2-3", true, true)]
+        [InlineData("1;2", false, false)]
+        [InlineData("2-3", false, false)]
+        [InlineData("3-1", true, false)]
+        [InlineData("1-2-3", true, false)]
+        [InlineData("x", true, false)]
+        public void StepSelection_TryParseRejectsBadSelections(string selection, bool multiple, bool valid)
+        {
+            Assert.Equal(valid, SimulationStepSelectionUtil.TryParseSelection(selection, multiple));
+        }
+
+        static Setup NewSetup() => new Setup
+        {
+            Count = 3, Name = "rig", Scratch = 4, Hidden = 5,
+            Main = new Part { Size = 10, Tag = "main" },
+            Parts = { new Part { Size = 1, Tag = "a" }, new Part { Size = 2, Tag = "b" } }
+        };
+
+        [Fact] // L6: deep copy
+        public void StorableConfig_CreatesADeepCopyOfStorableProperties()
+        {
+            var source = NewSetup();
+            var copy = StorableConfig.CreateDeepCopy(source);
+
+            Assert.Equal((3, "rig", 10, "main"), (copy.Count, copy.Name, copy.Main.Size, copy.Main.Tag));
+            Assert.NotSame(source.Main, copy.Main);
+            Assert.Equal(new[] { "a", "b" }, copy.Parts.Select(p => p.Tag));
+            Assert.DoesNotContain(copy.Parts, p => source.Parts.Contains(p));
+            Assert.Equal((0, 0), (copy.Scratch, copy.Hidden));
+        }
+
+        [Fact] // L6: state mapping
+        public void StorableConfig_MapsAStoredStateBackOntoTheSameObject()
+        {
+            var target = NewSetup();
+            var main = target.Main;
+            var config = new StorableConfig(typeof(Setup));
+            config.MapStateFromSource(target);
+
+            target.Count = 99;
+            target.Main.Size = 0;
+            target.Parts.Clear();
+            config.MapStateToTarget(target);
+
+            Assert.Equal(3, target.Count);
+            Assert.Same(main, target.Main);
+            Assert.Equal(10, target.Main.Size);
+            Assert.Equal(new[] { 1, 2 }, target.Parts.Select(p => p.Size));
+        }
+
+        [Fact] // L6: unique names
+        public void UniqueNameProvider_GivesDistinctExcelSafeNames()
+        {
+            var names = new UniqueNameProvider { FavoriteName = "Run [1]/a?b*c\\d and a long tail of text" };
+            var first = names.GetUniqueNameForExcel();
+            var second = names.GetUniqueNameForExcel();
+            Assert.Equal("Run _1__a_b_c_d and a long tail", first);
+            Assert.Equal("Run _1__a_b_c_d and a long ta-1", second);
+
+            names.FavoriteName = "Data";
+            Assert.Equal("Data", names.GetUniqueName());
+            Assert.Equal("Data-1", names.GetUniqueName());
+        }
+    }
+}
