@@ -28,7 +28,15 @@ namespace Dordanor.Io.Packaging
             // Each build gets a fresh source, so Cancel only affects the most recent build.
             _cancellationTokenSource = new CancellationTokenSource();
 
-            await Task.Factory.StartNew(() => BuildInternal(packageDefinition, outputFilePath, _cancellationTokenSource.Token));
+            try
+            {
+                await Task.Factory.StartNew(() => BuildInternal(packageDefinition, outputFilePath, _cancellationTokenSource.Token));
+            }
+            catch (Exception)
+            {
+                // BuildInternal has reported the failure or cancellation through AsyncCompleted already.
+                return;
+            }
 
             AsyncCompleted?.Invoke(this, new AsyncCompletedEventArgs(null, false,null));
         }

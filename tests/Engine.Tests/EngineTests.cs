@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using System.Globalization;
 using Dordanor.HdmbLib.Atrributes;
 using Dordanor.HdmbLib.Types;
 using Dordanor.Net.Physics.Units;

@@ -126,8 +126,9 @@ namespace FmuGenerator.Tests
         [Fact]
         public void F1_FirstRun_RecordsProgramPathInRegistry()
         {
-            var container = Program.Start("--squirrel-firstrun");
             var key = ConfigurationManager.AppSettings["ApplicationRegistryKey"];
+            Registry.CurrentUser.DeleteSubKeyTree(key.Substring(@"HKEY_CURRENT_USER\".Length), false);
+            var container = Program.Start("--squirrel-firstrun");
             var value = Registry.GetValue(key, ConfigurationManager.AppSettings["ApplicationRegistryValue"], null);
             Assert.Equal(Path.Combine(container.Resolve<IUpdateService>().RootAppDirectory, AppDomain.CurrentDomain.FriendlyName), value);
             Assert.Equal("", container.Resolve<IDataSource>().FileName);

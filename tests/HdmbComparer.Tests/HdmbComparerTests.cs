@@ -12,6 +12,7 @@ using HdmbComparer.Commands;
 using HdmbComparer.Configuration;
 using HdmbComparer.Events;
 using HdmbComparer.Exceptions;
+using HdmbComparer.UIServices;
 using HdmbComparer.Util;
 using HdmbComparer.ViewModels;
 using Prism.Events;
@@ -25,7 +26,9 @@ namespace HdmbComparer.Tests
     /// <summary>
     /// Each test starts the program's container the way App.Application_Startup does, from the
     /// program's own App.config (linked as this assembly's config), translations and settings files.
-    /// Parts whose code calls WPF (message boxes, dialogs, windows) are not resolved here.
+    /// Parts whose code calls WPF (message boxes, dialogs, windows) are not run here: no class
+    /// implementing IMessageBoxService (its members take WPF types) loads under Mono, so the tests
+    /// that resolve its users register none (null) in its place.
     /// </summary>
     public class HdmbComparerTests : IDisposable
     {
@@ -47,12 +50,19 @@ namespace HdmbComparer.Tests
             return received.Task.Result;
         }
 
-        private string Hdmb(string name, float value)
+        private string Hdmb(string name, float value, bool isTransient = true)
         {
             var path = Path.Combine(_dir, name + ".hdmb");
-            HdmbSampleFile.Write(path, true, new[] { 0f, 1f, 2f }, new[] { new SampleValue("PUMP1", "p", "bar", "Pressure", 1f, value, 2f) });
+            HdmbSampleFile.Write(path, isTransient, new[] { 0f, 1f, 2f }, new[] { new SampleValue("PUMP1", "p", "bar", "Pressure", 1f, value, 2f) });
             return path;
         }
+
+        private IUnityContainer CreateForComparison(bool isTransient = true)
+            => Create("rf:" + Hdmb("reference", 1.5f, isTransient), "cf:" + Hdmb("comparative", 1.6f, isTransient));
+
+        private static System.Collections.Generic.IList<ReportEntry> Compare(IUnityContainer container)
+            => Next<ComparisonSuccessfullyCompleted, ComparisonSuccessfullyCompletedEventArgs>(container,
+                () => container.Resolve<RunComparisonCommand>().Execute(null)).ComparisonReport;
 
         [Fact]
         public void H1_StartArgumentsFillTheDataSourcesAndTheSettingsAreLoaded()
@@ -67,14 +77,15 @@ namespace HdmbComparer.Tests
             Assert.Throws<InvalidOperationException>(() => Create("rf:a.hdmb", "RF:b.hdmb"));
         }
 
-        [Fact]
-        public void H3_to_H7_ComparisonReportsTheDifferenceAndTheSelectedEntryFillsTheDetailViews()
+        [Theory]
+        [InlineData(true, "Time", "Time [s]", "ComparativeValues,MinimumReferenceValues,MaximumReferenceValues")]
+        [InlineData(false, "Operating point", "Operating point", "ReferenceValues,ComparativeValues")]
+        public void H3_to_H7_ComparisonReportsTheDifferenceAndTheSelectedEntryFillsTheDetailViews(bool isTransient, string firstColumn, string axisTitle, string series)
         {
-            var container = Create("rf:" + Hdmb("reference", 1.5f), "cf:" + Hdmb("comparative", 1.6f));
+            var container = CreateForComparison(isTransient);
             var progress = container.Resolve<IProgressViewModel>();
 
-            var report = Next<ComparisonSuccessfullyCompleted, ComparisonSuccessfullyCompletedEventArgs>(container,
-                () => container.Resolve<RunComparisonCommand>().Execute(null)).ComparisonReport;
+            var report = Compare(container);
 
             var entry = Assert.Single(report);
             Assert.Equal(ReportingReason.ValuesDifferent, entry.ErrorReason);
@@ -82,17 +93,27 @@ namespace HdmbComparer.Tests
             Assert.False(progress.IsBusy);
             Assert.Equal((90, "Creating report..."), (progress.ProgressValue, progress.BusyContent));
 
+            container.RegisterFactory<IMessageBoxService>(_ => null);
             var table = container.Resolve<IComparisonDetailTableViewModel>();
             var chart = container.Resolve<IComparisonDetailChartViewModel>();
             var accuracy = container.Resolve<IComparisonDetailAccuracyViewModel>();
             container.Resolve<IComparisonViewModel>().SelectedReportEntry = entry;
 
             Assert.Equal(new[] { true, false, true }, table.DataPoints.Select(point => point.IsEqual));
-            Assert.Equal("Time", table.FirstColumnName);
-            Assert.Equal(new[] { "ComparativeValues", "MinimumReferenceValues", "MaximumReferenceValues" }, chart.DataSeries.Select(series => series.SeriesName));
-            Assert.Equal(1.6, chart.DataSeries[0].Points[1].Y, 5);
-            Assert.Equal("Time [s]", chart.HorizontalAxisTitle);
+            Assert.Equal(firstColumn, table.FirstColumnName);
+            Assert.Equal(series, string.Join(",", chart.DataSeries.Select(s => s.SeriesName)));
+            Assert.Equal(1.6, chart.DataSeries.Single(s => s.SeriesName == "ComparativeValues").Points[1].Y, 5);
+            Assert.Equal(axisTitle, chart.HorizontalAxisTitle);
             Assert.Equal((false, 0.001), (accuracy.IsAbsoluteAccuracy, accuracy.Accuracy));
+        }
+
+        [Fact]
+        public void H3_H8_AccuracyEditedInTheSettingsIsAppliedToTheNextComparison()
+        {
+            var container = CreateForComparison();
+            container.Resolve<IComparerSettingsViewModel>().ComparerAccuracySettings.Single(s => s.UnitCategory == "Pressure").Accuracy = 10;
+
+            Assert.Empty(Compare(container));
         }
 
         [Fact]
@@ -119,10 +140,12 @@ namespace HdmbComparer.Tests
             Assert.Equal(File.ReadAllText("FactoryDefaults.xml"), File.ReadAllText(settingsFile));
         }
 
-        [Fact]
-        public void H9_UpdateInTheReleaseFolderIsOfferedInstalledAndThenNoLongerOffered()
+        /// <summary>
+        /// A release folder offering name 2.0.0, and name 1.0.0 installed in its application root
+        /// (deleted by the caller). A wrong checksum in the RELEASES list makes the package invalid.
+        /// </summary>
+        private IUnityContainer UpdateContainer(string name, string root, bool wrongChecksum = false)
         {
-            var name = "HdmbComparerTest" + Guid.NewGuid().ToString("N");
             var releases = Directory.CreateDirectory(Path.Combine(_dir, "releases")).FullName;
             var package = Path.Combine(releases, name + "-2.0.0-full.nupkg");
             using (var zip = ZipFile.Open(package, ZipArchiveMode.Create))
@@ -131,21 +154,31 @@ namespace HdmbComparer.Tests
             using (var stream = File.OpenRead(package))
             using (var sha1 = SHA1.Create())
                 File.WriteAllText(Path.Combine(releases, "RELEASES"),
-                    $"{BitConverter.ToString(sha1.ComputeHash(stream)).Replace("-", "")} {Path.GetFileName(package)} {stream.Length}\n");
-            var root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), name);
+                    $"{(wrongChecksum ? new string('0', 40) : BitConverter.ToString(sha1.ComputeHash(stream)).Replace("-", ""))} {Path.GetFileName(package)} {stream.Length}\n");
             Directory.CreateDirectory(Path.Combine(root, "app-1.0.0"));
+            return UnityContainerCreator.CreateWithArguments(new string[0], null, new UpdateServiceSettings
+            {
+                UpdateManagerType = Type.GetType("Dordanor.ApplicationUpdateService.UpdateManager.Squirrel.SquirrelUpdateManagerWrapper, Dordanor.ApplicationUpdateService"),
+                SquirrelSettings = new SquirrelSettings { ConnectionString = releases, ApplicationName = name }
+            });
+        }
+
+        private static string AppRoot(string name) => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), name);
+
+        [Fact]
+        public void H9_UpdateInTheReleaseFolderIsOfferedInstalledAndThenNoLongerOffered()
+        {
+            var name = "HdmbComparerTest" + Guid.NewGuid().ToString("N");
+            var root = AppRoot(name);
             try
             {
-                var container = UnityContainerCreator.CreateWithArguments(new string[0], null, new UpdateServiceSettings
-                {
-                    UpdateManagerType = Type.GetType("Dordanor.ApplicationUpdateService.UpdateManager.Squirrel.SquirrelUpdateManagerWrapper, Dordanor.ApplicationUpdateService"),
-                    SquirrelSettings = new SquirrelSettings { ConnectionString = releases, ApplicationName = name }
-                });
+                var container = UpdateContainer(name, root);
+                container.RegisterFactory<IMessageBoxService>(_ => null);
                 var update = container.Resolve<IHdmbComparerUpdateViewModel>();
 
                 Next<CheckForUpdatesCompleted, CheckForUpdatesCompletedEventArgs>(container, () => update.CheckForUpdatesCommand.Execute(null));
                 Assert.True(update.UpdateAvailable);
-                Assert.Equal("Installed version: 1.0.0. Version 2.0.0 is available, click to install.", update.UpdateAvailableToolTip);
+                Assert.Equal("Installed version: 1.0.0.0. Version 2.0.0.0 is available, click to install.", update.UpdateAvailableToolTip);
 
                 // The view model answers a finished update with a restart prompt (a message box).
                 ((IDisposable)update).Dispose();
@@ -155,6 +188,27 @@ namespace HdmbComparer.Tests
 
                 var secondCheck = Next<CheckForUpdatesCompleted, CheckForUpdatesCompletedEventArgs>(container, () => update.CheckForUpdatesCommand.Execute(null));
                 Assert.False(secondCheck.UpdateAvailable);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void H9_H11_PackageWithWrongChecksumIsNotInstalledAndTheUpdateIsReportedAsFailure()
+        {
+            var name = "HdmbComparerTest" + Guid.NewGuid().ToString("N");
+            var root = AppRoot(name);
+            try
+            {
+                var container = UpdateContainer(name, root, wrongChecksum: true);
+
+                var completed = Next<AsyncOperationCompleted, AsyncCompletedEventArgs>(container, () => container.Resolve<UpdateApplicationCommand>().Execute(null));
+
+                Assert.True(completed.Cancelled);
+                Assert.IsType<UpdateApplicationFailedException>(completed.Error);
+                Assert.False(Directory.Exists(Path.Combine(root, "app-2.0.0")));
             }
             finally
             {

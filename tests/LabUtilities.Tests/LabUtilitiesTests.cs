@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using DORDANOR.Common.Core;
+using Microsoft.Win32;
 using System.ComponentModel;
 using System.Linq;
 using DORDANOR.VELLELIO.Lab.Utilities;
@@ -161,6 +165,40 @@ namespace LabUtilities.Tests
             Assert.Same(main, target.Main);
             Assert.Equal(10, target.Main.Size);
             Assert.Equal(new[] { 1, 2 }, target.Parts.Select(p => p.Size));
+        }
+
+        [Theory] // L6: culture-tolerant number input
+        [InlineData("1,5", true, 1.5)]
+        [InlineData("2.25e3", true, 2250.0)]
+        [InlineData("x", false, 0.0)]
+        public void StringFormatter_ParsesCommaOrPointDecimals(string text, bool ok, double expected)
+        {
+            double value = -1;
+            Assert.Equal(ok, StringFormatter.TryParse(text, ref value));
+            Assert.Equal(expected, value);
+        }
+
+        [Fact] // L6: default data path from the last VELLELIO project
+        public void PathUtil_TakesTheDataPathFromTheLastProjectsIniFile()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "lu-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var ini = Path.Combine(dir, "project.ini");
+            File.WriteAllText(ini, "name = x\nDataRootDir = 'D:\\Data'\n");
+            var key = @"Software\DORDANOR\VELLELIO\" + VersionProvider.GetVersion();
+            using (var projects = Registry.CurrentUser.CreateSubKey(key + @"\LRU\Projects"))
+            {
+                projects.SetValue("", dir);
+                projects.SetValue("1", "project.ini");
+            }
+            try
+            {
+                Assert.Equal(Path.Combine("D:\\Data", "Results"), PathUtil.GetDefaultFilePath());
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(key);
+            }
         }
 
         [Fact] // L6: unique names
