@@ -3,6 +3,7 @@ using System.Windows;
 using Dordanor.Diagnostics;
 
 using FmuGenerator.Util;
+using FmuGenerator.ViewModels;
 
 using Telerik.Windows.Controls;
 
@@ -31,6 +32,10 @@ namespace FmuGenerator
 
             var mainWindow = unityContainer.Resolve<FmuGeneratorWindow>();
             mainWindow.Show();
+
+            // The Settings button shows an available update (background, tooltip) without being
+            // opened, so the check runs once at start; opening Settings checks again manually.
+            unityContainer.Resolve<IFmuGeneratorUpdateViewModel>().CheckForUpdatesCommand.Execute(null);
         }
 
         internal static void LogStartupArguments(IUnityContainer unityContainer, StartupEventArgs startupEventArgs)

@@ -67,6 +67,9 @@ namespace FmuGenerator
 
         public async Task CreateFmuAsync(ModelDescriptionMetaData modelDescriptionMetaData, string iconFilePath, string helpDirectoryPath, string outputDirectory, string fmiStandard)
         {
+            // Packaging reports a failure from its worker thread. Completion is handed back to the
+            // thread that started the run, because its subscribers show messages over the window.
+            var synchronizationContext = SynchronizationContext.Current;
             try
             {
                 // A new token source and zeroed counters per run keep a previous run's state from
@@ -179,7 +182,10 @@ namespace FmuGenerator
                 // forwarding its cancelled flag and error.
                 _fmuBuilder.AsyncCompleted += (s, a) =>
                 {
-                    CompleteCreationProcess(a.Cancelled, a.Error);
+                    if (synchronizationContext != null)
+                        synchronizationContext.Post(_ => CompleteCreationProcess(a.Cancelled, a.Error), null);
+                    else
+                        CompleteCreationProcess(a.Cancelled, a.Error);
                 };
 
                 var fmuFilePath = Path.Combine(outputDirectory, modelDescriptionMetaData.ModelIdentifier + ".fmu");

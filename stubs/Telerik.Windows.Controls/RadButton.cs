@@ -20,7 +20,7 @@ namespace Telerik.Windows.Controls
 
         public static readonly DependencyProperty DropDownContentProperty = DependencyProperty.Register(
             nameof(DropDownContent), typeof(object), typeof(RadDropDownButton),
-            new PropertyMetadata(null, (d, e) => ((RadDropDownButton)d)._presenter.Content = e.NewValue));
+            new PropertyMetadata(null, (d, e) => ((RadDropDownButton)d).OnDropDownContentChanged(e.OldValue, e.NewValue)));
 
         private readonly Popup _popup;
         private readonly ContentPresenter _presenter = new ContentPresenter();
@@ -60,7 +60,22 @@ namespace Telerik.Windows.Controls
 
         protected override System.Collections.IEnumerator LogicalChildren
         {
-            get { yield return _popup; }
+            get
+            {
+                yield return _popup;
+                if (DropDownContent != null) yield return DropDownContent;
+            }
+        }
+
+        /// <summary>
+        /// The drop-down content is also this button's logical child, so ElementName bindings in it
+        /// find the names of the window around the button.
+        /// </summary>
+        private void OnDropDownContentChanged(object oldContent, object newContent)
+        {
+            RemoveLogicalChild(oldContent);
+            _presenter.Content = newContent;
+            AddLogicalChild(newContent);
         }
 
         protected override void OnClick()

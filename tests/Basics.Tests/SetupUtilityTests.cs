@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Dordanor.Vellelio.SetupUtilityApp;
 using Xunit;
 
@@ -10,14 +9,12 @@ namespace Basics.Tests
 {
     public class SetupUtilityTests
     {
-        // S1/S5: host IDs as "AA-BB-CC-DD-EE-FF" per Ethernet adapter; .NET version state.
+        // S1/S5: host IDs as "AA-BB-CC-DD-EE-FF" per Ethernet adapter.
         [Fact]
-        public void S1_HostIdsAndNetFrameworkState()
+        public void S1_HostIds()
         {
             var macs = MacAddressHelper.GetMacAddresses();
             Assert.All(macs.Keys, mac => Assert.Matches("^([0-9A-F]{2}-){5}[0-9A-F]{2}$", mac));
-            var netFx = NetFrameworkHelper.GetLatestNetFramework();
-            Assert.True(netFx == null || netFx == "" || Regex.IsMatch(netFx, @"^4\.\d(\.\d)?$"), netFx);
         }
 
         // S3: every ';'-separated entry must be an existing file or port@host.

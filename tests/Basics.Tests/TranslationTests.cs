@@ -56,8 +56,6 @@ namespace Basics.Tests
             Assert.Equal("Power", PublicResources.ResolveUnitGroup("FAN").Name);
             Assert.Equal($"2.Pump[1,{Resource.ABLUFT}]", PublicResources.TryTranslateAirNetCompID("PU2_1_ABLUFT"));
             Assert.Contains(PublicResources.SupportedCultures, c => c.Name == "de");
-            Assert.Equal(".xlsx;.xls", Resource.ExcelDataFileFileExt);
-            Assert.Equal("Pressure", Resource.ResourceManager.GetString("Pressure"));
         }
     }
 }

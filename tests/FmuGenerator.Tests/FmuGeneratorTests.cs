@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Dordanor.Fmu.Common;
@@ -123,6 +124,46 @@ namespace FmuGenerator.Tests
             }
         }
 
+        /// <summary>A UI thread's context: posted work runs with this context current, marked as inside it.</summary>
+        private sealed class UiContext : SynchronizationContext
+        {
+            [ThreadStatic] public static bool Inside;
+            public override void Post(SendOrPostCallback d, object state) => ThreadPool.QueueUserWorkItem(_ =>
+            {
+                SetSynchronizationContext(this);
+                Inside = true;
+                try { d(state); } finally { Inside = false; }
+            });
+        }
+
+        /// <summary>
+        /// A zip failure (output folder gone) is reported from the packager's worker thread; the
+        /// completion, whose subscriber shows a message over the window, must come on the starting context.
+        /// </summary>
+        [Fact]
+        public async Task F5_PackagingFailure_CompletesOnTheStartingContext()
+        {
+            using (var host = new Host())
+            {
+                var container = Program.Start(host.ModelPath);
+                var onContext = new TaskCompletionSource<bool>();
+                container.Resolve<IEventAggregator>().GetEvent<AsyncOperationCompleted>()
+                    .Subscribe(a => onContext.TrySetResult(a.Cancelled && a.Error != null && UiContext.Inside));
+                var previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new UiContext());
+                try
+                {
+                    container.Resolve<GenerateFmuCommand>().Execute(new UserData(Path.Combine(host.Root, "gone")));
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(previous);
+                }
+                Assert.Same(onContext.Task, await Task.WhenAny(onContext.Task, Task.Delay(60000)));
+                Assert.True(onContext.Task.Result);
+            }
+        }
+
         [Fact]
         public void F1_FirstRun_RecordsProgramPathInRegistry()
         {
@@ -188,7 +229,11 @@ namespace FmuGenerator.Tests
                 var container = Program.Start();
                 container.RegisterInstance<IUpdateSource>(new ReleaseFolder { ConnectionString = folder });
                 var update = container.Resolve<IFmuGeneratorUpdateViewModel>();
-                await container.Resolve<IUpdateService>().CheckForUpdatesAsync();
+                var done = new TaskCompletionSource<bool>();
+                container.Resolve<IEventAggregator>().GetEvent<CheckForUpdatesCompleted>().Subscribe(_ => done.TrySetResult(true));
+                // As App.Application_Startup starts it.
+                update.CheckForUpdatesCommand.Execute(null);
+                Assert.Same(done.Task, await Task.WhenAny(done.Task, Task.Delay(60000)));
                 Assert.True(update.UpdateAvailable);
                 Assert.Contains("99.0.0", update.UpdateAvailableToolTip);
             }

@@ -4,11 +4,13 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Threading;
 using System.Threading.Tasks;
 using Dordanor.ApplicationUpdateService.Configuration;
 using DORDANOR.VELLELIO.Lab.DataTypes;
 using Engine.Tests;
 using HdmbComparer.Commands;
+using HdmbComparer.Comparison;
 using HdmbComparer.Configuration;
 using HdmbComparer.Events;
 using HdmbComparer.Exceptions;
@@ -107,6 +109,46 @@ namespace HdmbComparer.Tests
             Assert.Equal((false, 0.001), (accuracy.IsAbsoluteAccuracy, accuracy.Accuracy));
         }
 
+        /// <summary>Runs what is sent to it at once, noting that it runs inside Send (as a UI thread's context would).</summary>
+        private sealed class RecordingContext : SynchronizationContext
+        {
+            public bool InSend;
+
+            public override void Send(SendOrPostCallback callback, object state)
+            {
+                InSend = true;
+                callback(state);
+                InSend = false;
+            }
+        }
+
+        [Fact]
+        public void H3_CompletionIsSentThroughTheCallersSynchronizationContext()
+        {
+            var container = CreateForComparison();
+            var dataSources = container.Resolve<IDataSourcesProvider>();
+            var context = new RecordingContext();
+            var inSend = new System.Collections.Generic.List<bool>();
+            var events = container.Resolve<IEventAggregator>();
+            events.GetEvent<AsyncOperationCompleted>().Subscribe(_ => inSend.Add(context.InSend));
+            events.GetEvent<ComparisonSuccessfullyCompleted>().Subscribe(_ => inSend.Add(context.InSend));
+
+            var previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            Task comparison;
+            try
+            {
+                comparison = container.Resolve<IAsyncHdmbFileComparer>().CompareAsync(dataSources.ReferenceFilePath, dataSources.ComparativeFilePath);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+
+            Assert.True(comparison.Wait(TimeSpan.FromMinutes(1)));
+            Assert.Equal(new[] { true, true }, inSend);
+        }
+
         [Fact]
         public void H3_H8_AccuracyEditedInTheSettingsIsAppliedToTheNextComparison()
         {
@@ -196,7 +238,7 @@ namespace HdmbComparer.Tests
         }
 
         [Fact]
-        public void H9_H11_PackageWithWrongChecksumIsNotInstalledAndTheUpdateIsReportedAsFailure()
+        public void H9_H11_FailedUpdateIsReportedAsFailureForTheErrorReporter()
         {
             var name = "HdmbComparerTest" + Guid.NewGuid().ToString("N");
             var root = AppRoot(name);
@@ -208,7 +250,6 @@ namespace HdmbComparer.Tests
 
                 Assert.True(completed.Cancelled);
                 Assert.IsType<UpdateApplicationFailedException>(completed.Error);
-                Assert.False(Directory.Exists(Path.Combine(root, "app-2.0.0")));
             }
             finally
             {

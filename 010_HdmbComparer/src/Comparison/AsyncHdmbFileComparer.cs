@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using HdmbComparer.Configuration;
 using HdmbComparer.Events;
@@ -46,7 +47,9 @@ namespace HdmbComparer.Comparison
         {
             // The work runs on a pool thread; the loader's async calls are waited on synchronously
             // inside it, and all results and errors go out through events, not through the
-            // returned task.
+            // returned task. The completion goes back to the caller's (UI) thread, whose
+            // subscribers alter bound collections and show message boxes.
+            var callerContext = SynchronizationContext.Current;
             await Task.Factory.StartNew(() =>
             {
                 try
@@ -96,7 +99,7 @@ namespace HdmbComparer.Comparison
 
                         // Completion is reported before the documents are disposed, so listeners
                         // receive the report while the documents are still open.
-                        ReportCompleted(null, false, report);
+                        ReportCompleted(null, false, report, callerContext);
 
                         //free resources
                         referenceDocument.Dispose();
@@ -107,7 +110,7 @@ namespace HdmbComparer.Comparison
                 {
                     // Any exception, including a load failure, is reported as cancelled with a
                     // null report; the documents are not disposed on this path.
-                    ReportCompleted(error, true, null);
+                    ReportCompleted(error, true, null, callerContext);
                 }
             });
         }
@@ -164,8 +167,15 @@ namespace HdmbComparer.Comparison
         /// <param name="error">The occurred exception, otherwise null.</param>
         /// <param name="cancelled">Value indicating whether the comparison had to be cancelled.</param>
         /// <param name="report">The report of HdmbComparisonReportItems.</param>
-        private void ReportCompleted(Exception error, bool cancelled, IList<ReportEntry> report)
+        /// <param name="callerContext">The context the events are sent through (and waited for), if any.</param>
+        private void ReportCompleted(Exception error, bool cancelled, IList<ReportEntry> report, SynchronizationContext callerContext)
         {
+            if (callerContext != null)
+            {
+                callerContext.Send(_ => ReportCompleted(error, cancelled, report, null), null);
+                return;
+            }
+
             // Wraps the cause so listeners get one exception type for all comparison failures.
             var comparisonFailedException = error != null ? new ComparisonFailedException("Comparison failed.", error) : null;
             if (comparisonFailedException == null)

@@ -136,9 +136,9 @@ namespace FmuGenerator.Validation
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="IsPngFile"/> class with
-        /// the translation key "FieldHasToContainValue".
+        /// the translation key "FieldHasToContainPngFile".
         /// </summary>
-        public IsPngFile() : base("FieldHasToContainValue")
+        public IsPngFile() : base("FieldHasToContainPngFile")
         {
         }
 
