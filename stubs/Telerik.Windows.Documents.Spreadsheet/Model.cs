@@ -92,7 +92,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
     public class Workbook : IDisposable
     {
         private Worksheet _activeWorksheet;
-        private int _layoutSuspensions;
 
         public WorksheetCollection Worksheets { get; } = new WorksheetCollection();
 
@@ -105,11 +104,10 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             set => _activeWorksheet = value;
         }
 
-        public bool IsLayoutUpdateSuspended => _layoutSuspensions > 0;
+        // This model has no layout to update, so suspending and resuming change nothing.
+        public void SuspendLayoutUpdate() { }
 
-        public void SuspendLayoutUpdate() => _layoutSuspensions++;
-
-        public void ResumeLayoutUpdate() => _layoutSuspensions = Math.Max(0, _layoutSuspensions - 1);
+        public void ResumeLayoutUpdate() { }
 
         public void Dispose()
         {
@@ -166,8 +164,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
 
         public Columns Columns { get; }
 
-        public bool IsProtected { get; private set; }
-
         /// <summary>From A1 to the last row and column holding a value.</summary>
         public CellRange UsedCellRange
         {
@@ -180,9 +176,9 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             }
         }
 
+        // Nothing here edits a sheet, so protection has nothing to guard.
         public void Protect(string password, WorksheetProtectionOptions options)
         {
-            IsProtected = true;
         }
 
         internal CellData GetCell(Tuple<int, int> index, bool create)

@@ -34,7 +34,7 @@ namespace Basics.Tests
 
         // The console logger prints and hands each event on, named after itself.
         [Fact]
-        public void ConsoleLoggerRaisesLogEvents()
+        public void L10_ConsoleLoggerRaisesLogEvents()
         {
             var logger = new ConsoleLogger();
             NLog.LogEventInfo received = null;

@@ -52,14 +52,14 @@ namespace Basics.Tests
         [InlineData("1.5001", 0.001, true)]
         [InlineData("1.6", 0.001, false)]
         [InlineData("'1.5'", 0.001, false)]
-        public void PropertyComparerTolerance(string mass, double accuracy, bool equal)
+        public void L3_PropertyComparerTolerance(string mass, double accuracy, bool equal)
         {
             Assert.Equal(equal, Compare(Load(Text), Load(Text.Replace("1.5", mass)), accuracy));
         }
 
         // A value that does not parse is kept as InvalidValue; a table row that does not parse aborts the load.
         [Fact]
-        public void UnparsableLines()
+        public void L3_UnparsableLines()
         {
             var doc = Load("[A]\nx = abc\ny = 2\n");
             var group = doc.Root.GetChildren().Single();

@@ -46,7 +46,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact] // L7: XML config with live reload
-        public void ConfigManager_WritesReadsAndReloadsWhenTheFileChanges()
+        public void L7_ConfigManager_WritesReadsAndReloadsWhenTheFileChanges()
         {
             var dir = NewDir();
             var path = Path.Combine(dir, "settings.xml");
@@ -70,7 +70,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact]
-        public void ConfigManager_ReadOfAMissingFileReportsAndGivesDefault()
+        public void L7_ConfigManager_ReadOfAMissingFileReportsAndGivesDefault()
         {
             var errors = new List<Exception>();
             var manager = new ConfigManager<Settings>(Path.Combine(NewDir(), "none.xml"), errors.Add);
@@ -79,7 +79,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact] // L7: project component-file locations
-        public void SimulationProjectConfiguration_SavesAndReadsComponentFileDirectories()
+        public void L7_SimulationProjectConfiguration_SavesAndReadsComponentFileDirectories()
         {
             var id = "lu-" + Guid.NewGuid().ToString("N");
             var config = new SimulationProjectConfiguration(id, null);
@@ -98,7 +98,7 @@ namespace LabUtilities.Tests
         [InlineData("Pump1A2", null, 0L)]
         [InlineData("Pump", null, 0L)]
         [InlineData("", null, 0L)]
-        public void CountedIdentifier_ParsesNameAndTrailingSerial(string key, string? name, long serial)
+        public void L7_CountedIdentifier_ParsesNameAndTrailingSerial(string key, string? name, long serial)
         {
             var id = CountedIdentifier.ParseFromKey(key);
             Assert.Equal(name, id?.Name);
@@ -112,13 +112,13 @@ namespace LabUtilities.Tests
         [Theory]
         [InlineData("{0}", "7.Pump")]
         [InlineData("{0:n_s}", "Pump_7")]
-        public void CountedIdentifierFormatter_FormatsNameAndSerial(string format, string expected)
+        public void L7_CountedIdentifierFormatter_FormatsNameAndSerial(string format, string expected)
         {
             Assert.Equal(expected, string.Format(new CountedIdentifierFormatter(), format, new CountedIdentifier("Pump", 7)));
         }
 
         [Fact] // L7: tagging
-        public void TagService_TagsAndUntagsConnectors()
+        public void L7_TagService_TagsAndUntagsConnectors()
         {
             var connectors = new[] { new TaggedConnector<string>("a"), new TaggedConnector<string>("b") };
             TagService.AddTags(connectors, new[] { "hot", "cold", "hot" });
@@ -141,7 +141,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact] // L7: attribute exploration
-        public void AttributedPropertyExplorer_FollowsEntryPointsAndInterfaceReplacements()
+        public void L7_AttributedPropertyExplorer_FollowsEntryPointsAndInterfaceReplacements()
         {
             var lookup = new List<Type> { typeof(Lookup) };
             var entry = new List<Type> { typeof(Entry) };
@@ -163,7 +163,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact] // L7: attribute validation
-        public void Validation_CollectsNestedResultsBooleanAndNullableRange()
+        public void L7_Validation_CollectsNestedResultsBooleanAndNullableRange()
         {
             var form = new Form();
             var results = new List<ValidationResult>();
@@ -180,7 +180,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact] // L7: serializable dictionary
-        public void SerializableDictionary_RoundTripsThroughXml()
+        public void L7_SerializableDictionary_RoundTripsThroughXml()
         {
             var holder = new DictionaryHolder { Map = new SerializableDictionary<string, int> { ["a"] = 1, ["b"] = 2 }, After = "end" };
             var serializer = new XmlSerializer(typeof(DictionaryHolder));
@@ -200,7 +200,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact] // L7: version string
-        public void VersionProvider_JoinsMajorMinorAndPaddedBuild()
+        public void L7_VersionProvider_JoinsMajorMinorAndPaddedBuild()
         {
             var v = new Version(typeof(VersionProvider).Assembly.GetCustomAttribute<AssemblyFileVersionAttribute>().Version);
             Assert.Equal($"{v.Major}{v.Minor}{v.Build:000}", VersionProvider.GetVersion());

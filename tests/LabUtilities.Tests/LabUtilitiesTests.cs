@@ -46,7 +46,7 @@ namespace LabUtilities.Tests
     public class LabUtilitiesTests
     {
         [Fact] // L6: undo/redo history
-        public void UndoRedoHistory_UndoesAndRedoesStepsAndNewStepDropsRedo()
+        public void L6_UndoRedoHistory_UndoesAndRedoesStepsAndNewStepDropsRedo()
         {
             var counter = new Counter(10);
             int changes = 0;
@@ -65,7 +65,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact]
-        public void UndoRedoHistory_CompoundGroupsAreOneStepAndDisprovedOrEmptyGroupsAreDropped()
+        public void L6_UndoRedoHistory_CompoundGroupsAreOneStepAndDisprovedOrEmptyGroupsAreDropped()
         {
             var counter = new Counter(10);
             counter.History.StartCompoundUndoableEvent(counter);
@@ -93,7 +93,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact]
-        public void UndoRedoHistory_KeepsOnlyTheNewestStepsUpToItsLimit()
+        public void L6_UndoRedoHistory_KeepsOnlyTheNewestStepsUpToItsLimit()
         {
             var counter = new Counter(2);
             counter.Set(1); counter.Set(2); counter.Set(3);
@@ -109,7 +109,7 @@ namespace LabUtilities.Tests
         [InlineData("2.4", false, new[] { 1 })]
         [InlineData("9", false, new[] { 4 })]
         [InlineData("", false, new int[0])]
-        public void StepSelection_ParsesValuesAndRangesToIndices(string selection, bool multiple, int[] expected)
+        public void L6_StepSelection_ParsesValuesAndRangesToIndices(string selection, bool multiple, int[] expected)
         {
             var indices = new List<int>();
             new SimulationStepSelectionUtil().ParseSelection(selection, indices, new List<double> { 1, 2, 3, 4, 5 }, multiple);
@@ -123,7 +123,7 @@ namespace LabUtilities.Tests
         [InlineData("3-1", true, false)]
         [InlineData("1-2-3", true, false)]
         [InlineData("x", true, false)]
-        public void StepSelection_TryParseRejectsBadSelections(string selection, bool multiple, bool valid)
+        public void L6_StepSelection_TryParseRejectsBadSelections(string selection, bool multiple, bool valid)
         {
             Assert.Equal(valid, SimulationStepSelectionUtil.TryParseSelection(selection, multiple));
         }
@@ -136,7 +136,7 @@ namespace LabUtilities.Tests
         };
 
         [Fact] // L6: deep copy
-        public void StorableConfig_CreatesADeepCopyOfStorableProperties()
+        public void L6_StorableConfig_CreatesADeepCopyOfStorableProperties()
         {
             var source = NewSetup();
             var copy = StorableConfig.CreateDeepCopy(source);
@@ -149,7 +149,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact] // L6: state mapping
-        public void StorableConfig_MapsAStoredStateBackOntoTheSameObject()
+        public void L6_StorableConfig_MapsAStoredStateBackOntoTheSameObject()
         {
             var target = NewSetup();
             var main = target.Main;
@@ -171,7 +171,7 @@ namespace LabUtilities.Tests
         [InlineData("1,5", true, 1.5)]
         [InlineData("2.25e3", true, 2250.0)]
         [InlineData("x", false, 0.0)]
-        public void StringFormatter_ParsesCommaOrPointDecimals(string text, bool ok, double expected)
+        public void L6_StringFormatter_ParsesCommaOrPointDecimals(string text, bool ok, double expected)
         {
             double value = -1;
             Assert.Equal(ok, StringFormatter.TryParse(text, ref value));
@@ -179,7 +179,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact] // L6: default data path from the last VELLELIO project
-        public void PathUtil_TakesTheDataPathFromTheLastProjectsIniFile()
+        public void L6_PathUtil_TakesTheDataPathFromTheLastProjectsIniFile()
         {
             var dir = Path.Combine(Path.GetTempPath(), "lu-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -202,7 +202,7 @@ namespace LabUtilities.Tests
         }
 
         [Fact] // L6: unique names
-        public void UniqueNameProvider_GivesDistinctExcelSafeNames()
+        public void L6_UniqueNameProvider_GivesDistinctExcelSafeNames()
         {
             var names = new UniqueNameProvider { FavoriteName = "Run [1]/a?b*c\\d and a long tail of text" };
             var first = names.GetUniqueNameForExcel();

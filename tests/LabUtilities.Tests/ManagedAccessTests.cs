@@ -47,7 +47,7 @@ namespace LabUtilities.Tests
     public class ManagedAccessTests
     {
         [Fact] // L9: component wrapper
-        public void Wrapper_ReadsSignalPathConnectorsValuesAndCaptions()
+        public void L9_Wrapper_ReadsSignalPathConnectorsValuesAndCaptions()
         {
             var wrapper = new MA_Ref_GenericComponentWrapper(new PipeComponent(), null);
             Assert.Equal(4, wrapper.GetSignalPathConnectorsOfComponent().Count());
@@ -68,7 +68,7 @@ namespace LabUtilities.Tests
         [InlineData("Outlet")]  // no value
         [InlineData("Label")]   // bound to a string
         [InlineData("Missing")] // no such connector
-        public void Wrapper_GivesNaNWhenNoQuantityCanBeRead(string connectorId)
+        public void L9_Wrapper_GivesNaNWhenNoQuantityCanBeRead(string connectorId)
         {
             var wrapper = new MA_Ref_GenericComponentWrapper(new PipeComponent(), null);
             Assert.True(double.IsNaN(wrapper.GetDoubleValue(connectorId)));
@@ -81,7 +81,7 @@ namespace LabUtilities.Tests
         [InlineData(typeof(Fraction), 16129)]
         [InlineData(typeof(Torque), 2304)]
         [InlineData(typeof(string), 0)]
-        public void LegacyUnitConverter_MapsQuantityTypesToNativeCodes(Type type, int code)
+        public void L9_LegacyUnitConverter_MapsQuantityTypesToNativeCodes(Type type, int code)
         {
             Assert.Equal((EUnit)code, LegacyUnitConverter.Instance.ConvertUnitGroup(type));
         }

@@ -14,7 +14,7 @@ namespace PhysicsUnits.Tests
         [Theory]
         [InlineData(2.0, 300.0)]
         [InlineData(-2.0, 320.0)]
-        public void FlowStateChange_NegativeFlowSwapsInletAndOutlet_EntryOfUndoesIt(double massFlow, double inletTemperature)
+        public void L8_FlowStateChange_NegativeFlowSwapsInletAndOutlet_EntryOfUndoesIt(double massFlow, double inletTemperature)
         {
             var change = MediumFlowStateChange.CreateFromEntryAndExitConditions(new MassFlow(massFlow), State(2e5, 300), State(1e5, 320));
 
@@ -28,7 +28,7 @@ namespace PhysicsUnits.Tests
         }
 
         [Fact]
-        public void HeatFlowMeasurementRecord_StoresMagnitude_SignFollowsSideAndTemperatures()
+        public void L8_HeatFlowMeasurementRecord_StoresMagnitude_SignFollowsSideAndTemperatures()
         {
             var record = new HeatFlowMeasurementRecord(new MassFlow(1), new Temperature(350), new Temperature(300), new Power(-5));
 
@@ -38,7 +38,7 @@ namespace PhysicsUnits.Tests
         }
 
         [Fact]
-        public void HeatFlowExtendedRecord_TemperatureDifferencesFollowRealFlowDirection()
+        public void L8_HeatFlowExtendedRecord_TemperatureDifferencesFollowRealFlowDirection()
         {
             var inner = MediumFlowStateChange.CreateFromEntryAndExitConditions(new MassFlow(-1), State(1e5, 360), State(1e5, 340));
             var outer = MediumFlowStateChange.CreateFromEntryAndExitConditions(new MassFlow(2), State(1e5, 300), State(1e5, 310));
@@ -54,7 +54,7 @@ namespace PhysicsUnits.Tests
         }
 
         [Fact]
-        public void Shapes_AreaAndPerimeter()
+        public void L8_Shapes_AreaAndPerimeter()
         {
             IShape circle = new CircularShape(new Length(2));
             IShape rectangle = new RectangularShape(new Length(2), new Length(3));
@@ -71,7 +71,7 @@ namespace PhysicsUnits.Tests
         [InlineData(0.95, 0.9, true, 0.9)]
         [InlineData(0.9, 0.9, true, 0.9)]
         [InlineData(0.5, 0.9, false, 0.5)]
-        public void Weights_InverseFollowsOriginal_PhiIsCappedAtMax(double measured, double max, bool limited, double phi)
+        public void L8_Weights_InverseFollowsOriginal_PhiIsCappedAtMax(double measured, double max, bool limited, double phi)
         {
             var original = new FixedWeight { Weight = new Fraction(measured) };
             var inverse = new InverseWeightProvider(original);

@@ -22,13 +22,13 @@ namespace PhysicsUnits.Tests
         [InlineData(3600.0, "MassFlow", "kg/h", "g/s", 1000.0)]
         [InlineData(50.0, "Fraction", "%", "–", 0.5)]
         [InlineData(60.0, "VolumeFlow", "l/min", "m³/h", 3.6)]
-        public void Convert_UsesFactorsAndOffsets(double value, string group, string from, string to, double expected)
+        public void L5_Convert_UsesFactorsAndOffsets(double value, string group, string from, string to, double expected)
         {
             Assert.Equal(expected, Convert(value, group, from, to), 9);
         }
 
         [Fact]
-        public void UnknownGroupGivesNullType_UnitOfAnotherGroupGivesNaN()
+        public void L5_UnknownGroupGivesNullType_UnitOfAnotherGroupGivesNaN()
         {
             Assert.Null(UnitConverter.GetUnitType("NoSuchGroup"));
             Assert.True(double.IsNaN(Convert(1.0, "Temperature", "bar", "K")));
@@ -36,7 +36,7 @@ namespace PhysicsUnits.Tests
         }
 
         [Fact]
-        public void EveryGroupListsItsSiUnitFirst_AsDisplayUnitAndInToString()
+        public void L5_EveryGroupListsItsSiUnitFirst_AsDisplayUnitAndInToString()
         {
             foreach (var pair in UnitProvider.Default.DisplayUnits)
             {
