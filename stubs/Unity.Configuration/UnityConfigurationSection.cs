@@ -4,13 +4,9 @@
 // <container> lists, over the served Unity container:
 //   <alias alias=".." type=".."/>, <namespace name=".."/>, <assembly name=".."/>
 //   <register type=".." mapTo=".." name="..">
-//     <lifetime type="singleton"/>   (or transient, perthread, external, hierarchical, perresolve,
-//                                      or a lifetime manager type name)
-//     <constructor><param name=".." value=".."/> | <param name=".." dependencyName=".."/>
-//                  | <param name=".."><dependency name=".."/></param></constructor>
-//     <property name=".." value=".."/>
+//     <lifetime type="singleton"/>   (or transient)
+//     <constructor><param name=".." value=".."/> | <param name=".."/> (resolved)</constructor>
 //   </register>
-//   <instance name=".." type=".." value=".."/>
 // Type names may be aliases, short names found through the namespaces and assemblies, full or
 // assembly-qualified names, and generic names such as IFoo`1 or Foo`2[[A],[B]].
 using System;
@@ -44,19 +40,8 @@ namespace Microsoft.Practices.Unity.Configuration
                 Children(_section, "assembly").Select(a => Attr(a, "name")));
             var containerElement = Children(_section, "container").FirstOrDefault(c => string.IsNullOrEmpty(Attr(c, "name")))
                 ?? throw new ConfigurationErrorsException("The unity section holds no unnamed <container> element.");
-            foreach (var entry in containerElement.Elements())
-            {
-                switch (entry.Name.LocalName)
-                {
-                    case "register":
-                        Register(container, types, entry);
-                        break;
-                    case "instance":
-                        var instanceType = Attr(entry, "type") is string t ? types.Resolve(t) : typeof(string);
-                        container.RegisterInstance(instanceType, Attr(entry, "name"), ConvertValue(types, entry, instanceType), new ContainerControlledLifetimeManager());
-                        break;
-                }
-            }
+            foreach (var entry in Children(containerElement, "register"))
+                Register(container, types, entry);
             return container;
         }
 
@@ -65,72 +50,43 @@ namespace Microsoft.Practices.Unity.Configuration
             var from = types.Resolve(Attr(register, "type") ?? throw new ConfigurationErrorsException("<register> without type."));
             var to = Attr(register, "mapTo") is string mapTo ? types.Resolve(mapTo) : from;
             var lifetimeElement = Children(register, "lifetime").FirstOrDefault();
-            var lifetime = lifetimeElement == null ? null : CreateLifetimeManager(types, Attr(lifetimeElement, "type"));
-            var members = new List<InjectionMember>();
-            foreach (var constructor in Children(register, "constructor"))
-                members.Add(CreateConstructor(types, to, Children(constructor, "param").ToList()));
-            foreach (var property in Children(register, "property"))
-            {
-                var name = Attr(property, "name");
-                var propertyInfo = to.GetProperty(name) ?? throw new ConfigurationErrorsException($"{to} has no property {name}.");
-                members.Add(new InjectionProperty(name, InjectedValue(types, property, propertyInfo.PropertyType)));
-            }
-            container.RegisterType(from, to, Attr(register, "name"), lifetime, members.ToArray());
+            var lifetime = lifetimeElement == null ? null : CreateLifetimeManager(Attr(lifetimeElement, "type"));
+            var members = Children(register, "constructor")
+                .Select(constructor => (InjectionMember)CreateConstructor(to, Children(constructor, "param").ToList()))
+                .ToArray();
+            container.RegisterType(from, to, Attr(register, "name"), lifetime, members);
         }
 
-        private static ITypeLifetimeManager CreateLifetimeManager(TypeNameResolver types, string? name)
+        private static ITypeLifetimeManager CreateLifetimeManager(string? name)
         {
-            Type type;
             switch (name?.ToLowerInvariant())
             {
                 case null:
                 case "":
-                case "transient": type = typeof(TransientLifetimeManager); break;
-                case "singleton": type = typeof(ContainerControlledLifetimeManager); break;
-                case "perthread": type = typeof(PerThreadLifetimeManager); break;
-                case "external": type = typeof(ExternallyControlledLifetimeManager); break;
-                case "hierarchical": type = typeof(HierarchicalLifetimeManager); break;
-                case "perresolve": type = typeof(PerResolveLifetimeManager); break;
-                default: type = types.TryResolve(name!) ?? typeof(LifetimeManager).Assembly.GetType(typeof(LifetimeManager).Namespace + "." + name)
-                        ?? throw new ConfigurationErrorsException($"Unknown lifetime type {name}."); break;
+                case "transient": return new TransientLifetimeManager();
+                case "singleton": return new ContainerControlledLifetimeManager();
+                default: throw new ConfigurationErrorsException($"Unknown lifetime type {name}.");
             }
-            return (ITypeLifetimeManager)Activator.CreateInstance(type);
         }
 
         /// <summary>Picks the constructor whose parameter names are the listed ones and fills each.</summary>
-        private static InjectionConstructor CreateConstructor(TypeNameResolver types, Type target, List<XElement> parameters)
+        private static InjectionConstructor CreateConstructor(Type target, List<XElement> parameters)
         {
             var names = parameters.Select(p => Attr(p, "name")).ToList();
             var constructor = target.GetConstructors().FirstOrDefault(c =>
-                c.GetParameters().Length == names.Count
-                && c.GetParameters().All(p => names.Contains(p.Name)
-                    && (Attr(parameters[names.IndexOf(p.Name)], "type") is not string t || types.Resolve(t) == p.ParameterType)))
+                c.GetParameters().Length == names.Count && c.GetParameters().All(p => names.Contains(p.Name)))
                 ?? throw new ConfigurationErrorsException($"{target} has no constructor with the parameters ({string.Join(", ", names)}).");
             var values = constructor.GetParameters()
-                .Select(p => InjectedValue(types, parameters[names.IndexOf(p.Name)], p.ParameterType))
+                .Select(p => InjectedValue(parameters[names.IndexOf(p.Name)], p.ParameterType))
                 .ToArray();
             return new InjectionConstructor(values);
         }
 
-        /// <summary>A literal value converted to the target type, or else a resolved (optionally named) dependency.</summary>
-        private static object InjectedValue(TypeNameResolver types, XElement element, Type targetType)
-        {
-            var valueElement = Children(element, "value").FirstOrDefault();
-            if (Attr(element, "value") != null || valueElement != null)
-                return ConvertValue(types, valueElement ?? element, targetType);
-            var dependency = Children(element, "dependency").FirstOrDefault();
-            var dependencyType = Attr(dependency ?? element, dependency == null ? "dependencyType" : "type") is string dt ? types.Resolve(dt) : targetType;
-            return new ResolvedParameter(dependencyType, Attr(dependency ?? element, dependency == null ? "dependencyName" : "name"));
-        }
-
-        private static object ConvertValue(TypeNameResolver types, XElement element, Type targetType)
-        {
-            var value = Attr(element, "value");
-            var converter = Attr(element, "typeConverter") is string converterType
-                ? (TypeConverter)Activator.CreateInstance(types.Resolve(converterType))
-                : TypeDescriptor.GetConverter(targetType);
-            return converter.ConvertFromInvariantString(value);
-        }
+        /// <summary>A literal value converted to the target type, or else the resolved dependency.</summary>
+        private static object InjectedValue(XElement element, Type targetType)
+            => Attr(element, "value") is string value
+                ? TypeDescriptor.GetConverter(targetType).ConvertFromInvariantString(value)
+                : new ResolvedParameter(targetType);
 
         private static IEnumerable<XElement> Children(XElement element, string localName)
             => element.Elements().Where(e => e.Name.LocalName == localName);
@@ -141,18 +97,6 @@ namespace Microsoft.Practices.Unity.Configuration
     /// <summary>Turns the type names of the section into types.</summary>
     internal class TypeNameResolver
     {
-        private static readonly Dictionary<string, Type> DefaultAliases = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
-        {
-            ["bool"] = typeof(bool), ["boolean"] = typeof(bool), ["byte"] = typeof(byte), ["char"] = typeof(char),
-            ["decimal"] = typeof(decimal), ["double"] = typeof(double), ["float"] = typeof(float), ["single"] = typeof(float),
-            ["int"] = typeof(int), ["integer"] = typeof(int), ["int32"] = typeof(int), ["long"] = typeof(long), ["int64"] = typeof(long),
-            ["object"] = typeof(object), ["string"] = typeof(string), ["datetime"] = typeof(DateTime), ["guid"] = typeof(Guid),
-            ["timespan"] = typeof(TimeSpan), ["uri"] = typeof(Uri),
-            ["singleton"] = typeof(ContainerControlledLifetimeManager), ["transient"] = typeof(TransientLifetimeManager),
-            ["perthread"] = typeof(PerThreadLifetimeManager), ["external"] = typeof(ExternallyControlledLifetimeManager),
-            ["hierarchical"] = typeof(HierarchicalLifetimeManager), ["perresolve"] = typeof(PerResolveLifetimeManager),
-        };
-
         private readonly Dictionary<string, string> _aliases;
         private readonly List<string> _namespaces;
         private readonly List<Assembly> _assemblies;
@@ -172,8 +116,6 @@ namespace Microsoft.Practices.Unity.Configuration
             typeName = typeName.Trim();
             if (_aliases.TryGetValue(typeName, out var aliased))
                 return TryResolve(aliased);
-            if (DefaultAliases.TryGetValue(typeName, out var defaultType))
-                return defaultType;
 
             Split(typeName, out var baseName, out var genericArguments, out var assemblyName);
             Type[]? arguments = null;
