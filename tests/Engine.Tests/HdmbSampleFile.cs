@@ -21,6 +21,8 @@ namespace Engine.Tests
         /// <summary>Unit group the loader turns into a unit category (e.g. "Pressure"); null for none.</summary>
         public string Quantity { get; }
         public float[] Values { get; }
+        /// <summary>Registered and written as a long (integer) value instead of a float.</summary>
+        public bool IsLong { get; set; }
     }
 
     /// <summary>
@@ -53,7 +55,7 @@ namespace Engine.Tests
             {
                 var type = doc.RegisterType("T_" + group.Key);
                 foreach (var value in group)
-                    SetUnitGroup(type.DynamicValues.RegisterFloatValue(value.Id, value.Unit), value.Quantity);
+                    SetUnitGroup(value.IsLong ? type.DynamicValues.RegisterLongValue(value.Id, value.Unit) : type.DynamicValues.RegisterFloatValue(value.Id, value.Unit), value.Quantity);
             }
             var sim = doc.CreateComponent("VELLELIO_SIM_PARAMETER", SimComponent);
             sim.GetStaticVal().SetBoolValue("IsTransient", isTransient);
@@ -64,7 +66,8 @@ namespace Engine.Tests
                 sim.AddIteration().SetFloatValue(axisId, axis[i]);
                 var iterations = components.ToDictionary(c => c.Key, c => c.Value.AddIteration());
                 foreach (var value in values)
-                    iterations[value.Component].SetFloatValue(value.Id, value.Values[i]);
+                    if (value.IsLong) iterations[value.Component].SetLongValue(value.Id, (int)value.Values[i]);
+                    else iterations[value.Component].SetFloatValue(value.Id, value.Values[i]);
             }
             beforeClose?.Invoke(doc);
             doc.Close();

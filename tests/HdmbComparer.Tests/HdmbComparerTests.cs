@@ -52,15 +52,15 @@ namespace HdmbComparer.Tests
             return received.Task.Result;
         }
 
-        private string Hdmb(string name, float value, bool isTransient = true)
+        private string Hdmb(string name, float value, bool isTransient = true, bool isLong = false)
         {
             var path = Path.Combine(_dir, name + ".hdmb");
-            HdmbSampleFile.Write(path, isTransient, new[] { 0f, 1f, 2f }, new[] { new SampleValue("PUMP1", "p", "bar", "Pressure", 1f, value, 2f) });
+            HdmbSampleFile.Write(path, isTransient, new[] { 0f, 1f, 2f }, new[] { new SampleValue("PUMP1", "p", "bar", "Pressure", 1f, value, 2f) { IsLong = isLong } });
             return path;
         }
 
-        private IUnityContainer CreateForComparison(bool isTransient = true)
-            => Create("rf:" + Hdmb("reference", 1.5f, isTransient), "cf:" + Hdmb("comparative", 1.6f, isTransient));
+        private IUnityContainer CreateForComparison(bool isTransient = true, bool isLong = false)
+            => Create("rf:" + Hdmb("reference", isLong ? 1f : 1.5f, isTransient, isLong), "cf:" + Hdmb("comparative", isLong ? 2f : 1.6f, isTransient, isLong));
 
         private static System.Collections.Generic.IList<ReportEntry> Compare(IUnityContainer container)
             => Next<ComparisonSuccessfullyCompleted, ComparisonSuccessfullyCompletedEventArgs>(container,
@@ -80,11 +80,12 @@ namespace HdmbComparer.Tests
         }
 
         [Theory]
-        [InlineData(true, "Time", "Time [s]", "ComparativeValues,MinimumReferenceValues,MaximumReferenceValues")]
-        [InlineData(false, "Operating point", "Operating point", "ReferenceValues,ComparativeValues")]
-        public void H3_to_H7_ComparisonReportsTheDifferenceAndTheSelectedEntryFillsTheDetailViews(bool isTransient, string firstColumn, string axisTitle, string series)
+        [InlineData(true, false, "Time", "Time [s]", "ComparativeValues,MinimumReferenceValues,MaximumReferenceValues")]
+        [InlineData(false, false, "Operating point", "Operating point", "ReferenceValues,ComparativeValues")]
+        [InlineData(true, true, "Time", "Time [s]", "ComparativeValues,MinimumReferenceValues,MaximumReferenceValues")]
+        public void H3_to_H7_ComparisonReportsTheDifferenceAndTheSelectedEntryFillsTheDetailViews(bool isTransient, bool isLong, string firstColumn, string axisTitle, string series)
         {
-            var container = CreateForComparison(isTransient);
+            var container = CreateForComparison(isTransient, isLong);
             var progress = container.Resolve<IProgressViewModel>();
 
             var report = Compare(container);
@@ -104,9 +105,12 @@ namespace HdmbComparer.Tests
             Assert.Equal(new[] { true, false, true }, table.DataPoints.Select(point => point.IsEqual));
             Assert.Equal(firstColumn, table.FirstColumnName);
             Assert.Equal(series, string.Join(",", chart.DataSeries.Select(s => s.SeriesName)));
-            Assert.Equal(1.6, chart.DataSeries.Single(s => s.SeriesName == "ComparativeValues").Points[1].Y, 5);
+            Assert.Equal(isLong ? 2 : 1.6, chart.DataSeries.Single(s => s.SeriesName == "ComparativeValues").Points[1].Y, 5);
             Assert.Equal(axisTitle, chart.HorizontalAxisTitle);
-            Assert.Equal((false, 0.001), (accuracy.IsAbsoluteAccuracy, accuracy.Accuracy));
+            // Long values are compared exactly: no accuracy, and both band curves lie on the reference values.
+            Assert.Equal(isLong ? (null, null) : ((bool?)false, (double?)0.001), (accuracy.IsAbsoluteAccuracy, accuracy.Accuracy));
+            if (isLong)
+                Assert.All(chart.DataSeries.Skip(1), band => Assert.Equal(new[] { 1.0, 1.0, 2.0 }, band.Points.Select(point => point.Y)));
         }
 
         /// <summary>Runs what is sent to it at once, noting that it runs inside Send (as a UI thread's context would).</summary>

@@ -116,11 +116,16 @@ namespace HdmbComparer.Util
 
 		/// <summary>
 		/// Relative accuracy is a percentage of the reference: 200 with accuracy 5 gives 190,
-		/// absolute 5 gives 195.
+		/// absolute 5 gives 195. Without a condition (long values are compared exactly) the band is
+		/// the reference value itself.
 		/// </summary>
 		private double CalculateMinimumReferenceValue(object referenceValue, ComparisonCondition comparisonCondition)
 		{
 			var doubleReferenceValue = Convert.ToDouble(referenceValue);
+			if (comparisonCondition == null)
+			{
+				return doubleReferenceValue;
+			}
 			if (comparisonCondition.IsAbsoluteAccuracy)
 			{
 				return doubleReferenceValue - comparisonCondition.Accuracy;
@@ -133,6 +138,10 @@ namespace HdmbComparer.Util
 		private double CalculateMaximumReferenceValue(object referenceValue, ComparisonCondition comparisonCondition)
 		{
 			var doubleReferenceValue = Convert.ToDouble(referenceValue);
+			if (comparisonCondition == null)
+			{
+				return doubleReferenceValue;
+			}
 			if (comparisonCondition.IsAbsoluteAccuracy)
 			{
 				return doubleReferenceValue + comparisonCondition.Accuracy;
