@@ -74,9 +74,8 @@ namespace DORDANOR.Common.Core
         {
           var info1 = propertyInfo;
           var customAttributes = entryPointAttributeTypes.Where(entryPointAttributeType => info1.GetCustomAttributes(entryPointAttributeType).FirstOrDefault() != null);
-          // Recursion runs once per matching entry point type, so a property marked with two entry
-          // point attributes has its subtree reported twice.
-          foreach (var _ in customAttributes)
+          // Recursion runs once however many entry point attributes mark the property.
+          if (customAttributes.Any())
           {
             // Interface-typed properties cannot be inspected directly; they are explored only
             // through a concrete type from the replacement dictionary, otherwise skipped.

@@ -63,9 +63,7 @@ namespace DORDANOR.Common.Core
         return null;
       }
 
-      // Parsed as int although Serial is long, so serials above int.MaxValue make the key
-      // unparseable.
-      if (!int.TryParse(splittedKey[1], out var serial))
+      if (!long.TryParse(splittedKey[1], out var serial))
       {
         return null;
       }

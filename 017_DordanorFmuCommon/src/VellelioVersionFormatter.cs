@@ -28,15 +28,15 @@ namespace Dordanor.Fmu.Common
          if (string.IsNullOrEmpty(version))
             throw new FormatException("The provided argument is null or empty");
 
-         // Non-digit characters are removed only for the checks below, so the input must hold
+         // Non-digit characters are removed, so "15.2.001" reads as 152001; the input must hold
          // exactly six digits.
-         var oldValue = Regex.Replace(version, "[^0-9]", string.Empty);
+         version = Regex.Replace(version, "[^0-9]", string.Empty);
 
-         if (string.IsNullOrEmpty(oldValue))
+         if (string.IsNullOrEmpty(version))
             throw new FormatException("The provided argument is invalid");
 
          // Any other length, such as 5 or 7 digits, throws instead of producing a partial version.
-         if (oldValue.Length != 6)
+         if (version.Length != 6)
             throw new FormatException("The provided argument is of incorrect length");
 
          // e.g. version = 152001s

@@ -315,7 +315,16 @@ namespace Dordanor.Vellelio.SetupUtilityApp
       }
 
       if (StopVellelioAnalysisServers() == false)
+      {
+        RegistryCleanUpStatesStatus.Add(
+          new StateMessage
+          {
+            Message = "Clean up aborted! \"VellelioAnalysisServer.exe\" is still running on the system!",
+            State = false,
+            StateString = "Failed"
+          });
         return;
+      }
 
       // Extraction errors from a corrupt or non-zip file are not caught here and leave the created
       // temp folder behind.
@@ -330,8 +339,8 @@ namespace Dordanor.Vellelio.SetupUtilityApp
     }
 
     /// <summary>
-    /// Returns true when none are running or the user agreed to kill them; a refusal also logs a
-    /// failure row in the clean-up list.
+    /// Returns true when none are running or the user agreed to kill them; on a refusal the caller
+    /// adds its own failure row.
     /// </summary>
     private bool StopVellelioAnalysisServers()
     {
@@ -351,14 +360,6 @@ namespace Dordanor.Vellelio.SetupUtilityApp
           return true;
         }
 
-        // This row goes to the clean-up list even when the license-path handler made the call.
-        RegistryCleanUpStatesStatus.Add(
-          new StateMessage
-          {
-            Message = "Clean up aborted! \"VellelioAnalysisServer.exe\" is still running on the system!",
-            State = false,
-            StateString = "Failed"
-          });
         return false;
       }
 

@@ -1,7 +1,9 @@
 using System;
 using System.Configuration;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -12,6 +14,7 @@ using Dordanor.Fmu.ModelDescription.ModelDefinition;
 using Dordanor.Translation;
 using FmuGenerator.Commands;
 using FmuGenerator.Events;
+using FmuGenerator.Processors;
 using FmuGenerator.Update;
 using FmuGenerator.ViewModels;
 using Ionic.Zip;
@@ -74,6 +77,8 @@ namespace FmuGenerator.Tests
                     var description = XDocument.Load(zip.Entries.Single(e => e.FileName.EndsWith("modelDescription.xml")).OpenReader()).Root;
                     Assert.Equal("fmiModelDescription", description.Name.LocalName);
                     Assert.Equal("{6C3E9F2A-4B1D-4E57-9A0C-3D2F8B7E1A50}", (string)description.Attribute("guid"));
+                    Assert.InRange(DateTime.ParseExact((string)description.Attribute("generationDateAndTime"), "yyyy-MM-dd'T'HH:mm:ss'Z'",
+                        CultureInfo.InvariantCulture), DateTime.UtcNow.AddMinutes(-5), DateTime.UtcNow);
                     Assert.Equal("Cooler", (string)description.Element("CoSimulation").Attribute("modelIdentifier"));
                     var experiment = description.Element("DefaultExperiment");
                     Assert.Equal(new[] { "0", "600", "0.5" }, new[] { "startTime", "stopTime", "stepSize" }.Select(a => (string)experiment.Attribute(a)));
@@ -85,6 +90,32 @@ namespace FmuGenerator.Tests
                     var celsius = description.Element("UnitDefinitions").Elements("Unit").Single(u => (string)u.Attribute("name") == "degC");
                     Assert.Equal("273.15", (string)celsius.Element("BaseUnit").Attribute("offset"));
                 }
+            }
+        }
+
+        /// <summary>A measured engine that is not advanced, and two advanced engines naming one file.</summary>
+        [Theory]
+        [InlineData("ADV_MODEL = 1", "")]
+        [InlineData("[GEMESSENE_MOTOR]", "[GEMESSENE_MOTOR]\nADV_MODEL = 1\nADV_ENG_FILE = 'engine.aem'\n[GEMESSENE_MOTOR]")]
+        public async Task F3_GenerateFmu_AcceptsEngineBlocks(string text, string replacement)
+        {
+            using (var host = new Host())
+            {
+                var encoding = Encoding.GetEncoding(1252);
+                File.WriteAllText(host.ModelPath, File.ReadAllText(host.ModelPath, encoding).Replace(text, replacement), encoding);
+                Assert.Null((await Generate(host, Program.Start(host.ModelPath))).Error);
+            }
+        }
+
+        [Fact]
+        public async Task F3_PathResetter_CopiesModelWithoutDirectoryGroup()
+        {
+            using (var host = new Host())
+            {
+                File.WriteAllText(host.ModelPath, "VERSION = '131000'\n");
+                var target = new FileBasedData { FileName = Path.Combine(host.Root, "temporary.scs") };
+                await new CoolingSystemPathResetter().ProcessAsync(new FileBasedData { FileName = host.ModelPath }, target);
+                Assert.Equal("VERSION = '131000'\n", File.ReadAllText(target.FileName));
             }
         }
 
@@ -162,6 +193,12 @@ namespace FmuGenerator.Tests
                 Assert.Same(onContext.Task, await Task.WhenAny(onContext.Task, Task.Delay(60000)));
                 Assert.True(onContext.Task.Result);
             }
+        }
+
+        [Fact]
+        public void F5_VersionFormatter_FormatsDottedVersion()
+        {
+            Assert.Equal("15.2SR1", string.Format(new VellelioVersionFormatter(), "{0}", "15.2.001"));
         }
 
         [Fact]

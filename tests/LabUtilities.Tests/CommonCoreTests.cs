@@ -95,6 +95,7 @@ namespace LabUtilities.Tests
 
         [Theory] // L7: counted identifiers
         [InlineData("Pump12", "Pump", 12L)]
+        [InlineData("Pump3000000000", "Pump", 3000000000L)]
         [InlineData("Pump1A2", null, 0L)]
         [InlineData("Pump", null, 0L)]
         [InlineData("", null, 0L)]
@@ -130,12 +131,13 @@ namespace LabUtilities.Tests
 
         class Lookup : Attribute { }
         class Entry : Attribute { }
+        class Entry2 : Attribute { }
         public interface IPart { }
         public class Part : IPart { [Lookup] public int Size { get; set; } }
         public class Unit
         {
             [Lookup] public int Speed { get; set; }
-            [Entry] public Part Inner { get; set; }
+            [Entry, Entry2] public Part Inner { get; set; }
             [Entry] public IPart Replaced { get; set; }
             public Part NotEntered { get; set; }
         }
@@ -149,7 +151,8 @@ namespace LabUtilities.Tests
                 new Dictionary<Type, Type> { [typeof(IPart)] = typeof(Part) });
             Assert.Equal(new[] { "Unit.Speed", "Unit.Inner.Size", "Unit.Replaced.Size" }, found.Select(r => r.FullPropertyPath));
 
-            found = AttributedPropertyExplorer.Explore(typeof(Unit), lookup, entry, null);
+            // Inner carries both entry attributes and is still explored once.
+            found = AttributedPropertyExplorer.Explore(typeof(Unit), lookup, new List<Type> { typeof(Entry), typeof(Entry2) }, null);
             Assert.Equal(new[] { "Unit.Speed", "Unit.Inner.Size" }, found.Select(r => r.FullPropertyPath));
             Assert.Empty(AttributedPropertyExplorer.Explore(typeof(Unit), new List<Type>(), entry, null));
         }

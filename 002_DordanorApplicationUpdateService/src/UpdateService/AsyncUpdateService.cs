@@ -76,7 +76,7 @@ namespace Dordanor.ApplicationUpdateService.UpdateService
             }
             catch (Exception exception)
             {
-                _logger?.Error(CallerMemberInfo.Create(), "Check for application update failed.", exception: exception);
+                _logger?.Error(CallerMemberInfo.Create(), "Update of the application failed.", exception: exception);
                 UpdateApplicationAsyncCompleted?.Invoke(this, new AsyncCompletedEventArgs(exception, true, null));
             }
         }

@@ -100,8 +100,8 @@ namespace Dordanor.Fmu.ModelDescription.Fmi20
             _modelDescription.Description = modelDescriptionMetaData.FmuDescription;
             _modelDescription.Author = modelDescriptionMetaData.Author;
             _modelDescription.Version = modelDescriptionMetaData.Version;
-            // Local time in the sortable "s" format, with no time zone offset.
-            _modelDescription.GenerationDateAndTime = DateTime.Now.ToString(format: "s");
+            // UTC in the form FMI 2.0 asks for, YYYY-MM-DDThh:mm:ssZ.
+            _modelDescription.GenerationDateAndTime = DateTime.UtcNow.ToString(format: "s") + "Z";
 
             _modelDescription.CoSimulation.ModelIdentifier = modelDescriptionMetaData.ModelIdentifier;
         }

@@ -57,8 +57,8 @@ namespace Dordanor.Fmu.ModelDependencyResolver.AdditionalComponentData
             throw new InvalidDataException($"The engine data file {engineFile.Value} is not located in the engine directory.");
           }
 
-          // Add throws if two engines name the same file.
-          result.Add(engineFilePath, DependencyType.Component);
+          // The indexer overwrites instead of throwing, so a file two engines name is listed once.
+          result[engineFilePath] = DependencyType.Component;
         }
       }
 
@@ -93,7 +93,7 @@ namespace Dordanor.Fmu.ModelDependencyResolver.AdditionalComponentData
       }
 
       // A missing value or a value of zero or less marks the engine as not advanced.
-      var advancedModel = block.GetFirstNumericValueOrNull(AdvancedModelValueName).Value;
+      var advancedModel = block.GetFirstNumericValueOrNull(AdvancedModelValueName)?.Value;
 
       return advancedModel.HasValue && advancedModel.Value > 0d;
     }

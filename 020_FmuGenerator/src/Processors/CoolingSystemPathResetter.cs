@@ -58,8 +58,7 @@ namespace FmuGenerator.Processors
                 throw new FmuSourceNotFoundException(new[] { dataSource.FileName });
             }
 
-            // Any existing target is deleted up front. It stays deleted if a later step fails or
-            // returns early.
+            // Any existing target is deleted up front. It stays deleted if a later step fails.
             if (File.Exists(dataTarget.FileName))
             {
                 File.Delete(dataTarget.FileName);
@@ -69,15 +68,9 @@ namespace FmuGenerator.Processors
             ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(40, null));
 
             var scsDirectories = file.CoolingSystem.Root.FirstOrNull("SCS_DIRECTORIES") as ObjectGroup;
-            // A file without SCS_DIRECTORIES produces no target and raises no completion or 80%
-            // progress.
-            if (scsDirectories == null)
-            {
-                return;
-            }
 
-            // Files already defined by root are copied unchanged.
-            if (Convert.ToBoolean(scsDirectories.GetFirstNumericValue("PathDefinedByRoot").Value))
+            // Files without SCS_DIRECTORIES or already defined by root are copied unchanged.
+            if (scsDirectories == null || Convert.ToBoolean(scsDirectories.GetFirstNumericValue("PathDefinedByRoot").Value))
             {
                 File.Copy(dataSource.FileName, dataTarget.FileName);
             }

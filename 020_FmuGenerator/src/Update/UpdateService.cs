@@ -94,9 +94,9 @@ namespace FmuGenerator.Update
                 if (_messageBoxService.Show(_resourceProvider.GetTranslation("UpdateInstalled_Restart"), _resourceProvider.GetTranslation("RestartApplication"), MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
                 {
                     _logger.Info("Initiating application restart...");
-                    // The currently opened file name is passed as the argument for the restarted
-                    // process.
-                    UpdateManager.RestartApp(null, _dataSource.FileName);
+                    // The currently opened file name is passed, quoted, as the argument for the
+                    // restarted process.
+                    UpdateManager.RestartApp(null, $"\"{_dataSource.FileName}\"");
                 }
             }
             catch (Exception exception)

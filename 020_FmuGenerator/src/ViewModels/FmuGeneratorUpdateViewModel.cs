@@ -57,9 +57,9 @@ namespace FmuGenerator.ViewModels
         /// </summary>
         private void OnUpdateCompleted()
         {
-            // After a successful update the flag is cleared; the tooltip keeps its old text until
-            // the next check.
+            // After a successful update the flag and the tooltip are cleared.
             UpdateAvailable = false;
+            UpdateAvailableToolTip = null;
         }
 
         /// <summary>
