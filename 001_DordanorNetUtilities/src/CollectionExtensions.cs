@@ -111,11 +111,10 @@ namespace Dordanor.Net.Utilities
             {
                 return false;
             }
-            // Intersect yields distinct elements, so duplicates reduce the count: {1,1,2} against
-            // {1,2,2} gives 2 against a count of 3 and returns false.
+            // Intersect yields distinct elements, so its count is compared with the distinct count.
             var intersections = thisList.Intersect(otherList);
             var resultCount = intersections.Count();
-            return resultCount == thisCount;
+            return resultCount == thisList.Distinct().Count();
         }
     }
 }

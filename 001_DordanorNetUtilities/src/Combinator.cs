@@ -9,6 +9,7 @@ namespace Dordanor.Net.Utilities
     public class Combinator<T>
     {
         private readonly Func<T, T, T> _combine;
+        private bool _added;
 
         public Combinator(Func<T, T, T> combine)
         {
@@ -18,10 +19,9 @@ namespace Dordanor.Net.Utilities
 
         public void Add(T operand)
         {
-            // Null marks "nothing added yet"; for value types this is never true, so the first
-            // operand is combined with default(T).
-            if (Result == null)
+            if (!_added)
             {
+                _added = true;
                 Result = operand;
             }
             else

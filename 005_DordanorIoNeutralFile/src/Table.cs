@@ -89,9 +89,8 @@ namespace Dordanor.Io.NeutralFile {
         }
 
         public void Clear() {
-            // Only Rows is cleared. The per-column lists in Content keep their old values, so they
-            // no longer match NumberOfRows.
             Rows.Clear();
+            Content.Values.ToList().ForEach(column => column.Clear());
         }
 
         public Value GetValue(int iColumn, int iRow) {

@@ -10,7 +10,7 @@ namespace Dordanor.Io.NeutralFile {
 
         /// <summary>
         /// Single quote first, then double quote. TryParse tries them in this order and ToString
-        /// always writes the single quote.
+        /// writes the single quote unless the text holds one.
         /// </summary>
         public const string Delimitors = "'\"";
 
@@ -90,9 +90,9 @@ namespace Dordanor.Io.NeutralFile {
         /// Ergibt einen Wert, der darstellt, wie dieser Wert aussieht.
         /// </returns>
         public override string ToString() {
-            // No escaping is applied, so a value that itself contains a single quote will not
-            // round-trip through TryParse.
-            return $"{Delimitors[0]}{Value}{Delimitors[0]}";
+            // No escaping is applied; a text holding a single quote is written between double quotes.
+            var delimitor = Value.IndexOf(Delimitors[0]) == -1 ? Delimitors[0] : Delimitors[1];
+            return $"{delimitor}{Value}{delimitor}";
         }
     }
 }

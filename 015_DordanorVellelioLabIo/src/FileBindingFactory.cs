@@ -17,8 +17,7 @@ namespace Dordanor.VellelioLab.Io
 
         /// <summary>
         /// Returns null when no supported format lists the file's extension. Extensions are
-        /// compared exactly as Path.GetExtension returns them, with the leading dot and
-        /// case-sensitive.
+        /// compared as Path.GetExtension returns them, with the leading dot, ignoring case.
         /// </summary>
         public FileBinding Create(string filename)
         {
@@ -26,7 +25,7 @@ namespace Dordanor.VellelioLab.Io
 
             var fileFormat =
                 _fileFormatRelationships.SupportedFileFormats.FirstOrDefault(
-                    el => el.SupportedFileExtensions.Contains(fileExtension));
+                    el => el.SupportedFileExtensions.Contains(fileExtension, StringComparer.OrdinalIgnoreCase));
 
             if (fileFormat == null)
             {

@@ -39,7 +39,7 @@ namespace Dordanor.VellelioLab.Io
         {
             // Single throws when no format, or more than one format, lists the binding's
             // extension.
-            return SupportedFileFormats.Single(el => el.SupportedFileExtensions.Contains(fileBinding.Source.Extension));
+            return SupportedFileFormats.Single(el => el.SupportedFileExtensions.Contains(fileBinding.Source.Extension, StringComparer.OrdinalIgnoreCase));
         }
     }
 }

@@ -45,6 +45,7 @@ namespace Dordanor.VellelioLab.Io
         /// </summary>
         public void Import(IList<FileBinding> fileBindings)
         {
+            Loading = null;
             FileLoader.ProgressChanged  += OnFileLoaderProgressChanged;
             FileLoader.ProgressCompleted += OnFileLoaderProgressCompleted;
 
@@ -131,8 +132,8 @@ namespace Dordanor.VellelioLab.Io
             FileLoader.ProgressCompleted -= OnFileLoaderProgressCompleted;
             Logger.Info(CallerMemberInfo.Create(GetType(), "Import"),
                         $"Loaded {loadedDocuments.Count} files successfully");
-            // Error comes from the last completion the loader reported, or is null if it reported
-            // none.
+            // Error comes from the last completion the loader reported in this call, or is null if
+            // it reported none.
             OnCompleted(new ImportCompletedEventArgs
                 {LoadedDocuments = loadedDocuments, Error = Loading?.Error});
         }

@@ -62,6 +62,8 @@ namespace Basics.Tests
         [InlineData(@"C:\base\sub\f.txt", @"C:\base", true, ".|sub|f.txt")]
         [InlineData(@"C:\base\other\f.txt", @"C:\base\sub", false, "..|other|f.txt")]
         [InlineData(@"C:\Base", @"c:\base", true, ".|")]
+        [InlineData(@"C:\base\run 1\out.hdmb", @"C:\base", false, "run 1|out.hdmb")]
+        [InlineData(@"C:\base\[2020]\run.hdmb", @"C:\base", false, "[2020]|run.hdmb")]
         public void L12_RelativePath(string full, string basePath, bool prefix, string expected)
         {
             Assert.Equal(expected.Replace('|', Path.DirectorySeparatorChar), PathUtil.GetRelativePath(full, basePath, prefix));
@@ -73,6 +75,22 @@ namespace Basics.Tests
         public void L12_RelativePathRejectsInvalidInput(string full, string basePath)
         {
             Assert.Throws<ArgumentException>(() => PathUtil.GetRelativePath(full, basePath));
+        }
+
+        // L12: the first operand becomes the result, also for value types.
+        [Fact]
+        public void L12_CombinatorStartsWithFirstOperand()
+        {
+            var product = new Combinator<int>((a, b) => a * b);
+            new[] { 2, 3, 4 }.ToList().ForEach(product.Add);
+            Assert.Equal(24, product.Result);
+        }
+
+        // L12: order-invariant comparison with repeated elements.
+        [Fact]
+        public void L12_EqualsWithInvariantOrderAllowsRepeats()
+        {
+            Assert.True(new[] { 1, 1, 2 }.EqualsWithInvariantOrder(new[] { 2, 1, 1 }));
         }
 
         // L12: bijective converter, both directions only when enabled.

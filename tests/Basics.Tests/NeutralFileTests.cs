@@ -57,6 +57,25 @@ namespace Basics.Tests
             Assert.Equal(equal, Compare(Load(Text), Load(Text.Replace("1.5", mass)), accuracy));
         }
 
+        // Text holding a single quote is saved between double quotes and reads back unchanged.
+        [Fact]
+        public void L3_TextWithQuoteRoundTrips()
+        {
+            var text = new TextValue("Driver's cabin");
+            Assert.Equal(text, Value.Parse(text.ToString()));
+        }
+
+        // Clear empties the column lists too.
+        [Fact]
+        public void L3_TableClearEmptiesContent()
+        {
+            var table = new Table(new[] { "A", "B" });
+            table.AddRow(new Value[] { new NumericValue(1), new NumericValue(2) });
+            table.Clear();
+            table.AddRow(new Value[] { new NumericValue(3), new NumericValue(4) });
+            Assert.Equal(new Value[] { new NumericValue(3) }, table.Content["A"]);
+        }
+
         // A value that does not parse is kept as InvalidValue; a table row that does not parse aborts the load.
         [Fact]
         public void L3_UnparsableLines()

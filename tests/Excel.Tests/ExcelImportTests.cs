@@ -26,7 +26,7 @@ namespace Excel.Tests
     {
         // Column A: time (reference), B: temperature (numbers), C: flag (booleans), D: mode (text);
         // row 1 names, row 2 units.
-        private static string WriteWorkbook(string name)
+        private static string WriteWorkbook(string name, double time0 = 0.0)
         {
             var path = Path.Combine(Path.GetTempPath(), name);
             using (var document = SpreadsheetDocument.Create(path, SpreadsheetDocumentType.Workbook))
@@ -37,7 +37,7 @@ namespace Excel.Tests
                 var rows = new[]
                 {
                     new object[] {"Time", "Temp", "Flag", "Mode"}, new object[] {"s", "K", "", ""},
-                    new object[] {0.0, 20.5, true, "on"}, new object[] {1.0, 21.0, false, "off"}, new object[] {2.0, 22.25, true, "on"}
+                    new object[] {time0, 20.5, true, "on"}, new object[] {1.0, 21.0, false, "off"}, new object[] {2.0, 22.25, true, "on"}
                 };
                 sheetPart.Worksheet = new DocumentFormat.OpenXml.Spreadsheet.Worksheet(new SheetData(rows.Select((row, r) =>
                     new Row(row.Select((v, c) => new Cell
@@ -128,9 +128,23 @@ namespace Excel.Tests
             Assert.Equal("Measurements\\Time", document.ReferenceValuePath);
         }
 
+        // One loader, two files: the second is read itself and its reference (ID "Time(1)") resolves.
+        [Fact]
+        public async Task L4_ExcelFileLoaderReadsEachFile()
+        {
+            var container = CreateContainer();
+            var loader = new ExcelFileLoader(container);
+            await loader.LoadFileAsync(CreateBinding(container, WriteWorkbook("excel_tests_first.xlsx")));
+
+            var second = await loader.LoadFileAsync(CreateBinding(container, WriteWorkbook("excel_tests_second.xlsx", 5.0)));
+
+            Assert.Equal(new[] {5.0, 1.0, 2.0}, ((VizTypeDouble) second.DefaultReference)?.OrigValue);
+        }
+
         [Theory]
         [InlineData("data.xlsx", typeof(ExcelFileBinding), typeof(ExcelFileLoader))]
         [InlineData("run.hdmb", typeof(FileBinding), typeof(HdmbFileLoader))]
+        [InlineData("RUN.HDMB", typeof(FileBinding), typeof(HdmbFileLoader))]
         [InlineData("notes.txt", null, null)]
         public void L4_FactoriesPickByExtension(string filename, Type? bindingType, Type? loaderType)
         {
@@ -159,7 +173,7 @@ namespace Excel.Tests
             importer.ImportIssueOccurred += (s, e) => issues.Add(e.Issue);
 
             var missing = container.Resolve<IFileBindingFactory>().Create(Path.Combine(Path.GetTempPath(), "excel_tests_missing.xlsx"));
-            importer.Import(new List<FileBinding> {missing, binding});
+            importer.Import(new List<FileBinding> {binding, missing});
             var loaded = results.Single().LoadedDocuments.Single();
             VizPersistentData.Data.AddDataSource(loaded);
             try
@@ -173,6 +187,7 @@ namespace Excel.Tests
 
             Assert.Equal(binding.Hash, loaded.ID);
             Assert.Empty(results[1].LoadedDocuments);
+            Assert.Null(results[1].Error);
             Assert.Equal(new[] {ImportIssue.ReadError, ImportIssue.FileAlreadyInProject}, issues.ToArray());
         }
     }

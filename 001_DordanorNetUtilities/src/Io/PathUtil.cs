@@ -21,7 +21,7 @@ namespace Dordanor.Net.Utilities.Io
             }
 
             // Only drive-letter paths and UNC paths are accepted as fullPath.
-            Regex driveRegex = new Regex(@"^[a-zA-Z]:(\\[^\\\][^\/:*?""<>|]+){0,}(\\?)$");
+            Regex driveRegex = new Regex(@"^[a-zA-Z]:(\\[^\\\/:*?""<>|]+){0,}(\\?)$");
             Regex uncRegex = new Regex(@"^(\\)(\\[^\/:*?""<>|]+){2,}(\\?)$");
 
             var isDrive = driveRegex.Matches(fullPath).Count > 0;
@@ -54,9 +54,8 @@ namespace Dordanor.Net.Utilities.Io
                 var baseUri = new Uri(basePath);
                 var fullUri = new Uri(fullPath);
                 var relativeUri = baseUri.MakeRelativeUri(fullUri);
-                // Uri results use forward slashes and stay percent-escaped; only the slashes are
-                // converted back.
-                result = relativeUri.ToString().Replace('/', Path.DirectorySeparatorChar);
+                // Uri results use forward slashes and are percent-escaped; both are converted back.
+                result = Uri.UnescapeDataString(relativeUri.ToString()).Replace('/', Path.DirectorySeparatorChar);
             }
 
             // UNC results never get the ".\" prefix.

@@ -33,7 +33,7 @@ namespace Dordanor.VellelioLab.Io.Excel
                 vizDocument.AddNode(component);
                 // This is reassigned on every table, so with several tables the last table's
                 // reference path wins.
-                vizDocument.ReferenceValuePath = $"{referenceData.ComponentId}\\{referenceData.Name}";
+                vizDocument.ReferenceValuePath = $"{component.ID}\\{referenceData.ID}";
 
                 foreach (DataSeriesBinding dataSeriesBinding in tableBinding.DataSeries)
                 {

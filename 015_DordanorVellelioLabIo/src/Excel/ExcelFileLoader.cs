@@ -90,6 +90,8 @@ namespace Dordanor.VellelioLab.Io.Excel
             // The cast yields null for any other FileBinding type. CreateDocument needs an
             // ExcelFileBinding with table bindings.
             var vizDocument = _excelDocumentFactory.CreateDocument(Workbook, fileBinding as ExcelFileBinding);
+            // The workbook serves this file only; the next file is read again.
+            Workbook = null;
             // The elapsed time is measured only over document creation, not over reading the
             // workbook.
             progressMessage = $"Ended loading <{fileBinding.Source.FullName}> after {stopWatch.Elapsed.TotalMilliseconds} milliseconds";
