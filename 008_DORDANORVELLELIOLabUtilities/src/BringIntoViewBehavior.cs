@@ -20,13 +20,16 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         }
 
         /// <summary>
-        /// Fires on every change of the property, both to true and to false, so either change
-        /// scrolls the control into view.
+        /// Fires on every change of the property; only a change to true scrolls the control into
+        /// view.
         /// </summary>
         static void OnBringIntoViewAttachedPropertyChanged(DependencyObject o, DependencyPropertyChangedEventArgs e)
         {
             Control item = (Control)o;
-            item.BringIntoView();
+            if ((bool)e.NewValue)
+            {
+                item.BringIntoView();
+            }
         }
     }
 }

@@ -28,16 +28,17 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
             }
         }
         /// <summary>
-        /// When the counts match, elements are restored in place, matched by index. Value-type
-        /// elements are boxed, updated and written back, since changing the box alone would not
-        /// reach the list. When the counts differ, the list is cleared and filled again.
+        /// When the counts match, elements are restored in place, matched by index. Value-type and
+        /// string elements are taken from the stored state and written back, since changing a box
+        /// alone would not reach the list. When the counts differ, the list is cleared and filled
+        /// again.
         /// </summary>
         public void RestoreIList(System.Collections.IList iList) {
             if (iList == null)
                 throw new InvalidOperationException("cannot be retored recursively: target is null");
             if (iList.Count == Count) {
                 for (Int32 i = 0; i < Count; i++) {
-                    if (iList[i].GetType().IsValueType) {
+                    if (iList[i].GetType().IsValueType || iList[i] is string) {
                         Object temp = iList[i];
                         this[i].MapStateToValueTarget(ref temp);
                         iList[i] = temp;

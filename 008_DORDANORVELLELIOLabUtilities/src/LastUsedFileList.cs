@@ -106,8 +106,9 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         /// <param name="reader">A reader stream.</param>
         public void ReadXml(XmlReader reader)
         {
-            //The wrapping element tag is already consumed so the reader should be at the
-            //attribute with the file count. But first make sure to read the count.
+            //The reader is on the wrapping element; read the file count from its attribute
+            //first, and consume the closing tag after the names (an empty element has none).
+            var isEmpty = reader.IsEmptyElement;
             reader.MoveToAttribute("elements");
             var count = reader.ReadContentAsInt();
             reader.ReadStartElement();
@@ -116,6 +117,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
                 var str = reader.ReadElementString("element");
                 Add(str);
             }
+            if (!isEmpty)
+                reader.ReadEndElement();
         }
 
         /// <summary>

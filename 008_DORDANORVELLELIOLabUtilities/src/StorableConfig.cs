@@ -10,8 +10,8 @@ using System.Reflection;
 namespace DORDANOR.VELLELIO.Lab.Utilities {
     /// <summary>
     /// Snapshot of the storable public properties of an object of StoredType, for restoring later.
-    /// Value types are kept whole; reference-valued properties that are stored recursively get
-    /// their own nested config.
+    /// Value types and strings are kept whole; reference-valued properties that are stored
+    /// recursively get their own nested config.
     /// </summary>
     public class StorableConfig {
 
@@ -45,9 +45,9 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
 
         public virtual void MapStateFromSource(object source) {
             CheckType(source);
-            // Value types are kept as the boxed object itself, so PropertyCollection stays unset
-            // for them.
-            if (StoredType.IsPrimitive || StoredType.IsValueType) {
+            // Value types and strings are kept as the object itself, so PropertyCollection stays
+            // unset for them.
+            if (StoredType.IsPrimitive || StoredType.IsValueType || StoredType == typeof(string)) {
                 _storedObject = source;
             }
             else {
@@ -81,7 +81,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         public void MapStateToValueTarget(ref object target) {
             CheckType(target);
 
-            if (StoredType.IsValueType) {
+            if (StoredType.IsValueType || StoredType == typeof(string)) {
                 // The stored object is null only if MapStateFromSource was never called on this
                 // config.
                 if (_storedObject != null) {
@@ -139,19 +139,19 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         /// </param>
         /// <returns>
         ///     <see langword="true" /> if it is not <see langword="null" />, is exactly of the stored type
-        ///     and the stored type is a reference type, false other wise.
+        ///     and the stored type is a reference type other than string, false other wise.
         /// </returns>
         protected virtual bool RestorableAsNested(object target) {
-            return target != null && StoredType == target.GetType() && !StoredType.IsValueType;
+            return target != null && StoredType == target.GetType() && !StoredType.IsValueType && StoredType != typeof(string);
         }
 
         /// <summary>
-        /// Builds a fresh StoredType through its parameterless constructor and fills it with the
-        /// stored state.
+        /// Builds a fresh StoredType through its parameterless constructor (an empty string for a
+        /// string) and fills it with the stored state.
         /// </summary>
         public object CreateRestoredTarget() {
             object target = CreateStoredType();
-            if (target.GetType().IsValueType) {
+            if (target.GetType().IsValueType || target is string) {
                 MapStateToValueTarget(ref target);
             }
             else {
@@ -194,7 +194,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         }
 
         private object CreateStoredType() {
-            return Activator.CreateInstance(StoredType);
+            return StoredType == typeof(string) ? string.Empty : Activator.CreateInstance(StoredType);
         }
 
         public Type StoredType {

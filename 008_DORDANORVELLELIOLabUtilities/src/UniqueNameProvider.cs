@@ -43,16 +43,18 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
                 name = Regex.Replace(name, pattern, replacement);
             }
 
+            string baseName = name;
             int i = 1;
             while (true)
             {
                 if (!UsedNames.Contains(name))
                     break;
 
-                // Suffixes build on the current name: "Data" taken twice gives "Data-1", then
-                // "Data-1-2". The name is cut from the end so the result stays within maxLength.
+                // Each try is the base name plus its counter: "Data" taken repeatedly gives "Data-1",
+                // then "Data-2". The base is cut from the end so the result stays within maxLength.
                 string append = "-" + i;
-                int length = name.Length + append.Length;
+                int length = baseName.Length + append.Length;
+                name = baseName;
 
                 if (length > maxLength)
                 {
@@ -83,7 +85,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
                     break;
 
                 string diff = "-" + i;
-                name += diff;
+                name = FavoriteName + diff;
                 i++;
             }
 

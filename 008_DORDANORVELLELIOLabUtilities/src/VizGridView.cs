@@ -164,8 +164,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
 
         private INotifyCollectionChanged _dataContextObservable;
         /// <summary>
-        /// Moves are rebuilt in full because a single move shifts every cell between the two
-        /// indexes. Reset falls to the default case and does nothing on this path.
+        /// Moves and resets are rebuilt in full because a single move shifts every cell between the
+        /// two indexes.
         /// </summary>
         void _dataContextObservable_CollectionChanged(Object sender, NotifyCollectionChangedEventArgs e) {
             switch (e.Action) {
@@ -179,6 +179,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
                     ReplaceItems(e.NewStartingIndex, e.NewItems.Count);
                     break;
                 case NotifyCollectionChangedAction.Move:
+                case NotifyCollectionChangedAction.Reset:
                     UpdateList(null);
                     break;
                 default:
@@ -225,9 +226,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
             }
         }
         /// <summary>
-        /// In reverse order every removal uses the same child index, because each removal leaves
-        /// the next item to remove at the same spot. Forward removal moves the index on each pass,
-        /// so a block of more than one removal does not take consecutive source items.
+        /// Every removal uses the same child index, because each removal leaves the next item to
+        /// remove at the same spot.
         /// </summary>
         private void RemoveItems(Int32 startingIndex, Int32 removedItemsCount) {
             if (ReverseOrder) {
@@ -248,10 +248,10 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
                 for (Int32 i = 0; i < removedItemsCount; i++) {
                     switch (Orientation) {
                         case System.Windows.Controls.Orientation.Horizontal:
-                            RemoveColumnAt(startingIndex + i);
+                            RemoveColumnAt(startingIndex);
                             break;
                         case System.Windows.Controls.Orientation.Vertical:
-                            RemoveRowAt(startingIndex + i);
+                            RemoveRowAt(startingIndex);
                             break;
                         default:
                             break;
@@ -275,10 +275,10 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
             }
         }
         /// <summary>
-        /// In reverse order every new item goes to slot Count-startingIndex-1 of the already grown
-        /// source, so each later item lands before the previous one. Example: with Count=5 and two
-        /// items inserted at index 1, both go to slot 3, and the second ends up in slot 3 ahead of
-        /// the first.
+        /// In reverse order every new item goes to slot Count-startingIndex-newItemsCount of the
+        /// already grown source, so each later item lands before the previous one. Example: with
+        /// Count=5 and two items inserted at index 1, both go to slot 2, and the second ends up in
+        /// slot 2 ahead of the first.
         /// </summary>
         private void InsertItems(Int32 startingIndex, Int32 newItemsCount) {
             IList itemsSource = ItemsSource as IList;
@@ -287,10 +287,10 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
 
                     switch (Orientation) {
                         case System.Windows.Controls.Orientation.Horizontal:
-                            InsertColumnAt(itemsSource[startingIndex + i], itemsSource.Count - startingIndex - 1);
+                            InsertColumnAt(itemsSource[startingIndex + i], itemsSource.Count - startingIndex - newItemsCount);
                             break;
                         case System.Windows.Controls.Orientation.Vertical:
-                            InsertRowAt(itemsSource[startingIndex + i], itemsSource.Count - startingIndex - 1);
+                            InsertRowAt(itemsSource[startingIndex + i], itemsSource.Count - startingIndex - newItemsCount);
                             break;
                         default:
                             break;

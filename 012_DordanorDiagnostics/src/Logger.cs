@@ -94,12 +94,6 @@ namespace Dordanor.Diagnostics
 
         public virtual bool IsEnabled(LogLevel level)
         {
-            // Trace is always reported off here, whatever NLog is configured with, so Trace,
-            // TraceEntry and TraceExit never reach NLog through this class.
-            if (level == LogLevel.Trace)
-            {
-                return false;
-            }
             // The cast relies on local and NLog levels sharing ordinals, Trace 0 to Fatal 5.
             return _logger.IsEnabled(NLogLogLevel.FromOrdinal((int)level));
         }

@@ -10,8 +10,10 @@ using Dordanor.Net.Physics.Units;
 using Dordanor.Translation;
 using DORDANOR.VELLELIO.Lab.DataTypes;
 using DORDANOR.VELLELIO.Lab.DataTypes.DataSource;
+using DORDANOR.VELLELIO.Lab.Utilities;
 using Dordanor.VellelioLab.Io.Hdmb;
 using Prism.Events;
+using Visualizer.Tools;
 using Xunit;
 
 // HdmbDocument keeps class versions in static tables: files are written and loaded one at a time.
@@ -168,6 +170,39 @@ namespace Engine.Tests
             Assert.Equal(150000.0, UnitManager.Convert(new[] { 1.5 }, "Pressure", "bar", "Pa")[0], 6);
             // Temperature_absolute shows °C (UnitCategoriesDictionary.xml)
             Assert.Equal(26.85, UnitManager.Convert("Temperature_absolute", new[] { 300.0 }, "K")[0], 6);
+        }
+
+        // 006 list views: a SubList edits its source through the selection mask.
+        [Fact]
+        public void L6_SubList_RemoveAtShiftsTheMaskBeforeTheSourceDeletes()
+        {
+            var view = new SubList(new BindingListWithCourier<int>(new[] { 0, 1, 2, 3, 4, 5, 6 }), new[] { 1, 4, 6 });
+            view.RemoveAt(1);
+            Assert.Equal(new[] { 1, 5 }, view.SelectionMask);
+        }
+
+        [Fact]
+        public void L6_SubList_AddNewTakesOutTheAppendedItemNotAnEqualOne()
+        {
+            var source = new BindingListWithCourier<int>(new[] { 3, 0, 5 });
+            new SubList(source).AddNew();
+            Assert.Equal(new[] { 3, 0, 5, 0 }, source);
+        }
+
+        [Fact]
+        public void L6_SubList_CopyToStartsAtTheArrayIndex()
+        {
+            var array = new object[6];
+            new SubList(new BindingListWithCourier<int>(new[] { 1, 2, 3, 4 })).CopyTo(array, 2);
+            Assert.Equal(new object[] { null, null, 1, 2, 3, 4 }, array);
+        }
+
+        [Fact]
+        public void L6_SafeBindingList_InsertAtCountAppendsEvenToAnEmptyList()
+        {
+            var list = new SafeBindingList<int>();
+            list.Insert(0, 9);
+            Assert.Equal(new[] { 9 }, list.Cast<int>());
         }
     }
 }

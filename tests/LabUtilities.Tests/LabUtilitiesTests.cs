@@ -6,6 +6,7 @@ using Microsoft.Win32;
 using System.ComponentModel;
 using System.Linq;
 using DORDANOR.VELLELIO.Lab.Utilities;
+using DORDANOR.VELLELIO.Lab.Utilities.UndoRedoFramework.Core;
 using Xunit;
 
 namespace LabUtilities.Tests
@@ -42,6 +43,8 @@ namespace LabUtilities.Tests
         [NonStorableProperty] public int Scratch { get; set; }
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)] public int Hidden { get; set; }
     }
+
+    public class Labels { public List<string> Tags { get; set; } = new List<string>(); }
 
     public class LabUtilitiesTests
     {
@@ -213,6 +216,31 @@ namespace LabUtilities.Tests
             names.FavoriteName = "Data";
             Assert.Equal("Data", names.GetUniqueName());
             Assert.Equal("Data-1", names.GetUniqueName());
+            Assert.Equal("Data-2", names.GetUniqueName());
+            Assert.Equal("Data-3", names.GetUniqueNameForExcel());
+        }
+
+        [Fact] // L6: a grouped step redoes its actions
+        public void L6_UndoableDictionary_RedoRunsEachActionsRedo()
+        {
+            var log = new List<string>();
+            var action = new UndoableDelegateCommand(undo: () => log.Add("undo"), redo: () => log.Add("redo"));
+            var step = new UndoableDictionary { { action, null } };
+            step.Redo(step.Undo(step));
+            Assert.Equal(new[] { "undo", "redo" }, log);
+        }
+
+        [Fact] // L6: string list elements are stored by value
+        public void L6_StorableConfig_RestoresAndCopiesStringListsByValue()
+        {
+            var labels = new Labels { Tags = { "a", "b" } };
+            var config = new StorableConfig(typeof(Labels));
+            config.MapStateFromSource(labels);
+            labels.Tags[0] = "x";
+            labels.Tags[1] = "y";
+            config.MapStateToTarget(labels);
+            Assert.Equal(new[] { "a", "b" }, labels.Tags);
+            Assert.Equal(new[] { "a", "b" }, StorableConfig.CreateDeepCopy(labels).Tags);
         }
     }
 }

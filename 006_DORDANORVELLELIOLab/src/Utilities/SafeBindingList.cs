@@ -441,9 +441,9 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             ////Safe read/write access
             sync.AcquireWriterLock(-1);
 
-            // Out-of-range indexes are ignored silently instead of throwing. Inserting at Count
-            // (appending) is rejected too, as is any insert into an empty list.
-            if (collection.Count == 0 || collection.Count <= index)
+            // An index past Count is ignored silently instead of throwing; inserting at Count
+            // appends. A negative index still reaches Insert and throws.
+            if (collection.Count < index)
             {
                 sync.ReleaseWriterLock(); return;
             }
@@ -529,8 +529,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         {
             ////Safe read/write access
             sync.AcquireWriterLock(-1);
-            // Like DoInsert, an index at or past Count is ignored; a negative index still reaches
-            // RemoveAt and throws.
+            // An index at or past Count is ignored; a negative index still reaches RemoveAt and
+            // throws.
             if (collection.Count == 0 || collection.Count <= index)
             {
                 sync.ReleaseWriterLock();

@@ -299,9 +299,10 @@ namespace Visualizer.Tools
         }
 
         /// <summary>
-        /// The source creates the item. It is then taken out and re-added through Add, so it lands
-        /// right after the last selected source index and enters the mask. Add re-enables events
-        /// before raising its own ItemAdded, so that event still reaches listeners.
+        /// The source appends the item. It is then taken out by its index, not by value, and
+        /// re-added through Add, so it lands right after the last selected source index and enters
+        /// the mask. Add re-enables events before raising its own ItemAdded, so that event still
+        /// reaches listeners.
         /// </summary>
         public object AddNew() {
 
@@ -309,7 +310,7 @@ namespace Visualizer.Tools
 
             // Add new in Source, then remove, then add here.
             var item = _source.AddNew();
-            _source.Remove(item);
+            _source.RemoveAt(_source.Count - 1);
             Add(item);
 
             EnableListChangeEvent = true;
@@ -484,21 +485,24 @@ namespace Visualizer.Tools
         }
 
         /// <summary>
-        /// Later entries are decremented because their source items moved down by one. For example,
-        /// mask {1,4,6} with RemoveAt(1) removes source index 4 and becomes {1,5}.
+        /// Later entries are decremented because their source items move down by one; the mask is
+        /// shifted before the source item is removed, so the source's delete event finds it valid.
+        /// For example, mask {1,4,6} with RemoveAt(1) removes source index 4 and becomes {1,5}.
         /// </summary>
         public void RemoveAt(int maskIndex) {
             if(maskIndex >= 0 && maskIndex < Count) {
 
             EnableListChangeEvent = false;
 
-            _source.RemoveAt(SelectionMask[maskIndex]);
+            int maskSourceIndex = SelectionMask[maskIndex];
 
             SelectionMask.RemoveAt(maskIndex);
 
             for(int i = maskIndex; i < SelectionMask.Count; i++) {
                 SelectionMask[i]--;
             }
+
+            _source.RemoveAt(maskSourceIndex);
 
             EnableListChangeEvent = true;
 
@@ -527,8 +531,8 @@ namespace Visualizer.Tools
         }
 
         public void CopyTo(Array array, int index) {
-            for(int i = index; i < Count; i++) {
-                array.SetValue(this[i], i - index);
+            for(int i = 0; i < Count; i++) {
+                array.SetValue(this[i], index + i);
             }
         }
 

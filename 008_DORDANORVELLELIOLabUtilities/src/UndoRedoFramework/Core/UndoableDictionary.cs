@@ -40,7 +40,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities.UndoRedoFramework.Core
         }
 
 		/// <summary>
-		/// Mirrors Undo: each action is set back to the value recorded when it was undone, and its
+		/// Mirrors Undo: each action is redone with the data recorded when it was undone, and its
 		/// current value is captured for the next undo.
 		/// </summary>
 		public object Redo(object data)
@@ -54,7 +54,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities.UndoRedoFramework.Core
                 foreach (var kv in next.Reverse())
                 {
                     newData.Add(kv.Key, kv.Key.CurrentValue);
-                    kv.Key.Undo(kv.Value);
+                    kv.Key.Redo(kv.Value);
                 }
             }
 
