@@ -84,8 +84,8 @@ namespace Dordanor.Multilingual
             cultures["en"] = new CultureInfo("en");
             _ids.Clear();
             _dictIdName.Clear();
-            // A missing file leaves the names and ids empty so every id resolves to itself.
-            // _dictIdGroup is not cleared, so groups from an earlier load remain.
+            _dictIdGroup.Clear();
+            // A missing file leaves the names, ids and groups empty so every id resolves to itself.
             if (new FileInfo(fileName).Exists)
             {
                 _document = XDocument.Load(fileName);
@@ -419,14 +419,8 @@ namespace Dordanor.Multilingual
             var fittedEntry = _dictIdId.FirstOrDefault(p => origID.StartsWith(p.Key));
             if (!String.IsNullOrEmpty(fittedEntry.Key))
             {
-                // Split removes every occurrence of the key, and only the first remaining piece is
-                // translated further.
-                string[] splittedName = origID.Split(new[] { fittedEntry.Key }, StringSplitOptions.RemoveEmptyEntries);
-                if (splittedName.Length > 0)
-                {
-                    return TryTranslateAirNetCompIndexes(fittedEntry.Value, splittedName[0]);
-                }
-                return fittedEntry.Value;
+                // The text after the key is translated further.
+                return TryTranslateAirNetCompIndexes(fittedEntry.Value, origID.Substring(fittedEntry.Key.Length));
             }
 
             return origID;
@@ -447,6 +441,10 @@ namespace Dordanor.Multilingual
             if (splitted.Length > 0 && !remainingText.StartsWith(_underscore))
             {
                 translated += splitted[0] + "." + componentName;
+            }
+            else
+            {
+                translated += componentName;
             }
 
             int start = remainingText.StartsWith(_underscore) ? 0 : 1;

@@ -1,15 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Text;
 using System.Xml.Linq;
 using Dordanor.HdmbLib.Atrributes;
 using Dordanor.HdmbLib.Types;
+using Dordanor.Multilingual;
 using Dordanor.Net.Physics.Units;
 using Dordanor.Translation;
 using DORDANOR.VELLELIO.Lab.DataTypes;
 using DORDANOR.VELLELIO.Lab.DataTypes.DataSource;
+using DORDANOR.VELLELIO.Lab.DataTypes.DataTypes.Comparer;
 using DORDANOR.VELLELIO.Lab.Utilities;
 using Dordanor.VellelioLab.Io.Hdmb;
 using Prism.Events;
@@ -203,6 +208,144 @@ namespace Engine.Tests
             var list = new SafeBindingList<int>();
             list.Insert(0, 9);
             Assert.Equal(new[] { 9 }, list.Cast<int>());
+        }
+
+        /// <summary>
+        /// Component "Kühler" of type "Compressor" (icon, tag ALIAS:Fan; static group Outer holding
+        /// Inner, each translated; dynamic date D and table array TA) with tag SUBSYSTEM3 over three
+        /// iterations: D 2020-01-01..03, TA[0].f[0] = 99 in the first only.
+        /// </summary>
+        private string CompressorFile()
+        {
+            var path = Path.Combine(_dir, "compressor.hdmb");
+            var doc = new HdmbDocument(HdmbSampleFile.CreateContainer());
+            doc.SetFileName(path);
+            var names = new Dictionary<string, Dictionary<string, string>>
+            {
+                ["Outer"] = new Dictionary<string, string> { ["en-US"] = "Outer EN" },
+                ["Inner"] = new Dictionary<string, string> { ["en-US"] = "Inner EN" }
+            };
+            var type = doc.RegisterType("Compressor", new CascadedResourceProvider(CultureInfo.GetCultureInfo("en-US"), names));
+            type.Icon = SystemIcons.Application;
+            type.RegisterTag("ALIAS:Fan");
+            type.StaticValues.RegisterSubGroup("Outer").RegisterSubGroup("Inner");
+            type.DynamicValues.RegisterDateValue("D");
+            type.DynamicValues.RegisterTableArray("TA", 1, 1).RegisterFloatColumn("f", "-");
+            var compressor = doc.CreateComponent("Compressor", "Kühler");
+            compressor.RegisterTag("SUBSYSTEM3");
+            for (int i = 0; i < 3; i++)
+            {
+                var iteration = compressor.AddIteration();
+                iteration.SetDateValue("D", new DateTime(2020, 1, 1 + i));
+                if (i == 0) iteration.GetTableArray("TA").GetTable(0).SetFloatArrayItem("f", 0, 99f);
+            }
+            doc.Close();
+            // .NET Framework's packaging escapes the part names ("K%C3%BChler"); Mono's keeps "ü".
+            using (var zip = ZipFile.Open(path, ZipArchiveMode.Update))
+                foreach (var entry in zip.Entries.ToList())
+                {
+                    var bytes = new MemoryStream();
+                    using (var stream = entry.Open()) stream.CopyTo(bytes);
+                    entry.Delete();
+                    var data = entry.Name != ".rels" ? bytes.ToArray() : Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(bytes.ToArray()).Replace("Kühler", "K%C3%BChler"));
+                    using (var stream = zip.CreateEntry(entry.FullName.Replace("Kühler", "K%C3%BChler")).Open()) stream.Write(data, 0, data.Length);
+                }
+            return path;
+        }
+
+        [Fact]
+        public void L2_LoadKeepsTagsTranslationsAndIconOfAComponentNamedWithAnUmlaut()
+        {
+            var doc = new HdmbDocument(HdmbSampleFile.CreateContainer());
+
+            Assert.Equal(0, doc.Load(CompressorFile()));
+            var compressor = doc.GetComponentByID("Kühler");
+            Assert.True(compressor.HasTag("SUBSYSTEM3"));
+            Assert.Equal("Outer EN", compressor.GetStaticVal().GetSubGroup("Outer").GetTranslation(CultureInfo.GetCultureInfo("en-US")));
+            Assert.NotNull(doc.GetTypeByID("Compressor").Icon);
+        }
+
+        [Fact]
+        public void L2_IterationsReadBackDatesTableDefaultsAndSteps()
+        {
+            var doc = new HdmbDocument(HdmbSampleFile.CreateContainer());
+            doc.LoadWithoutComponents(CompressorFile());
+
+            var last = doc.LoadComponentByID("Kühler").GetIteration(2);
+            Assert.Equal(new DateTime(2020, 1, 3), last.GetDateValue("D"));
+            Assert.True(float.IsNaN(last.GetTableArray("TA").GetTable(0).GetFloatArrayItem("f", 0)));
+            doc.LoadCompIterationStep("Kühler", 1, 1);
+            Assert.Equal(HdmbDocumentState.Ok, doc.HdmbState);
+        }
+
+        [Fact]
+        public void L2_AirNetWithARepeatedRowLoads()
+        {
+            var path = Path.Combine(_dir, "airnet.hdmb");
+            var doc = new HdmbDocument(HdmbSampleFile.CreateContainer());
+            doc.SetFileName(path);
+            var table = doc.RegisterType(VizTypeComponent.VELLELIO_CompID_AirNet).StaticValues.RegisterTable("Node", 4);
+            table.RegisterStringColumn("Component", 8);
+            table.RegisterLongColumn("PrevNode", "-");
+            table.RegisterLongColumn("NextNode", "-");
+            var rows = doc.CreateComponent(VizTypeComponent.VELLELIO_CompID_AirNet, "AIRNET1").GetStaticVal().GetTable("Node");
+            var components = new[] { "A", "B", "C", "C" };
+            for (int i = 0; i < components.Length; i++)
+                rows.SetStringArrayItem("Component", i, components[i]);
+            rows.SetLongArray("PrevNode", new[] { 1, 2, 2, 2 });
+            rows.SetLongArray("NextNode", new[] { 2, 3, 3, 3 });
+            doc.Close();
+
+            var airNet = ((VizTypeVellelioCompAirNet)Load(path).GetVizTypeByPathname("AIRNET1")).AirNet;
+            Assert.Equal(new[] { "B", "C" }, airNet[2].NextComponents);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void H3_AbsoluteAccuracyBoundsAreInclusive(bool isDouble)
+        {
+            var condition = new ComparisonCondition(0.5, "K", null);
+
+            Assert.True(isDouble ? new DoubleValueComparer(condition).Equals(10.0, 10.5) : new FloatValueComparer(condition).Equals(10f, 10.5f));
+        }
+
+        [Fact]
+        public void H3_TypeToSkipAppliesInAComponentWithConnectorsToSkip()
+        {
+            var component = new VizTypeComponent("KK", "KK1");
+            component.AddNode(new VizTypeString { ID = "Name" });
+            var flattener = new VizDocumentFlattener();
+            flattener.SetSessionConfiguration(XDocument.Parse(
+                "<HdmbComparerSettings><VizTypeNodeComparerSettings ConnectorsToSkip=\"KK:in\" VizTypesToSkip=\"VizTypeString\" /></HdmbComparerSettings>"));
+
+            Assert.Empty(flattener.Flatten(component));
+        }
+
+        private void LoadNames(string entries)
+        {
+            var path = Path.Combine(_dir, "names.xml");
+            File.WriteAllText(path, "<dict>" + entries + "</dict>");
+            PublicResources.LoadDictionary(path);
+        }
+
+        [Fact]
+        public void L11_ReloadedNamesDropUnitGroupsOfTheEarlierLoad()
+        {
+            LoadNames("<entry id=\"FAN\" default=\"Fan\" UnitGroup=\"Power\"/>");
+            LoadNames("<entry id=\"FAN\" default=\"Fan\"/>");
+
+            Assert.Null(PublicResources.ResolveUnitGroup("FAN"));
+        }
+
+        [Theory]
+        [InlineData("PU2_PU3_1", "2.Pump 3.Pump[1]")] // a nested component with the same key
+        [InlineData("PU_1", "Pump[1]")]                // an index right after the key
+        public void L11_AirNetComponentIdsAreTranslated(string id, string expected)
+        {
+            LoadNames("<entry id=\"C_PU\" default=\"Pump\"/>");
+
+            Assert.Equal(expected, PublicResources.TryTranslateAirNetCompID(id));
         }
     }
 }

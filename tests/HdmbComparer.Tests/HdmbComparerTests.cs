@@ -113,6 +113,14 @@ namespace HdmbComparer.Tests
                 Assert.All(chart.DataSeries.Skip(1), band => Assert.Equal(new[] { 1.0, 1.0, 2.0 }, band.Points.Select(point => point.Y)));
         }
 
+        [Fact]
+        public void H3_TimeAxisOfTheReferenceIsUsedWhenTheComparativeFileHasNone()
+        {
+            var container = Create("rf:" + Hdmb("reference", 1.5f), "cf:" + Hdmb("comparative", 1.6f, isTransient: false));
+
+            Assert.Equal(new[] { 0f, 1f, 2f }, Compare(container).Single(entry => entry.ObjectDescription.Identifier == "p").TimeLine);
+        }
+
         /// <summary>Runs what is sent to it at once, noting that it runs inside Send (as a UI thread's context would).</summary>
         private sealed class RecordingContext : SynchronizationContext
         {

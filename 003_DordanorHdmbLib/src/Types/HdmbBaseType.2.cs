@@ -220,7 +220,8 @@ namespace Dordanor.HdmbLib.Types
                             if (((XmlElement)tag).Name == KeywordElementTag)
                             {
                                 var att = ((XmlElement)tag).GetAttribute(KeywordAttributeTag);
-                                if (!string.IsNullOrEmpty(att))
+                                // A component already holds its type's tags.
+                                if (!string.IsNullOrEmpty(att) && !this.HasTag(att))
                                 {
                                     this.RegisterTag(att);
                                 }
@@ -286,9 +287,9 @@ namespace Dordanor.HdmbLib.Types
 
             foreach (XmlNode node in transNodes)
             {
-                // GetElementsByTagName also finds nested elements; only translations whose parent
-                // has the same name as this element are taken.
-                if (node.ParentNode != null && node.ParentNode.Name == xmlElement.Name)
+                // GetElementsByTagName also finds nested elements; only this element's own
+                // translations are taken.
+                if (node.ParentNode == xmlElement)
                 {
                     var element = ( XmlElement )node;
 

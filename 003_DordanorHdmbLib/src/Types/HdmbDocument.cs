@@ -895,10 +895,10 @@ namespace Dordanor.HdmbLib.Types
                 long dynRelsize = (comp.DynamicValues as HdmbGroup).Size;
                 long startpos = dynRelsize * startIteration;
 
-                // Slots are filled from IterationStart to IterationCount inclusive, moving the
-                // file offset by Size * IterationStep per slot. For example, with Size 40 and step
-                // 5, the offsets go 0, 200, 400 and so on from the start offset.
-                for (int i = comp.IterationStart; i <= comp.IterationCount; i += comp.IterationStep)
+                // Slots are filled from IterationStart up to the last iteration (IterationCount - 1),
+                // moving the file offset by Size * IterationStep per slot. For example, with Size
+                // 40 and step 5, the offsets go 0, 200, 400 and so on from the start offset.
+                for (int i = comp.IterationStart; i < comp.IterationCount; i += comp.IterationStep)
                 {
                     comp.LoadIteration(dynRelReader, startpos, i);
                     startpos += (dynRelsize * comp.IterationStep); // set the startpos to the next
@@ -1112,13 +1112,7 @@ namespace Dordanor.HdmbLib.Types
             if (pos1.Length <= 1)
                 return string.Empty;
 
-            string posReturn = pos1[0];
-            // Only the %20 escape is decoded; any other escaped character stays escaped in the
-            // returned ID.
-            if (pos1[0].Contains("%20"))
-                posReturn = pos1[0].Replace("%20", " ");
-
-            return CreatComponentnameFromNetral(posReturn);
+            return CreatComponentnameFromNetral(Uri.UnescapeDataString(pos1[0]));
         }
 
         private static string CreatComponentnameFromNetral(string retString)
@@ -1171,7 +1165,7 @@ namespace Dordanor.HdmbLib.Types
         [SuppressMessage("Dordanor.Quality", "EC6005:UnhandledExceptionPossible", Justification = "If image format is not known, exception should immediately occur at latest")]
         private void LoadIcon(PackagePart iconPart)
         {
-            string iconName = Path.GetFileNameWithoutExtension(iconPart.Uri.ToString());
+            string iconName = CreatComponentnameFromNetral(Path.GetFileNameWithoutExtension(iconPart.Uri.ToString()));
 
             IHdmbType curType = GetTypeByID(iconName);
             if (curType != null)

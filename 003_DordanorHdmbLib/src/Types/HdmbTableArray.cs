@@ -182,9 +182,11 @@ namespace Dordanor.HdmbLib.Types
                 }
                 else
                 {
-                    // Skips the default table written by WriteToBinary; its size comes from
-                    // TableSize, so the stem must describe the same columns that were written.
+                    // Skips the default table written by WriteToBinary and resets the slot to its
+                    // default; the size comes from TableSize, so the stem must describe the same
+                    // columns that were written.
                     reader.BaseStream.Position += defaultTableSize;
+                    _tables[i] = null;
                 }
             }
 

@@ -101,6 +101,7 @@ namespace Dordanor.HdmbLib.Types
 
         internal override void SetValue(int iteration)
         {
+            Val = Values[iteration];
         }
     }
 }

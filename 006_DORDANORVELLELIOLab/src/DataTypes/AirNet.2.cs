@@ -215,9 +215,9 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             }
             else
             {
-                // For a known id, the entry found at nextNode's index must be that same id,
-                // otherwise the link conflicts and an ArgumentException is thrown.
-                if (NextComponents[NextNodes.IndexOf(nextNode)] != nextComponentId)
+                // A known id must already lead to nextNode, otherwise the link conflicts and an
+                // ArgumentException is thrown.
+                if (NextNodes[NextComponents.IndexOf(nextComponentId)] != nextNode)
                 {
                     throw new ArgumentException();
                 }

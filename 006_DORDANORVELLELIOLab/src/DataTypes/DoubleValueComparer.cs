@@ -37,9 +37,9 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                 var upper = reference + _condition.Accuracy;
                 var lower = reference - _condition.Accuracy;
 
-                // The absolute bounds are exclusive. With reference 10 and accuracy 0.5, a target
-                // of 10.5 fails.
-                if (target <= lower || target >= upper) 
+                // The absolute bounds are inclusive. With reference 10 and accuracy 0.5, a target
+                // of 10.5 passes.
+                if (target < lower || target > upper) 
                     return false;
             }
             else

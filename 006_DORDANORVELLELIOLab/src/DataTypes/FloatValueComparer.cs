@@ -36,7 +36,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                 double upper = reference + _condition.Accuracy;
                 double lower = reference - _condition.Accuracy;
 
-                if (target <= lower || target >= upper) 
+                if (target < lower || target > upper) 
                     return false;
             }
             else

@@ -147,13 +147,14 @@ namespace HdmbComparer.Comparison
             var targetXArray = targetX != null ? targetX.OrigValue.ToArray().ToList() : null;
 
             // The longer of the two axes is chosen so every sample has an x value; with equal
-            // lengths, or either axis missing, the target axis is returned, which may be null.
+            // lengths the target axis is returned, with one axis missing the other, and null only
+            // when both are missing.
             if (targetXArray != null && referenceXArray != null && referenceXArray.Count > targetXArray.Count)
             {
                 return referenceXArray;
             }
 
-            return targetXArray;
+            return targetXArray ?? referenceXArray;
         }
 
         private void ReportProgress(int currentProgress, string content)

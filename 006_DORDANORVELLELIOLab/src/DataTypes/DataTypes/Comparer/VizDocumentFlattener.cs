@@ -62,10 +62,9 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes.DataTypes.Comparer
                 return true;
 
 
-            // For a component listed with connectors, this result is final and later rules are not
-            // checked. Matching is by substring: connector "in" also skips IDs "inlet" and "main".
-            if (surroundingComponent != null && _connectorsToSkip.Keys.Contains(surroundingComponent.TypeID))
-                return _connectorsToSkip[surroundingComponent.TypeID].Any(el => el.Contains(vizType.ID));
+            if (surroundingComponent != null && _connectorsToSkip.Keys.Contains(surroundingComponent.TypeID)
+                && _connectorsToSkip[surroundingComponent.TypeID].Any(el => el.Contains(vizType.ID)))
+                return true;
 
             if (_vizTypesToSkip.Contains(vizType.GetType().Name))
                 return true;
