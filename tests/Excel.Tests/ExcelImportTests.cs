@@ -110,6 +110,24 @@ namespace Excel.Tests
             Assert.Equal(valid ? new[] {"Measurements"} : null, results.Single().Workbook?.Worksheets.Select(ws => ws.Name));
         }
 
+        // The file page's text box passes its text unchecked: a missing file and an empty name.
+        [Theory]
+        [InlineData("excel_tests_absent.xlsx")]
+        [InlineData("")]
+        public async Task L4_FormatProviderWrapperCancelsForMissingOrEmptyFileName(string name)
+        {
+            var path = name == "" ? "" : Path.Combine(Path.GetTempPath(), name);
+            File.Delete(Path.Combine(Path.GetTempPath(), "excel_tests_absent.xlsx"));
+            var container = CreateContainer();
+            var results = new List<ExcelFileImportCompletedEventArgs>();
+            container.Resolve<IEventAggregator>().GetEvent<ExcelFileImportCompleted>().Subscribe(results.Add);
+
+            await container.Resolve<IExcelWorkbookReader>().ReadWorkbookAsync(path);
+
+            Assert.True(results.Single().Cancelled);
+            Assert.Null(results.Single().Workbook);
+        }
+
         [Fact]
         public async Task L4_ExcelFileLoaderBuildsDocumentFromBinding()
         {

@@ -51,11 +51,11 @@ namespace Dordanor.VellelioLab.Io.Excel.Data
 
         private void DoWork(string filename)
         {
-            // FileShare.ReadWrite lets the file be read while another program has it open for
-            // writing.
-            using (Stream stream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            try
             {
-                try
+                // FileShare.ReadWrite lets the file be read while another program has it open for
+                // writing.
+                using (Stream stream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     // Notify Import started
                     EventAggregator.GetEvent<ExcelFileImportStarted>().Publish();
@@ -88,19 +88,16 @@ namespace Dordanor.VellelioLab.Io.Excel.Data
                             Workbook = importedWorkbook
                         });
                 }
-                catch (Exception e)
-                {
-                    // This catch is inside the using block, so a FileStream failure, such as a
-                    // missing file or a denied read, escapes the catch and faults the returned
-                    // task instead.
-                    Logger.Fatal(CallerMemberInfo.Create(), $"An error occured while reading the document <{filename}>", e);
-                    EventAggregator.GetEvent<ExcelFileImportCompleted>()
-                        .Publish(new ExcelFileImportCompletedEventArgs()
-                        {
-                            Cancelled = true,
-                            Workbook = null
-                        });
-                }
+            }
+            catch (Exception e)
+            {
+                Logger.Fatal(CallerMemberInfo.Create(), $"An error occured while reading the document <{filename}>", e);
+                EventAggregator.GetEvent<ExcelFileImportCompleted>()
+                    .Publish(new ExcelFileImportCompletedEventArgs()
+                    {
+                        Cancelled = true,
+                        Workbook = null
+                    });
             }
         }
     }
