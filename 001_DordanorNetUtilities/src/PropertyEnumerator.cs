@@ -41,7 +41,7 @@ namespace Dordanor.Net.Utilities
 
                 // Types in the System namespace count as leaves, so strings are not walked as
                 // collections.
-                if (!IsPrimitiveType(propertyInfoPropertyType))
+                if (!IsPrimitiveType(propertyInfoPropertyType) && propertyInfo.GetIndexParameters().Length == 0)
                 {
                     Type enumerableInterface =
                         propertyInfoPropertyType.GetInterface("IEnumerable");
