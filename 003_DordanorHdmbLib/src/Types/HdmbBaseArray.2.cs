@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using Dordanor.HdmbLib.Interfaces;
 using Dordanor.Diagnostics;
@@ -83,9 +84,9 @@ namespace Dordanor.HdmbLib.Types
       foreach (var el in val)
       {
         writer.WriteStartElement(Resources.Value);
-        // Each element is written with its own ToString, which uses the current culture for
-        // numbers.
-        writer.WriteString(el.ToString());
+        // Each element is written with the invariant culture, so numbers read back the same
+        // everywhere.
+        writer.WriteString(Convert.ToString(el, CultureInfo.InvariantCulture));
         writer.WriteEndElement();
       }
     }
