@@ -26,8 +26,11 @@ namespace Dordanor.HdmbLib.Types
         }
 
         protected HdmbBaseArrayValue(HdmbBaseArrayValue<T> st) : base(st) {
-            // Only Unit is copied. UnitInfo1, UnitInfo2 and UnitGroup start out null on the clone.
+            // Unit, UnitInfo1, UnitInfo2 and UnitGroup are copied to the clone.
             Unit = st.Unit;
+            UnitInfo1 = st.UnitInfo1;
+            UnitInfo2 = st.UnitInfo2;
+            UnitGroup = st.UnitGroup;
         }
 
         #region public IArray implementation
