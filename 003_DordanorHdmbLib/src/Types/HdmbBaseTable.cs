@@ -151,7 +151,12 @@ namespace Dordanor.HdmbLib.Types
                 // either the column is a StringColumn
                 // or the column has not the correct type 
                 // in this case the application has to unlock the type and re-register it with the correct type and length
-                var hbArray = (HdmbArrayString)this._columns[id];
+                var hbArray = this._columns[id] as HdmbArrayString;
+                if (hbArray == null)
+                {
+                    return null;
+                }
+
                 hbArray.StringLength = stringLength;
                 hbArray.Modified = true;
                 if (this.Logger != null && this.Logger.IsEnabled(LogLevel.Debug))
