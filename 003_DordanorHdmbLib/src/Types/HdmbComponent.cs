@@ -364,6 +364,7 @@ namespace Dordanor.HdmbLib.Types
     internal override void ReadTypeInfo(XmlElement reader)
     {
       id = reader.Attributes[Resources.ID].Value;
+      ComponentId = reader.Attributes[Resources.ComponentID]?.Value;
       // Static and dynamic groups are chosen by group ID; groups with any other ID are ignored.
       Iterationcount = int.Parse(reader.Attributes[Resources.Iterations].Value);
       ReadTranslations(reader);
@@ -603,10 +604,13 @@ namespace Dordanor.HdmbLib.Types
     /// </summary>
     internal void FinalizeComponent()
     {
-      // Not under _iterationMutex. This only queues the current iteration and does not clear
+      // Under _iterationMutex. This only queues the current iteration and does not clear
       // _currentIteration.
-      if (_currentIteration != null)
-        _iterations.Add(_currentIteration);
+      lock (_iterationMutex)
+      {
+        if (_currentIteration != null)
+          _iterations.Add(_currentIteration);
+      }
     }
 
     internal void CloseComponent(Package package)
