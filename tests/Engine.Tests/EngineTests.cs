@@ -257,8 +257,11 @@ namespace Engine.Tests
         public void L2_LoadKeepsTagsTranslationsAndIconOfAComponentNamedWithAnUmlaut()
         {
             var doc = new HdmbDocument(HdmbSampleFile.CreateContainer());
+            var path = CompressorFile();
 
-            Assert.Equal(0, doc.Load(CompressorFile()));
+            // A second load of the same document replaces what the first one read.
+            Assert.Equal(0, doc.Load(path));
+            Assert.Equal(0, doc.Load(path));
             var compressor = doc.GetComponentByID("Kühler");
             Assert.True(compressor.HasTag("SUBSYSTEM3"));
             Assert.Equal("Outer EN", compressor.GetStaticVal().GetSubGroup("Outer").GetTranslation(CultureInfo.GetCultureInfo("en-US")));

@@ -688,6 +688,9 @@ namespace Dordanor.HdmbLib.Types
         {
             _package?.Close();
             _package = null;
+            _types.Clear();
+            _components.Clear();
+            _extensions.Clear();
         }
 
         /// <summary>
@@ -709,6 +712,8 @@ namespace Dordanor.HdmbLib.Types
                 // This package is disposed at the end of the using block, so it is not kept in
                 // _package; single-component loads after Load find no open package unless one was
                 // kept from earlier.
+                Cleanup();
+
                 using (Package package = Package.Open(fileName, FileMode.Open, FileAccess.Read))
                 {
                     GetPackageInfo(package);
@@ -762,6 +767,14 @@ namespace Dordanor.HdmbLib.Types
 
             try
             {
+                Cleanup();
+
+                _package = Package.Open(fileName, FileMode.Open, FileAccess.Read);
+
+                GetPackageInfo(_package);
+
+                LoadClassInfo(_package);
+
                 _hdmbFileName = fileName;
 
                 LoadTypes(_package);
@@ -772,7 +785,7 @@ namespace Dordanor.HdmbLib.Types
                 HdmbState = HdmbDocumentState.Corrupt;
                 _logger?.Error(CallerMemberInfo.Create(GetType()), string.Format(Resources.ErrFailedToLoad, fileName), exc);
 
-                _package = null;
+                Cleanup();
                 return 1;
             }
             return 0;
