@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -83,7 +84,7 @@ namespace Dordanor.HdmbLib.Types
         internal override float ValueFromString(string text)
         {
             // Text that does not parse becomes NaN instead of throwing.
-            if (!float.TryParse(text, out float val))
+            if (!float.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float val))
             {
                 val = float.NaN;
             }
