@@ -108,6 +108,17 @@ namespace Engine.Tests
 
             [HdmbOutput(OutputType = HdmbOutputType.Dynamic, ValueContext = HdmbValueContext.Difference)]
             public Pressure Dp { get; set; }
+
+            [HdmbParts(OutputType = HdmbOutputType.Dynamic)]
+            public List<Blade> Blades { get; } = new List<Blade> { new Blade() };
+        }
+
+        public class Blade : Dordanor.HdmbLib.Interfaces.IPartElement
+        {
+            public string Id => "B1";
+
+            [HdmbOutput(OutputType = HdmbOutputType.Dynamic)]
+            public Pressure Load { get; set; } = new Pressure(5.0);
         }
 
         [Fact]
@@ -133,6 +144,8 @@ namespace Engine.Tests
             Assert.Equal("Pa", dp.OrigUnit);
             dp.AssignUnitCategory();
             Assert.Equal("Pressure_differences", dp.UnitCategory.Id);
+            var blade = (VizTypeFloat)loaded.GetVizTypeByPathname("PUMP1\\Dynamic node\\Blades\\Load\\B1");
+            Assert.Equal(new[] { 5f, 5f }, blade.OrigValue.Cast<float>());
         }
 
         [Fact]

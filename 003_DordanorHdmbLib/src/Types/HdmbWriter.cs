@@ -558,9 +558,12 @@ namespace Dordanor.HdmbLib.Types
                     object value;
                     if (TryGetPartsAttribute(propertyInfo, componentModel, out name, out outputAttribute, out value))
                     {
-                        // Parts sections are always written with the instance-specific output
-                        // types, whatever output type their attribute declares.
-                        OutputSubGroup(InstanceSpecificOuputCollection, name, outputAttribute, hdmbValueGroup, value);
+                        // Parts sections declared as Dynamic are written with the type-specific
+                        // output types, and all others with the instance-specific output types.
+                        var partsOutputTypes = outputAttribute.OutputType == HdmbOutputType.Dynamic
+                            ? TypeSpecificOuputCollection
+                            : InstanceSpecificOuputCollection;
+                        OutputSubGroup(partsOutputTypes, name, outputAttribute, hdmbValueGroup, value);
                     }
                 }
                 else
@@ -671,7 +674,7 @@ namespace Dordanor.HdmbLib.Types
                         {
                             // A parts section matching the requested type is written through the
                             // subgroup named after the property.
-                            OutputStaticValues(type, hdmbValueGroup.GetSubGroup(name), componentModel);
+                            OutputSubGroup(new Collection<HdmbOutputType> { type }, name, outputAttribute, hdmbValueGroup, value);
                         }
                     }
                     else if (IsTableGroupSection(propertyInfo))
