@@ -22,7 +22,7 @@ namespace Dordanor.Fmu.ModelDescription.Units
         public UnitDescriptionRepository(string importFilePath)
         {
             // Throws when the file is missing; a JSON null in the file yields a null list.
-            using var stream1 = new FileStream(path: importFilePath, mode: FileMode.Open);
+            using var stream1 = new FileStream(path: importFilePath, mode: FileMode.Open, access: FileAccess.Read);
             var serializer =
                 new DataContractJsonSerializer(type: typeof(List<UnitDescription>));
             _unitDescriptions = (List<UnitDescription>) serializer.ReadObject(stream: stream1);
