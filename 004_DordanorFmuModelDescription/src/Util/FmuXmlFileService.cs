@@ -20,7 +20,7 @@ namespace Dordanor.Fmu.ModelDescription.Util
 
         public void Serialize<T>(string targetFileName, T data)
         {
-            using var file = File.OpenWrite(path: targetFileName);
+            using var file = File.Create(path: targetFileName);
             // The runtime type is used so that data passed as object still serializes as its
             // concrete type.
             var writer = new XmlSerializer(type: data?.GetType() ?? typeof(T));
