@@ -275,7 +275,7 @@ namespace Dordanor.Io.NeutralFile
 
         public bool Equals(ObjectGroup other)
         {
-            return other != null && Content.SequenceEqual(other.Content);
+            return other != null && Designator == other.Designator && Level == other.Level && Content.SequenceEqual(other.Content);
         }
 
         public override string ToString()
