@@ -27,14 +27,14 @@ namespace Dordanor.Io.NeutralFile {
         public string Label => _label;
 
         /// <summary>
-        /// Equality is decided by hash values alone.
+        /// Equality is decided by the identifiers' own Equals.
         /// </summary>
         public bool Equals(IObjectId x, IObjectId y) {
-            return x != null && y != null && x.GetHashCode() == y.GetHashCode();
+            return x != null && y != null && x.Equals(y);
         }
 
         public int GetHashCode(IObjectId id) {
-            return typeof (ObjectId).GetHashCode() ^ _label.GetHashCode() ^ _index;
+            return id?.GetHashCode() ?? 0;
         }
         
         public override string ToString() {
