@@ -53,7 +53,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes.Tools
                 for (Int32 i = 0; i < topDeviations.Count; ++i)
                 {
                     // Key is the RMS, formatted to at most three decimals.
-                    lines.Add(String.Format("\t(" + (i + 1) + ") " + topDeviations.ElementAt(i).Value + " (RMS = {0:0.###})", topDeviations.ElementAt(i).Key));
+                    lines.Add(String.Format("\t({0}) {1} (RMS = {2:0.###})", i + 1, topDeviations.ElementAt(i).Value, topDeviations.ElementAt(i).Key));
                 }
             }
 
