@@ -405,8 +405,13 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         // thus fiddle in the source of the refresh operation.
         T[] values = src.Elements[s].OrigValue.ToArray();
         Elements[s].SetSeries(values);
-        for (int i = 0; i < _iterations.Count; i++)
+        for (int i = 0; i < System.Math.Max(_iterations.Count, values.Length); i++)
         {
+          if (_iterations.Count <= i)
+          {
+            _iterations.Add(CreateElement(i, values[i]));
+            continue;
+          }
           if (Elements.Count>1 && s==0)
             // prevent the setting from getting notified in unnecessary manner
             _iterations[i].PropagateChanges(false);
@@ -414,11 +419,14 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
           if (Elements.Count>1 && s==Elements.Count-1)
             _iterations[i].PropagateChanges(true);
           // should have the same number of items ...
-          if (_iterations[i].OrigValue.Count > s)
+          if (i < values.Length)
           {
-            _iterations[i].OrigValue.RemoveAt(s);
+            if (_iterations[i].OrigValue.Count > s)
+            {
+              _iterations[i].OrigValue.RemoveAt(s);
+            }
+            _iterations[i].OrigValue.Insert(System.Math.Min(s, _iterations[i].OrigValue.Count),values[i]);
           }
-          _iterations[i].OrigValue.Insert(s,values[i]);          
         }
       }
       Elements.RaiseListChangedEvents = true;
@@ -488,7 +496,14 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
       /// <typeparam name="TContainedType">The type to check elements against.</typeparam>
       public override bool HasElementsOfType<TContainedType>()
       {
-         return GetType().IsSubclassOf(typeof(TContainedType));
+         foreach (VizTypeSingleNumeric<T> element in Elements)
+         {
+           if (typeof(TContainedType).IsInstanceOfType(element))
+           {
+             return true;
+           }
+         }
+         return false;
       }
 
     /// <summary>Removes the <paramref name="element"/> from its parent </summary>
