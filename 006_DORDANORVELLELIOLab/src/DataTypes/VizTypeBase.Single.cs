@@ -180,9 +180,10 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
            var val = Value.Copy();
            var origVal = OrigValue.Copy();
 
-           // MemberwiseClone shares every other field, ReferenceTypes included; only unit, Value
-           // and OrigValue are replaced by copies.
+           // MemberwiseClone shares every other field; unit, Value and OrigValue are replaced by
+           // copies and ReferenceTypes is recreated lazily for the clone.
            var variable = (VizTypeSingle) MemberwiseClone();
+           variable._referenceTypes = null;
 
            variable.SetUnit(u);
            variable.OrigValue = origVal;
