@@ -11,12 +11,12 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         }
 
         /// <summary>
-        /// Converts through float first so decimal strings such as "3.0" are accepted;
+        /// Converts through double first so decimal strings such as "3.0" are accepted;
         /// Convert.ToInt32 then rounds to the nearest even value.
         /// </summary>
         public override void AddValue(object singValue)
         {
-            var t = Convert.ToSingle(singValue, CultureInfo.GetCultureInfo("en-us"));
+            var t = Convert.ToDouble(singValue, CultureInfo.GetCultureInfo("en-us"));
             AddValue(Convert.ToInt32(t));
         }
 
