@@ -68,11 +68,11 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             // The flattened target is published before any comparison runs.
             EventAggregator.GetEvent<DataTypes.Comparer.HdmbTargetDataAvailable>().Publish(targetDict);
 
+            var entriesBefore = ReportingStrategy.GetReport().Count;
             CompareElementAvailability(referenceDict, targetDict);
             CompareElementEquality(referenceDict, targetDict);
-            // The result depends on every entry in the reporting strategy, including entries left
-            // from earlier calls.
-            return !ReportingStrategy.HasEntries();
+            // The result depends only on the entries added to the reporting strategy by this call.
+            return ReportingStrategy.GetReport().Count == entriesBefore;
         }
 
         private void CompareElementEquality(IDictionary<string, VizTypeSingle> referenceList,
