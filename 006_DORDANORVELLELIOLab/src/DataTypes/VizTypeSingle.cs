@@ -46,11 +46,17 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
 
 		/// <summary>
 		/// Replaces the OrigValue list with a new one. Handlers attached to the old list through
-		/// PropagateChanges are not moved to the new list.
+		/// PropagateChanges are moved to the new list, and Value is remapped.
 		/// </summary>
 		public void AddValues(ReadOnlyCollection<T> initialValues)
 		{
+			if (_activated) OrigValue.ListChanged -= OrigValue_ListChanged;
 			base.OrigValue = new BindingListWithCourier<T>(initialValues.ToArray());
+			if (_activated)
+			{
+				OrigValue.ListChanged += OrigValue_ListChanged;
+				OrigValue.ResetBindings();
+			}
 		}
 
 		/// <summary>
