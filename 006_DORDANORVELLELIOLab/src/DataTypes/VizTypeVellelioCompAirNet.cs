@@ -374,9 +374,9 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             if (IsEntryExitValue(contextData))
             {
                 VizTypeNode EntryCContextData = GetContextDataEntryCounterpartFor(contextData);
-                result.Add(EntryCContextData.GetVizTypeByPathname(nodeName) as VizTypeSingle);
+                result.Add(EntryCContextData?.GetVizTypeByPathname(nodeName) as VizTypeSingle);
                 VizTypeNode ExitContextData = GetContextDataExitCounterpartFor(contextData);
-                result.Add(ExitContextData.GetVizTypeByPathname(nodeName) as VizTypeSingle);
+                result.Add(ExitContextData?.GetVizTypeByPathname(nodeName) as VizTypeSingle);
             }
             else
             {
