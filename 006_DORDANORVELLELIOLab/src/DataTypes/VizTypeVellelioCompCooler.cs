@@ -304,6 +304,12 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             partReIM = new Matrix<VizTypeSingle>();
             partReOM = new Matrix<VizTypeSingle>();
             partNuss = new Matrix<VizTypeSingle>();
+            _reImNode = null;
+            _reOmNode = null;
+            _nussetlNode = null;
+            _operatingReynoldsI = null;
+            _operatingReynoldsO = null;
+            _operatingNusseltO = null;
 
             InializeDataCache();
         }
