@@ -132,9 +132,9 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
 
             operPressNumber.AssignUnitCategory();
             operPressNumber.PropagateChanges(true);
-            // Only the entry pressure is checked, but the pressure difference and density series
-            // are read too.
-            if (PressureEntry != null)
+            // The entry pressure, pressure difference and density series are checked before
+            // they are read.
+            if (PressureEntry != null && PressureDiff != null && Density != null)
             {
                 float[] pr_t1 = PressureDiff.OrigValue.ToArray();
                 float[] den_t1 = Density.OrigValue.ToArray();
