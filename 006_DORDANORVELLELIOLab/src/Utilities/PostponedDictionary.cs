@@ -182,8 +182,9 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 
             set
             {
-                // The setter does not clear a postponed entry for the same key, so a later
-                // evaluation of that key fails on the duplicate.
+                // The setter replaces a postponed entry for the same key, so that key is not
+                // evaluated later.
+                _postponed.Remove(key);
                 this._dictionary[key] = value;
             }
         }
@@ -221,8 +222,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             if (_dictionary.ContainsKey(item.Key))
             {
                 var dictValue = this._dictionary[item.Key];
-                // Throws a NullReferenceException when the stored value is null.
-                return dictValue.Equals(item.Value);
+                // A null stored value is compared without dereferencing it.
+                return EqualityComparer<TValue>.Default.Equals(dictValue, item.Value);
             }
 
             if (_postponed.ContainsKey(item.Key))
