@@ -48,7 +48,7 @@ namespace Visualizer.Tools
             // Marks the relay as running so that registrations made by a callback are deferred.
             handlingEvent = true;
 
-            foreach (var v in _subscribers)
+            foreach (var v in _subscribers.ToList())
                 v.SourceEventHandlerCallback(sender, arg);
 
             // Parked subscribers move in only after the loop has finished, then the parking list
