@@ -91,6 +91,8 @@ namespace Dordanor.Fmu.ModelDependencyResolver
         // produce distinct keys.
         var finishedTask = await Task.WhenAny(resolveTasks);
 
+        _cancellationTokenSource.Token.ThrowIfCancellationRequested();
+
         // Accessing Result on a faulted task rethrows, so one failing resolver ends the whole read
         // and the remaining results are discarded.
         if(finishedTask.Result != null && finishedTask.Result.Count > 0)
@@ -113,6 +115,8 @@ namespace Dordanor.Fmu.ModelDependencyResolver
             new System.ComponentModel.ProgressChangedEventArgs((100 * (nTasksOnBegin - resolveTasks.Count)) / nTasksOnBegin, null));
         }
       }
+
+      _cancellationTokenSource.Token.ThrowIfCancellationRequested();
 
       AsyncCompleted?.Invoke(this,
         new System.ComponentModel.AsyncCompletedEventArgs(null, false, null));
