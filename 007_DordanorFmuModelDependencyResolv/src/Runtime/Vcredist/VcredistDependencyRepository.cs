@@ -21,7 +21,7 @@ namespace Dordanor.Fmu.ModelDependencyResolver.Runtime.Vcredist
       Logger?.Info($"Try to read VCredist runtime dependency list from file {dependencyDefinitionPath}");
 
       // The definition file is read once, here; later changes to it are not seen by this instance.
-      using (var stream = new FileStream(dependencyDefinitionPath, FileMode.Open))
+      using (var stream = new FileStream(dependencyDefinitionPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
       {
         var jsonSerializer = new DataContractJsonSerializer(typeof(List<VcredistRuntimeDependencies>));
 
