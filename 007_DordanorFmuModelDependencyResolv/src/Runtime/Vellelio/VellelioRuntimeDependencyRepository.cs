@@ -19,7 +19,7 @@ namespace Dordanor.Fmu.ModelDependencyResolver.Runtime.Vellelio
     {
       Logger?.Info($"Try to read runtime dependency list from file {dependencyDefinitionPath}");
 
-      using (var stream = new FileStream(dependencyDefinitionPath, FileMode.Open))
+      using (var stream = new FileStream(dependencyDefinitionPath, FileMode.Open, FileAccess.Read))
       {
         var jsonSerializer = new DataContractJsonSerializer(typeof(List<VellelioRuntimeDependencies>));
 
