@@ -18,8 +18,10 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
             if (iList == null)
                 throw new InvalidOperationException("cannot save list: source is null");
 
-            // A null element throws here, because GetType is called before the storability check.
+            // A null element is skipped, like other elements that are not storable.
             foreach (Object element in iList) {
+                if (element == null)
+                    continue;
                 StorableConfig config = new StorableConfig(element.GetType());
                 if (StorableConfig.ItemIsStorable(element)) {
                     config.MapStateFromSource(element);
