@@ -190,9 +190,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 
             public virtual void Execute(object parameter)
             {
-                // Raises Load with no check for subscribers, so a click throws when nothing is
-                // attached.
-                _actor?.Load(_item.FileBinding);
+                // Raises Load; a click does nothing when no handler is attached.
+                _actor?.Load?.Invoke(_item.FileBinding);
             }
 
             public virtual bool CanExecute(object parameter)
