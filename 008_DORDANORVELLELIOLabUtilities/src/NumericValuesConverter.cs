@@ -30,7 +30,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         {
             double result = 0.0;
             if (values.Length != 0)
-                result = System.Convert.ToDouble(values[0]);
+                result = System.Convert.ToDouble(values[0], culture);
 
             if (parameter != null && !String.IsNullOrEmpty(parameter.ToString()))
             {
@@ -46,17 +46,17 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
                         switch (modifier)
                         {
                             case "+":
-                                result += System.Convert.ToDouble(values[i]);
+                                result += System.Convert.ToDouble(values[i], culture);
                                 break;
                             case "-":
-                                result -= System.Convert.ToDouble(values[i]);
+                                result -= System.Convert.ToDouble(values[i], culture);
                                 break;
                             case "*":
-                                result *= System.Convert.ToDouble(values[i]);
+                                result *= System.Convert.ToDouble(values[i], culture);
                                 break;
                             case "/":
                                 // Dividing by zero gives infinity or NaN, not an exception.
-                                result /= System.Convert.ToDouble(values[i]);
+                                result /= System.Convert.ToDouble(values[i], culture);
                                 break;
                             // An unknown operator skips that value, leaving the result unchanged.
                             default:
