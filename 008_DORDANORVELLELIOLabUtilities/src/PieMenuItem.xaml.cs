@@ -102,6 +102,17 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             // otherwise these handlers would not run and click tracking would break.
             AddHandler(UIElement.MouseMoveEvent, new RoutedEventHandler(OnMouseMoveCallMeAlways), true);
             AddHandler(UIElement.MouseDownEvent, new RoutedEventHandler(OnMouseDownCallMeAlways), true);
+            AddHandler(UIElement.MouseUpEvent, new RoutedEventHandler(OnMouseUpCallMeAlways), true);
+        }
+
+        private void OnMouseUpCallMeAlways(object sender, RoutedEventArgs e)
+        {
+            MouseEventArgs m_e = e as MouseEventArgs;
+            if (Area.InputHitTest(m_e.GetPosition(Area)) == null)
+            {
+                IsInitialMouseDownInside = false;
+                IsMousePressed = false;
+            }
         }
 
         /// <summary>
@@ -139,6 +150,10 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
                 return;
             }
             // else
+            if (mouseButtonState == MouseButtonState.Released)
+            {
+                IsInitialMouseDownInside = false;
+            }
             IsMousePressed = (mouseButtonState == MouseButtonState.Pressed) && hit && IsInitialMouseDownInside;
         }
 
