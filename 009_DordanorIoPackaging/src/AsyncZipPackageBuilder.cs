@@ -49,7 +49,7 @@ namespace Dordanor.Io.Packaging
            
         private void BuildInternal(IEnumerable<PackageFileDefinition> packageDefinition, string outputFilePath, CancellationToken cancellationToken)
         {
-            using (var zipper = new ZipFile(outputFilePath))
+            using (var zipper = new ZipFile())
             {
                 zipper.SaveProgress += OnZipperSaveProgressChanged;
                 zipper.ZipError += OnZipperErrorOccured;
@@ -92,7 +92,7 @@ namespace Dordanor.Io.Packaging
                     cancellationToken.ThrowIfCancellationRequested();
 
                     // save 
-                    zipper.Save();
+                    zipper.Save(outputFilePath);
                 }
                 catch (Exception error)
                 {
