@@ -38,6 +38,7 @@ namespace DORDANOR.Common.Core
       var root = objectTree.Name;
       // The root type name becomes the first path segment, so a property Speed on type Unit is
       // reported as "Unit.Speed".
+      typesOnPath = new HashSet<Type>();
       Explore(objectTree, lookupAttributeTypes, entryPointAttributeTypes, ref result, root, interfaceReplacementDictionary);
       return result;
     }
@@ -46,9 +47,12 @@ namespace DORDANOR.Common.Core
 
     #region Private
 
+    [ThreadStatic]
+    private static HashSet<Type> typesOnPath;
+
     /// <summary>
-    /// Recurses into property types marked with an entry point attribute. A self-referencing or
-    /// cyclic marked property recurses without end.
+    /// Recurses into property types marked with an entry point attribute. A type already being
+    /// explored on the current path is not entered again.
     /// </summary>
     private static void Explore(
       Type objectTree,
@@ -58,6 +62,11 @@ namespace DORDANOR.Common.Core
       string propertyPath, 
       IDictionary<Type, Type> interfaceReplacementDictionary)
     {
+      if (!typesOnPath.Add(objectTree))
+      {
+        return;
+      }
+
       var properties = objectTree.GetProperties();
       foreach (var propertyInfo in properties)
       {
@@ -93,6 +102,7 @@ namespace DORDANOR.Common.Core
           }
         }
       }
+      typesOnPath.Remove(objectTree);
     }
 
     #endregion Private
