@@ -16,8 +16,12 @@ namespace DORDANOR.Common.Core
     {
       var results = new List<ValidationResult>();
 
-      // A null value makes the context constructor throw, so this attribute expects a non-null
-      // value.
+      // A null value has nothing to validate, so it passes.
+      if (value == null)
+      {
+        return ValidationResult.Success;
+      }
+
       var context = new ValidationContext(value, null, null);
       // True validates all properties, not only required ones.
       Validator.TryValidateObject(value, context, results, true);
@@ -26,8 +30,13 @@ namespace DORDANOR.Common.Core
       {
         foreach (var val in enumerableValue)
         {
+          // Null elements have nothing to validate, so they are skipped.
+          if (val == null)
+          {
+            continue;
+          }
+
           var ctxt = new ValidationContext(val, null, null);
-          // Null elements make the context constructor throw.
           Validator.TryValidateObject(val, ctxt, results, true);
         }
       }
