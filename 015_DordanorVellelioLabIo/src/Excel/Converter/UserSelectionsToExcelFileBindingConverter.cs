@@ -150,9 +150,10 @@ namespace Dordanor.VellelioLab.Io.Excel.Converter
                 return null;
             }
 
-            // Ranges that do not overlap are intersected too. Min and max then give the bounding
+            // Only ranges that overlap are intersected. Min and max then give the bounding
             // box of all the pieces, so for example slices C3:C5 and C8:C9 become C3:C9.
-            var intersectedCellRanges = cellRanges.Select(el => el.Intersect(selection)).ToList();
+            var intersectedCellRanges = cellRanges.Where(el => el.IntersectsWith(selection))
+                .Select(el => el.Intersect(selection)).ToList();
 
             return NameConverter.ConvertCellIndexesToName(
                 intersectedCellRanges.Min(el => el.FromIndex.RowIndex),
