@@ -33,6 +33,8 @@ namespace Excel.Tests
             {
                 var workbookPart = document.AddWorkbookPart();
                 workbookPart.Workbook = new DocumentFormat.OpenXml.Spreadsheet.Workbook();
+                // Every cell shows the number format "0", so 20.5 is displayed as "21".
+                workbookPart.AddNewPart<WorkbookStylesPart>().Stylesheet = new Stylesheet(new CellFormats(new CellFormat(), new CellFormat {NumberFormatId = 1, ApplyNumberFormat = true}));
                 var sheetPart = workbookPart.AddNewPart<WorksheetPart>();
                 var rows = new[]
                 {
@@ -43,6 +45,7 @@ namespace Excel.Tests
                     new Row(row.Select((v, c) => new Cell
                     {
                         CellReference = $"{(char) ('A' + c)}{r + 1}",
+                        StyleIndex = 1U,
                         DataType = v is string ? CellValues.InlineString : v is bool ? CellValues.Boolean : CellValues.Number,
                         InlineString = v is string s ? new InlineString(new Text(s)) : null,
                         CellValue = v is string ? null : v is bool b ? new CellValue(b) : new CellValue((double) v)

@@ -130,9 +130,12 @@ namespace Dordanor.VellelioLab.Io.Excel
                 {
                     CellSelection cell = worksheet.Cells[currentRow, currentCol];
                     ICellValue cellValue = cell.GetValue().Value;
-                    // Each value is taken as the displayed text under the cell's number format.
-                    // The detected value type is kept next to it for choosing the series kind.
-                    res.Add(new Tuple<string, CellValueType>(cellValue.GetResultValueAsString(cell.GetFormat().Value), cellValue.ResultValueType));
+                    // Numeric values are taken as text under the general format so that the full
+                    // value is kept. Other values are taken as the displayed text under the cell's
+                    // number format. The detected value type is kept next to it for choosing the
+                    // series kind.
+                    CellValueFormat valueFormat = cellValue.ResultValueType == CellValueType.Number ? CellValueFormat.GeneralFormat : cell.GetFormat().Value;
+                    res.Add(new Tuple<string, CellValueType>(cellValue.GetResultValueAsString(valueFormat), cellValue.ResultValueType));
                 }
             }
 
