@@ -64,6 +64,9 @@ namespace Dordanor.VellelioLab.Io.Hdmb
 
             var stopwatch = new Stopwatch();
             stopwatch.Start();
+            while (_dataToTranslate.TryDequeue(out _))
+            {
+            }
             var vizDoc = new VizDocument();
             vizDoc.SetDataSource(fileBinding);
             var hdmbDoc = new HdmbDocument(_unityContainer);
@@ -75,6 +78,7 @@ namespace Dordanor.VellelioLab.Io.Hdmb
                 int result = hdmbDoc.LoadWithoutComponents(fileName);
                 if (result != 0)
                 {
+                    hdmbDoc.Cleanup();
                     return AbortLoading(new HdmbDocumentException(@"failed to load HDMB document (which is possibly corrupted)"));
                 }
 
@@ -89,6 +93,8 @@ namespace Dordanor.VellelioLab.Io.Hdmb
                     IHdmbComponent hdmbComp = hdmbDoc.LoadComponentByID(comp);
                     if (hdmbComp == null)
                     {
+                        System.Threading.Tasks.Task.WaitAll(tasks.ToArray());
+                        hdmbDoc.Cleanup();
                         return AbortLoading(new HdmbTypeException("failed to load data for component '" + comp + "'"));
                     }
 
