@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 namespace Dordanor.Fmu.Common
@@ -22,7 +23,7 @@ namespace Dordanor.Fmu.Common
          Binary64Bit = 6
       }
 
-      [DllImport("kernel32.dll")]
+      [DllImport("kernel32.dll", SetLastError = true)]
       internal static extern bool GetBinaryType(string lpApplicationName, out BinaryType lpBinaryType);
 
       /// <summary>
@@ -40,13 +41,14 @@ namespace Dordanor.Fmu.Common
       }
 
       /// <summary>
-      /// The out value starts as Binary32Bit and is returned whatever the native call reports.
+      /// The out value is returned only when the native call succeeds; otherwise a Win32Exception is thrown.
       /// </summary>
       public static BinaryType GetBinaryTypeOf(string assemblyFilePath)
       {
          var binaryType = BinaryType.Binary32Bit;
 
-         GetBinaryType(assemblyFilePath, out binaryType);
+         if (!GetBinaryType(assemblyFilePath, out binaryType))
+            throw new Win32Exception();
 
          return binaryType;
       }
