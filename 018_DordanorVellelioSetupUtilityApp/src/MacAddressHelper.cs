@@ -28,9 +28,10 @@ namespace Dordanor.Vellelio.SetupUtilityApp
 
                     var key = result;
                     var value = adapter.Description;
-                    // Add throws on a duplicate key, so two Ethernet adapters reporting the same
-                    // address would break initialization.
-                    dictionary.Add(key,value);
+                    // Add throws on a duplicate key, so only the first Ethernet adapter reporting
+                    // a given address is kept.
+                    if (!dictionary.ContainsKey(key))
+                        dictionary.Add(key,value);
                 }
             }
 
