@@ -41,9 +41,9 @@ namespace FmuGenerator.Util
 
         internal static void RegisterResourceProvider(IUnityContainer unityContainer)
         {
-            // The path is resolved against the current working directory, not the executable's
-            // folder, so startup from another directory fails to find the translations.
-            var dictionary = MultilingualDictionaryCreator.CreateMultilingual(File.ReadAllText(Path.Combine(Directory.GetCurrentDirectory(), "Resources", "Configuration", "translations.xml")));
+            // The path is resolved against the executable's folder, not the current working
+            // directory, so startup from another directory still finds the translations.
+            var dictionary = MultilingualDictionaryCreator.CreateMultilingual(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "Configuration", "translations.xml")));
 
             var culture = new CultureInfo(ConfigurationManager.AppSettings["DefaultCulture"]);
             // Setting the UI culture here sets it only for the calling thread.
