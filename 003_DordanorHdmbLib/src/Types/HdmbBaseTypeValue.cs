@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Xml;
 using Dordanor.HdmbLib.Interfaces;
 
@@ -120,9 +122,9 @@ namespace Dordanor.HdmbLib.Types
             writer.WriteStartElement(this.ValueKeyword);
             writer.WriteAttributeString(Properties.Resources.ID, this.id);
             this.WriteUnitInfos(writer);
-            // The value goes out via ToString with the current culture; ReadFromXml parses it back
-            // through ValueFromString.
-            writer.WriteString(this.Val.ToString());
+            // The value goes out with the invariant culture; ReadFromXml parses it back through
+            // ValueFromString.
+            writer.WriteString(Convert.ToString(this.Val, CultureInfo.InvariantCulture));
             writer.WriteEndElement();
         }
 
