@@ -228,7 +228,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 
             if (_postponed.ContainsKey(item.Key))
             {
-                return CreateDelayedEntry(item.Key).Equals(item.Value);
+                return EqualityComparer<TValue>.Default.Equals(CreateDelayedEntry(item.Key), item.Value);
             }
 
             return false;
