@@ -153,8 +153,9 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 
             public virtual void Execute(object parameter)
             {
-                // The menu item text is the pathname; Load has no subscriber check.
-                _actor?.Load(_item.Text);
+                // The menu item text is the pathname; a click does nothing when no handler is
+                // attached.
+                _actor?.Load?.Invoke(_item.Text);
             }
 
             public virtual bool CanExecute(object parameter)
