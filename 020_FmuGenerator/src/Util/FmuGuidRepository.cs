@@ -17,7 +17,7 @@ namespace FmuGenerator.Util
         {
             // A missing or malformed file throws from the constructor, so resolving the repository
             // fails.
-            using (FileStream fileStream = new FileStream(importFilePath, FileMode.Open))
+            using (FileStream fileStream = new FileStream(importFilePath, FileMode.Open, FileAccess.Read))
             {
                 DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(List<FmuVersioningRecord>));
                 _versioningRecords = (List<FmuVersioningRecord>)serializer.ReadObject(fileStream);
