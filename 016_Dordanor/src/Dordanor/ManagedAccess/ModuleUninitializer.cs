@@ -4,7 +4,7 @@ using System.Runtime.ConstrainedExecution;
 using System.Security;
 using System.Threading;
 
-namespace b
+namespace Dordanor.ManagedAccess
 {
 	/// <summary>
 	/// Stack of cleanup handlers run when the AppDomain unloads or the process exits.

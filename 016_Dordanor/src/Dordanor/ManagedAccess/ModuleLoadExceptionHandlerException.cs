@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Security;
 
-namespace b
+namespace Dordanor.ManagedAccess
 {
 	/// <summary>
 	/// Carries a second exception alongside InnerException, e.g. one raised while handling the

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace b
+namespace Dordanor.ManagedAccess
 {
 	/// <summary>
 	/// Raised when loading or initialising the module fails.
