@@ -17,10 +17,10 @@ namespace Dordanor.ApplicationUpdateService.UpdateService
         private readonly ILogger _logger;
         private readonly IUpdateManager _updateManager;
 
-        public AsyncUpdateService(ILogger logger, IUpdateManager updateManagerFactory)
+        public AsyncUpdateService(ILogger logger, IUpdateManager updateManager)
         {
             _logger = logger;
-            _updateManager = updateManagerFactory;
+            _updateManager = updateManager;
         }
         #region Check For UPdates
         /// <summary>
@@ -68,11 +68,11 @@ namespace Dordanor.ApplicationUpdateService.UpdateService
             try
             {
                 _logger?.Info(CallerMemberInfo.Create(), "Starting update application...");
-                var updateInformation = await _updateManager.UpdateApplicationAsync(OnUpdateApplicationProgressChanged);
+                var releaseInformation = await _updateManager.UpdateApplicationAsync(OnUpdateApplicationProgressChanged);
                 _logger?.Info(CallerMemberInfo.Create(), "Application Update done.");
                 // UserState carries the ReleaseInformation returned by the manager.
                 UpdateApplicationAsyncCompleted?.Invoke(this,
-                    new AsyncCompletedEventArgs(null, false, updateInformation));
+                    new AsyncCompletedEventArgs(null, false, releaseInformation));
             }
             catch (Exception exception)
             {

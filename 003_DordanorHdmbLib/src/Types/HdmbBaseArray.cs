@@ -36,8 +36,8 @@ namespace Dordanor.HdmbLib.Types
 
                     if (val != null)
                     {
-                        int dst = value < Count ? value : Count;
-                        System.Array.Copy(val, tmp, dst);
+                        int copyLength = value < Count ? value : Count;
+                        System.Array.Copy(val, tmp, copyLength);
                     }
 
                     // Assign new array. The array i could be completely populated or resized array

@@ -316,12 +316,12 @@ namespace Dordanor.HdmbLib.Types
 
       XmlDocument xDoc = new XmlDocument();
       xDoc.Load(memoryStream);
-      var staticValues = xDoc.GetElementsByTagName(Resources.Type);
+      var typeElements = xDoc.GetElementsByTagName(Resources.Type);
 
       // If the iteration count cannot be parsed, only a debug message is logged. TryParse sets
       // Iterationcount to 0 in that case.
-      if (!(staticValues[0].Attributes is XmlAttributeCollection hdmbValues) ||
-        !int.TryParse(hdmbValues[Resources.Iterations].Value, out Iterationcount))
+      if (!(typeElements[0].Attributes is XmlAttributeCollection typeAttributes) ||
+        !int.TryParse(typeAttributes[Resources.Iterations].Value, out Iterationcount))
         Logger?.Log(LogLevel.Debug, CallerMemberInfo.Create(GetType()), "Unable to parse iteration count");
 
       XmlNodeList groups = xDoc.GetElementsByTagName(Resources.Group);
@@ -335,7 +335,7 @@ namespace Dordanor.HdmbLib.Types
           _dynamicValues.UpdateFromXml(value);
       }
 
-      ReadTypeInfoTags(staticValues[0] as XmlElement);
+      ReadTypeInfoTags(typeElements[0] as XmlElement);
     }
 
     public override string ValueKeyword => Resources.Type;
@@ -360,17 +360,17 @@ namespace Dordanor.HdmbLib.Types
     /// <summary>
     /// Read in a component definition from a <see cref="XmlElement"/>
     /// </summary>
-    /// <param name="reader"></param>
-    internal override void ReadTypeInfo(XmlElement reader)
+    /// <param name="xmlElement"></param>
+    internal override void ReadTypeInfo(XmlElement xmlElement)
     {
-      id = reader.Attributes[Resources.ID].Value;
-      ComponentId = reader.Attributes[Resources.ComponentID]?.Value;
+      id = xmlElement.Attributes[Resources.ID].Value;
+      ComponentId = xmlElement.Attributes[Resources.ComponentID]?.Value;
       // Static and dynamic groups are chosen by group ID; groups with any other ID are ignored.
-      Iterationcount = int.Parse(reader.Attributes[Resources.Iterations].Value);
-      ReadTranslations(reader);
-      ReadOutputPositionInfo(reader);
+      Iterationcount = int.Parse(xmlElement.Attributes[Resources.Iterations].Value);
+      ReadTranslations(xmlElement);
+      ReadOutputPositionInfo(xmlElement);
 
-      var nodes = reader.GetElementsByTagName(Resources.Group);
+      var nodes = xmlElement.GetElementsByTagName(Resources.Group);
       foreach (XmlElement node in nodes)
       {
         HdmbGroup g = CreateHdmbGroup(node);
@@ -384,7 +384,7 @@ namespace Dordanor.HdmbLib.Types
         }
       }
 
-      ReadTypeInfoTags(reader);
+      ReadTypeInfoTags(xmlElement);
     }
 
     public override object Clone()

@@ -84,14 +84,14 @@ namespace Dordanor.HdmbLib.Types
         /// <summary>
         /// Only the first SpecificIDs element is read; a missing Pos or Name attribute throws here.
         /// </summary>
-        protected override void ReadTypeInfoSpecific(XmlElement p)
+        protected override void ReadTypeInfoSpecific(XmlElement xmlElement)
         {
-            base.ReadTypeInfoSpecific(p);
+            base.ReadTypeInfoSpecific(xmlElement);
 
-            XmlNodeList nl = p.GetElementsByTagName(KeywordElementIDs);
-            if (nl.Count > 0)
+            XmlNodeList idListElements = xmlElement.GetElementsByTagName(KeywordElementIDs);
+            if (idListElements.Count > 0)
             {
-                foreach (XmlElement el in nl[0])
+                foreach (XmlElement el in idListElements[0])
                 {
                     XmlAttribute posAttr = el.Attributes[KeywordAttributeIDpos];
                     XmlAttribute nameAttr = el.Attributes[KeywordAttributeIDname];

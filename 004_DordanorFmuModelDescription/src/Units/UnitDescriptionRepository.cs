@@ -22,10 +22,10 @@ namespace Dordanor.Fmu.ModelDescription.Units
         public UnitDescriptionRepository(string importFilePath)
         {
             // Throws when the file is missing; a JSON null in the file yields a null list.
-            using var stream1 = new FileStream(path: importFilePath, mode: FileMode.Open, access: FileAccess.Read);
+            using var stream = new FileStream(path: importFilePath, mode: FileMode.Open, access: FileAccess.Read);
             var serializer =
                 new DataContractJsonSerializer(type: typeof(List<UnitDescription>));
-            _unitDescriptions = (List<UnitDescription>) serializer.ReadObject(stream: stream1);
+            _unitDescriptions = (List<UnitDescription>) serializer.ReadObject(stream: stream);
         }
 
         internal void AddUnitDescription(UnitDescription unitDescription)

@@ -13,9 +13,9 @@ namespace Dordanor.Fmu.ModelDescription.Util
         public T Deserialize<T>(string filePath)
         {
             using var file = File.OpenRead(path: filePath);
-            var reader = new XmlSerializer(type: typeof(T));
-            using var file2 = new StreamReader(stream: file);
-            return (T) reader.Deserialize(textReader: file2);
+            var serializer = new XmlSerializer(type: typeof(T));
+            using var streamReader = new StreamReader(stream: file);
+            return (T) serializer.Deserialize(textReader: streamReader);
         }
 
         public void Serialize<T>(string targetFileName, T data)
@@ -23,12 +23,12 @@ namespace Dordanor.Fmu.ModelDescription.Util
             using var file = File.Create(path: targetFileName);
             // The runtime type is used so that data passed as object still serializes as its
             // concrete type.
-            var writer = new XmlSerializer(type: data?.GetType() ?? typeof(T));
-            var nsSerializer = new XmlSerializerNamespaces();
+            var serializer = new XmlSerializer(type: data?.GetType() ?? typeof(T));
+            var namespaces = new XmlSerializerNamespaces();
             // An empty prefix with an empty namespace suppresses the default xsi and xsd
             // declarations on the root.
-            nsSerializer.Add(prefix: "", ns: "");
-            writer.Serialize(stream: file, o: data, namespaces: nsSerializer);
+            namespaces.Add(prefix: "", ns: "");
+            serializer.Serialize(stream: file, o: data, namespaces: namespaces);
             file.Close();
         }
     }
