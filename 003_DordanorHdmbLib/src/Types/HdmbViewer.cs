@@ -76,11 +76,10 @@ namespace Dordanor.HdmbLib.Types
 
 			if (_fileSupervision == null)
 			{
-				var port = 8086;
 				// GetObject only builds a proxy without contacting the viewer, so a non-null
 				// result does not prove one is running; the calls below are the first real
 				// contact.
-				_fileSupervision = (HdmbFileSupervision)Activator.GetObject(typeof(HdmbFileSupervision), "tcp://localhost:" + port.ToString() + "/VELLELIO_lab_FileSupervision");
+				_fileSupervision = (HdmbFileSupervision)Activator.GetObject(typeof(HdmbFileSupervision), "tcp://localhost:" + HdmbFileSupervision.Port + "/" + HdmbFileSupervision.ProcessName);
 				try
 				{
 					_fileSupervision.InitializeLifetimeService();
@@ -134,8 +133,7 @@ namespace Dordanor.HdmbLib.Types
 		{
 			_logger?.Debug(CallerMemberInfo.Create(), $"Display data of '{dataFileName}' in new instance of '{pathnameToDx}'");
 
-			var fullPathnameToDx = pathnameToDx;
-			fullPathnameToDx = new FileInfo(fullPathnameToDx).FullName;
+			var fullPathnameToDx = new FileInfo(pathnameToDx).FullName;
 
 			// If the viewer executable is missing, nothing is started and no error is raised.
 			if (new FileInfo(fullPathnameToDx).Exists)
