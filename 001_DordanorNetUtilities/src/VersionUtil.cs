@@ -16,8 +16,7 @@ namespace Dordanor.Net.Utilities
             var version = Assembly.GetCallingAssembly().GetName().Version;
             // Example: version 1.7.0 gives 10000 + 7000 + 0 = 17000; a minor above 9 or build
             // above 999 overlaps the next digit.
-            var Result = version.Major * 10000 + version.Minor * 1000 + version.Build;
-            return Result;
+            return version.Major * 10000 + version.Minor * 1000 + version.Build;
         }
     }
 }

@@ -67,14 +67,12 @@ namespace Dordanor.HdmbLib.Types
             // Parsing uses en-US so that '.' is always the decimal separator, whatever the machine
             // culture. Text that does not parse becomes NaN, which is also the default value,
             // rather than raising an exception.
-            var ret = float.TryParse(
+            return float.TryParse(
                 text,
                 NumberStyles.Float,
                 CultureInfo.GetCultureInfo("en-us"),
                 out float res
                 ) ? res : float.NaN;
-
-            return ret;
         }
 
         internal override void SetValue(int iteration)

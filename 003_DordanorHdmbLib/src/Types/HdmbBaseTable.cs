@@ -118,8 +118,7 @@ namespace Dordanor.HdmbLib.Types
         /// </summary>
         private void BuildUp(string identifier, string unit, HdmbBaseArray array)
         {
-            var u = this.UnityContainer;
-            u?.BuildUp(array);
+            this.UnityContainer?.BuildUp(array);
             this.AddColumnInfo(array);
             this.SetUnit(identifier, unit);
         }
@@ -139,8 +138,7 @@ namespace Dordanor.HdmbLib.Types
             if (this.CheckNewID(id))
             {
                 HdmbBaseArray hbArray = new HdmbArrayString(id, this.RowCount, stringLength);
-                var u = this.UnityContainer;
-                u?.BuildUp(hbArray);
+                this.UnityContainer?.BuildUp(hbArray);
                 this.AddColumnInfo(hbArray);
                 this.SendRegisterMessage(id, Resources.StringValue, CallerMemberInfo.Create(this.GetType()));
                 return hbArray;
@@ -282,8 +280,7 @@ namespace Dordanor.HdmbLib.Types
 
             if (hbArray != null)
             {
-                var u = this.UnityContainer;
-                u?.BuildUp(hbArray);
+                this.UnityContainer?.BuildUp(hbArray);
                 this.AddColumnInfo(hbArray);
             }
         }

@@ -1224,7 +1224,7 @@ namespace Dordanor.HdmbLib.Types
             else
             {
                 // it is a base type
-                _types.Add((type as HdmbComponent).ID, (type as HdmbComponent));
+                _types.Add(type.ID, type);
             }
         }
         /// <summary>
@@ -1439,12 +1439,11 @@ namespace Dordanor.HdmbLib.Types
         /// </summary>
         internal static XmlWriterSettings GetXmlWriterSettings()
         {
-            var settings = new XmlWriterSettings
+            return new XmlWriterSettings
             {
                 Indent = true,
                 NewLineOnAttributes = false
             };
-            return settings;
         }
 
         public bool SaveAsXml(String fileName)

@@ -337,13 +337,12 @@ namespace Dordanor.HdmbLib.Types
                 XmlElement el = enumerator.Current as XmlElement;
                 if (el != null)
                 {
-                    XmlElement xmlEl = el;
-                    if (xmlEl.Name == StemTableKey)
+                    if (el.Name == StemTableKey)
                     {
                         // The stem element wraps the table element, so its first child is used.
-                        _stemTable = new HdmbTableArrayStem((XmlElement) xmlEl.FirstChild, this);
+                        _stemTable = new HdmbTableArrayStem((XmlElement) el.FirstChild, this);
                     }
-                    else if (xmlEl.Name == NullTableKey)
+                    else if (el.Name == NullTableKey)
                     {
                         pos++;
                     }
@@ -351,7 +350,7 @@ namespace Dordanor.HdmbLib.Types
                     {
                         HdmbTable table = (HdmbTable) GetTable(pos);
 
-                        table.ReadFromXml(xmlEl);
+                        table.ReadFromXml(el);
                         _tables[pos] = table;
                         pos++;
                     }

@@ -76,8 +76,7 @@ namespace Dordanor.HdmbLib.Types
         {
             // Dependencies are injected into the clone only when this instance has a container.
             var c = new HdmbTypeFloat(this);
-            var u = this.UnityContainer;
-            u?.BuildUp(c);
+            this.UnityContainer?.BuildUp(c);
             return c;
         }
 

@@ -55,7 +55,7 @@ namespace Dordanor.Fmu.ModelDescription.ModelInterface
 
         private static ModelConnectorDescription ConvertToModelConnectorDescription(IObjectGroup group)
         {
-            var result = new ModelConnectorDescription
+            return new ModelConnectorDescription
                 {ConnectorType = (int) GetNumericPropertyValue(key: "IST_EINGANG", group: group, defaultValue: 0d) != 0 ?
                     ModelConnectorType.Input : ModelConnectorType.Output,
                  DefaultValue = GetNumericPropertyValue(key: "DEFAULT_VALUE", group: group, defaultValue: 0d).ToString(provider: NumberFormat),
@@ -63,7 +63,6 @@ namespace Dordanor.Fmu.ModelDescription.ModelInterface
                  Name = GetTextualPropertyValue(key: "ID", group: group),
                  Unit = RemoveSpecialCharacters(value: GetTextualPropertyValue(key: "EINHEIT", group: group))
                 };
-            return result;
         }
 
         /// <summary>
