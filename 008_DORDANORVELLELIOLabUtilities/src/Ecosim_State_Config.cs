@@ -79,7 +79,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
     }
     public class NestedConfigCollection : Dictionary<String, StorableConfig> { }
     public class StorableIListConfig : StorableConfig {
-        public StorableIListConfig(Type param1) : base(param1) { }
+        public StorableIListConfig(Type storedType) : base(storedType) { }
         public StorableIListConfig() : base() { }
 
         /// <summary>

@@ -16,14 +16,14 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         public static T GetParent<T>(FrameworkElement e)
             where T : class
         {
-            FrameworkElement visualItem = e;
-            while (visualItem.Parent is FrameworkElement)
+            FrameworkElement logicalItem = e;
+            while (logicalItem.Parent is FrameworkElement)
             {
-                visualItem = visualItem.Parent as FrameworkElement;
-                if (visualItem is T)
+                logicalItem = logicalItem.Parent as FrameworkElement;
+                if (logicalItem is T)
                     break;
             }
-            return visualItem as T;
+            return logicalItem as T;
         }
 
         /// <summary>
@@ -33,13 +33,13 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         public static T GetParent<T>(DependencyObject e)
             where T : class
         {
-            DependencyObject visualItem = e;
-            while((visualItem = LogicalTreeHelper.GetParent(visualItem))!=null)
+            DependencyObject logicalItem = e;
+            while((logicalItem = LogicalTreeHelper.GetParent(logicalItem))!=null)
             {
-                if (visualItem is T)
+                if (logicalItem is T)
                     break;
             }
-            return visualItem as T;
+            return logicalItem as T;
         }
 
         public static T GetVisualParent<T>(DependencyObject e)

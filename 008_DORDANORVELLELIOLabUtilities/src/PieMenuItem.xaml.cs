@@ -107,8 +107,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 
         private void OnMouseUpCallMeAlways(object sender, RoutedEventArgs e)
         {
-            MouseEventArgs m_e = e as MouseEventArgs;
-            if (Area.InputHitTest(m_e.GetPosition(Area)) == null)
+            MouseEventArgs mouseArgs = e as MouseEventArgs;
+            if (Area.InputHitTest(mouseArgs.GetPosition(Area)) == null)
             {
                 IsInitialMouseDownInside = false;
                 IsMousePressed = false;
@@ -121,10 +121,10 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         /// </summary>
         private void OnMouseMoveCallMeAlways(object sender, RoutedEventArgs e)
         {
-            MouseEventArgs m_e = e as MouseEventArgs;
-            Point point = m_e.GetPosition(Area);
-            IInputElement element1 = Area.InputHitTest(point);
-            UpdateStateOnMouseMove(element1 != null, m_e.LeftButton);
+            MouseEventArgs mouseArgs = e as MouseEventArgs;
+            Point point = mouseArgs.GetPosition(Area);
+            IInputElement hitElement = Area.InputHitTest(point);
+            UpdateStateOnMouseMove(hitElement != null, mouseArgs.LeftButton);
         }
 
         /// <summary>

@@ -164,11 +164,11 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         {
             var index = indexAfterValue;
             checkIndexInRangeForFinders(possibleValues, index);
-            double indexBeforeValue = possibleValues[index - 1];
-            double indexAfterValueValue = possibleValues[index];
+            double valueBefore = possibleValues[index - 1];
+            double valueAfter = possibleValues[index];
             // Rounds to the nearer neighbour, and an exact midpoint goes up: with 1 and 2, 1.5
             // gives the index of 2.
-            if ((number - indexBeforeValue) / (indexAfterValueValue - indexBeforeValue) < 0.5)
+            if ((number - valueBefore) / (valueAfter - valueBefore) < 0.5)
             {
                 return indexAfterValue - 1;
             }

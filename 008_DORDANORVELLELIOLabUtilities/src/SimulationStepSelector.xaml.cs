@@ -191,20 +191,20 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private static void OnPossibleValuesChanged(DependencyObject src, DependencyPropertyChangedEventArgs e)
         {
             var stepSelector = (SimulationStepSelector) src;
-            var currentValue = (List<double>) e.NewValue;
+            var newValues = (List<double>) e.NewValue;
 
 
-            if (currentValue != null && currentValue.Count > 0)
+            if (newValues != null && newValues.Count > 0)
             {
                 // An equal list (SequenceEqual) skips the slider and selection reset, so rebinding
                 // a copy of the same values keeps the current selection.
-                if (e.OldValue == null || !currentValue.SequenceEqual((List<double>) e.OldValue))
+                if (e.OldValue == null || !newValues.SequenceEqual((List<double>) e.OldValue))
                 {
                     // Minimum and maximum come from the first and last entries, so the slider
                     // range is only right when PossibleValues is sorted ascending.
-                    stepSelector.valueSlider.Minimum = currentValue[0];
-                    stepSelector.valueSlider.Maximum = currentValue[currentValue.Count - 1];
-                    var l = new DoubleCollection(currentValue);
+                    stepSelector.valueSlider.Minimum = newValues[0];
+                    stepSelector.valueSlider.Maximum = newValues[newValues.Count - 1];
+                    var l = new DoubleCollection(newValues);
                     stepSelector.valueSlider.Ticks = l;
 
                     // The text is captured before the indices are clamped so the sync below

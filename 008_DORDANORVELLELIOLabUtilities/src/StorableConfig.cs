@@ -75,7 +75,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
                 throw new InvalidOperationException("reference type expected");
             }
 
-            MapSateToReferenceTarget(target);
+            MapStateToReferenceTarget(target);
         }
 
         public void MapStateToValueTarget(ref object target) {
@@ -96,7 +96,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
             }
         }
 
-        private void MapSateToReferenceTarget(object target) {
+        private void MapStateToReferenceTarget(object target) {
             // This walks the properties of the target's runtime type, which may be a subclass of
             // StoredType. Names not captured from the source are left untouched.
             foreach (PropertyInfo property in target.GetType().GetProperties()) {

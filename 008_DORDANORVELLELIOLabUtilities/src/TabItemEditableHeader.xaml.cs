@@ -45,11 +45,11 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         /// With no edited target every name is accepted; otherwise the target decides through the
         /// flag in the arguments.
         /// </summary>
-        private bool IsValidInput(string p)
+        private bool IsValidInput(string newText)
         {
             if (EditedControl != null)
             {
-                EventArgsItemEdit e = new EventArgsItemEdit() { NewText = p, OldText=OldText, EditedItem=EditedControl };
+                EventArgsItemEdit e = new EventArgsItemEdit() { NewText = newText, OldText=OldText, EditedItem=EditedControl };
                 EditedControl.OnValidateInput(e);
                 return e.IsValidInput;
             }

@@ -49,9 +49,9 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
             _undoStack.RemoveAt(0);
             // Restore returns the inverse memento for the opposite stack. A null result means the
             // step cannot be replayed.
-            IMemento<T> anty = memento.Restore(Owner);
-            if (anty != null) {
-                _redoStack.Insert(0, anty);
+            IMemento<T> inverse = memento.Restore(Owner);
+            if (inverse != null) {
+                _redoStack.Insert(0, inverse);
             }
 
             _undoing = false;
@@ -67,9 +67,9 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
 
             IMemento<T> memento = _redoStack[0];
             _redoStack.RemoveAt(0);
-            IMemento<T> anty = memento.Restore(Owner);
-            if (anty != null) {
-                _undoStack.Insert(0, anty);
+            IMemento<T> inverse = memento.Restore(Owner);
+            if (inverse != null) {
+                _undoStack.Insert(0, inverse);
             }
 
             _redoing = false;

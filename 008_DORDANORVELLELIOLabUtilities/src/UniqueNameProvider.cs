@@ -84,8 +84,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
                 if (!UsedNames.Contains(name))
                     break;
 
-                string diff = "-" + i;
-                name = FavoriteName + diff;
+                string suffix = "-" + i;
+                name = FavoriteName + suffix;
                 i++;
             }
 

@@ -48,8 +48,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         }
 
         private static void OnGridProportionChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args) {
-            VizGridView VizGridView = (VizGridView)obj;
-            VizGridView.UpdateGridSize();
+            VizGridView gridView = (VizGridView)obj;
+            gridView.UpdateGridSize();
         }
 
         public static readonly DependencyProperty CurrentWidthProperty =
@@ -401,23 +401,23 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         }
 
 
-        public delegate Boolean InsertSyncDelegate(Int32 count);
+        public delegate Boolean InsertSyncDelegate(Int32 position);
 
         /// <summary>
-        /// Adds the item at position count and returns false once count reaches the end of the
+        /// Adds the item at position and returns false once position reaches the end of the
         /// source. The source is read fresh on each call, so items added or removed meanwhile
         /// change where the loop stops.
         /// </summary>
-        private Boolean InsertSync(Int32 count) {
+        private Boolean InsertSync(Int32 position) {
             IList itemsSource = ItemsSource as IList;
-            if (count < itemsSource.Count) {
-                Object item = itemsSource[count];
+            if (position < itemsSource.Count) {
+                Object item = itemsSource[position];
                 switch (Orientation) {
                     case System.Windows.Controls.Orientation.Horizontal:
-                        InsertColumnAt(item, count);
+                        InsertColumnAt(item, position);
                         break;
                     case System.Windows.Controls.Orientation.Vertical:
-                        InsertRowAt(item, count);
+                        InsertRowAt(item, position);
                         break;
                 }
 
@@ -430,16 +430,16 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         /// Cells are filled front to back from the end of the source: step 0 places the last item
         /// in slot 0.
         /// </summary>
-        private Boolean InsertReverseSync(Int32 count) {
+        private Boolean InsertReverseSync(Int32 position) {
             IList itemsSource = ItemsSource as IList;
-            if (count < itemsSource.Count) {
-                Object item = itemsSource[itemsSource.Count - count - 1];
+            if (position < itemsSource.Count) {
+                Object item = itemsSource[itemsSource.Count - position - 1];
                 switch (Orientation) {
                     case System.Windows.Controls.Orientation.Horizontal:
-                        InsertColumnAt(item, count);
+                        InsertColumnAt(item, position);
                         break;
                     case System.Windows.Controls.Orientation.Vertical:
-                        InsertRowAt(item, count);
+                        InsertRowAt(item, position);
                         break;
                 }
 

@@ -71,12 +71,12 @@ namespace DORDANOR.VELLELIO.Lab.Utilities.Excel
 
             // The parameters are zero-based and Excel cells are one-based. For example, left 0 and
             // top 0 map to row 1, column 1, which is A1.
-            var excelRow1 = ws.Cells[top + 1, left + 1] as Excel::Range;
-            var excelRow2 = ws.Cells[bottom + 1, right + 1] as Excel::Range;
+            var topLeftCell = ws.Cells[top + 1, left + 1] as Excel::Range;
+            var bottomRightCell = ws.Cells[bottom + 1, right + 1] as Excel::Range;
 
             // The range is tracked here and released in Dispose, so it stays usable until the
             // proxy is disposed.
-            r = ws.Range[excelRow1, excelRow2];
+            r = ws.Range[topLeftCell, bottomRightCell];
             COMObjects.Add(r);
 
             _logger?.Log(LogLevel.Info, CallerMemberInfo.Create(GetType()), 
@@ -84,10 +84,10 @@ namespace DORDANOR.VELLELIO.Lab.Utilities.Excel
 
             // The corner cells are needed only to build the range, so their COM references are
             // released at once instead of being tracked.
-            if (excelRow1 != null)
-                Marshal.ReleaseComObject(excelRow1);
-            if (excelRow2 != null)
-                Marshal.ReleaseComObject(excelRow2);
+            if (topLeftCell != null)
+                Marshal.ReleaseComObject(topLeftCell);
+            if (bottomRightCell != null)
+                Marshal.ReleaseComObject(bottomRightCell);
 
             _logger?.TraceExit(CallerMemberInfo.Create(GetType()), this);
         }

@@ -13,10 +13,10 @@ namespace Visualizer.ConfigReader
             valueStr="";
 			bool success=false;
             try {
-                RegistryKey key1 = Registry.CurrentUser.OpenSubKey(path);
-                if (key1 != null)
+                RegistryKey subKey = Registry.CurrentUser.OpenSubKey(path);
+                if (subKey != null)
                 {
-                    Object value = key1.GetValue(key);
+                    Object value = subKey.GetValue(key);
                     if (value != null)
 					{
 						valueStr = value.ToString();
