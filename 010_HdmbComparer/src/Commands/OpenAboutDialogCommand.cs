@@ -36,10 +36,10 @@ namespace HdmbComparer.Commands
             // The window parameter becomes the owner; any other parameter opens nothing.
             if (parameter is Window window)
             {
-                var settingsView = UnityContainer.Resolve<AboutDialog>();
-                settingsView.Owner = window;
+                var aboutDialog = UnityContainer.Resolve<AboutDialog>();
+                aboutDialog.Owner = window;
                 // Modeless, so repeated execution opens another instance each time.
-                settingsView.Show();
+                aboutDialog.Show();
             }
         }
 

@@ -53,14 +53,14 @@ namespace HdmbComparer.Util
 			unityContainer.RegisterInstance<IAsyncUpdateService>(updateService);
 		}
 
-		internal static void SetDataSources(IUnityContainer unityContainer, string[]? startupEventArgs)
+		internal static void SetDataSources(IUnityContainer unityContainer, string[]? startupArguments)
 		{
-			if (startupEventArgs != null)
+			if (startupArguments != null)
 			{
 				// SingleOrDefault throws if more than one argument carries the same prefix;
 				// matching ignores case.
-				var referenceFileArg = startupEventArgs.SingleOrDefault(arg => arg.ToLower().StartsWith("rf:"));
-				var comparativeFileArg = startupEventArgs.SingleOrDefault(arg => arg.ToLower().StartsWith("cf:"));
+				var referenceFileArg = startupArguments.SingleOrDefault(arg => arg.ToLower().StartsWith("rf:"));
+				var comparativeFileArg = startupArguments.SingleOrDefault(arg => arg.ToLower().StartsWith("cf:"));
 				var dataSourcesProvider = unityContainer.Resolve<IDataSourcesProvider>();
 				if (string.IsNullOrEmpty(referenceFileArg) is false)
 				{

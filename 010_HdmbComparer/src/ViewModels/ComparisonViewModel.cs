@@ -31,10 +31,10 @@ namespace HdmbComparer.ViewModels
             _messageBoxService = unityContainer.Resolve<IMessageBoxService>();
 
             _eventAggregator = unityContainer.Resolve<IEventAggregator>();
-            _eventAggregator.GetEvent<ComparisonSuccessfullyCompleted>().Subscribe(OnAsyncOperationCompleted);
+            _eventAggregator.GetEvent<ComparisonSuccessfullyCompleted>().Subscribe(OnComparisonSuccessfullyCompleted);
         }
 
-        internal void OnAsyncOperationCompleted(ComparisonSuccessfullyCompletedEventArgs args)
+        internal void OnComparisonSuccessfullyCompleted(ComparisonSuccessfullyCompletedEventArgs args)
         {
             // The old list is cleared and the change announced before the new collection is
             // created, so no stale rows remain bound meanwhile.
@@ -85,7 +85,7 @@ namespace HdmbComparer.ViewModels
         public void Dispose()
         {
             _eventAggregator.GetEvent<ComparisonSuccessfullyCompleted>()
-                .Unsubscribe(OnAsyncOperationCompleted);
+                .Unsubscribe(OnComparisonSuccessfullyCompleted);
         }
     }
 }

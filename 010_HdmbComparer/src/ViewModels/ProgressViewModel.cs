@@ -17,8 +17,8 @@ namespace HdmbComparer.ViewModels
         private readonly IEventAggregator _eventAggregator;
         private readonly ILocalizedResourceProvider _translator;
         private int _progressValue;
-        private string _fmuCreationProgressMessage;
-        private bool _fmuCreationRunning;
+        private string _busyContent;
+        private bool _isBusy;
         private bool _canCancel;
 
         [InjectionConstructor]
@@ -84,30 +84,30 @@ namespace HdmbComparer.ViewModels
 
         public string BusyContent
         {
-            get => _fmuCreationProgressMessage;
+            get => _busyContent;
             set
             {
-                if (value == _fmuCreationProgressMessage)
+                if (value == _busyContent)
                 {
                     return;
                 }
 
-                _fmuCreationProgressMessage = value;
+                _busyContent = value;
                 OnPropertyChanged(nameof(BusyContent));
             }
         }
 
         public bool IsBusy
         {
-            get => _fmuCreationRunning;
+            get => _isBusy;
             set
             {
-                if (value == _fmuCreationRunning)
+                if (value == _isBusy)
                 {
                     return;
                 }
 
-                _fmuCreationRunning = value;
+                _isBusy = value;
                 OnPropertyChanged(nameof(IsBusy));
             }
         }

@@ -42,12 +42,12 @@ namespace HdmbComparer.Views
             }
 
             // Skips rows up to and including the selected one, then takes the first differing row.
-            // When none is left, switcher is null and the selection is cleared.
-            DetailTableDataPoint switcher = ValueTable.Items.Cast<DetailTableDataPoint>().ToList()
+            // When none is left, nextDifference is null and the selection is cleared.
+            DetailTableDataPoint nextDifference = ValueTable.Items.Cast<DetailTableDataPoint>().ToList()
                 .SkipWhile(el => ValueTable.Items.IndexOf(el) <= selectedRowIndex)
                 .FirstOrDefault(el => el.IsEqual == false);
 
-            ValueTable.SelectedItem = switcher;
+            ValueTable.SelectedItem = nextDifference;
             ValueTable.ScrollIndexIntoView(ValueTable.Items.IndexOf(ValueTable.SelectedItem));
             _isNewSearch = false;
         }

@@ -30,10 +30,10 @@ namespace HdmbComparer.Views
                     continue;
                 }
 
-                foreach (var validationRole in binding.ValidationRules)
+                foreach (var rule in binding.ValidationRules)
                 {
                     // Rules of other types keep their own error text.
-                    if (validationRole is LocalizableValidationRule validationRule)
+                    if (rule is LocalizableValidationRule validationRule)
                     {
                         validationRule.InitializeErrorText(resourceProvider);
                     }

@@ -103,17 +103,17 @@ namespace HdmbComparer.Views
         private MessageBoxResult CheckForPendingChangesAndAskUserToProceed()
         {
             // Defaults to Yes so a window without pending changes closes without asking.
-            var showSettingsView = MessageBoxResult.Yes;
+            var userChoice = MessageBoxResult.Yes;
 
             if (_pendingChanges)
             {
-                showSettingsView =
+                userChoice =
                     _messageBoxService.Show(this, _resourceProvider.GetTranslation(PendingChangesTextKey),
                         _resourceProvider.GetTranslation(PendingChangesCaptionKey), MessageBoxButton.YesNo,
                         MessageBoxImage.Question);
             }
 
-            return showSettingsView;
+            return userChoice;
         }
 
         /// <summary>
