@@ -121,10 +121,10 @@ namespace Dordanor.Multilingual
                     {
                         string groupName = entry.Attribute("UnitGroup").Value;
 
-                        string intInfo1 = entry.Attribute("UnitInfo1") != null ? entry.Attribute("UnitInfo1").Value : string.Empty;
-                        string intInfo2 = entry.Attribute("UnitInfo2") != null ? entry.Attribute("UnitInfo2").Value : string.Empty;
+                        string info1 = entry.Attribute("UnitInfo1") != null ? entry.Attribute("UnitInfo1").Value : string.Empty;
+                        string info2 = entry.Attribute("UnitInfo2") != null ? entry.Attribute("UnitInfo2").Value : string.Empty;
 
-                        var attributes = new UnitCategoryAttributes(groupName, intInfo1, intInfo2);
+                        var attributes = new UnitCategoryAttributes(groupName, info1, info2);
 
                         _dictIdGroup[id] = attributes;
                     }
@@ -376,11 +376,11 @@ namespace Dordanor.Multilingual
 
         #region INotifyPropertyChanged Members
 
-        private void OnPropertyChanged(string p)
+        private void OnPropertyChanged(string propertyName)
         {
             if (PropertyChanged != null)
             {
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs(p));
+                PropertyChanged.Invoke(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 

@@ -32,32 +32,32 @@ namespace Dordanor.Diagnostics
 
         public static string FormatTraceWithPrefix(string prefix, string methodName, object instance, object result, object[] args)
         {
-            var bw = new StringBuilder(prefix);
+            var builder = new StringBuilder(prefix);
 
             if ( instance != null )
             {
-                bw.Append(SafeToString(instance)).Append(".");
+                builder.Append(SafeToString(instance)).Append(".");
             }
 
-            bw.Append(methodName);
+            builder.Append(methodName);
 
             if (args == null || args.Length == 0 )
             {
-                bw.Append("()");
+                builder.Append("()");
             }
             else
             {
-                bw.Append("( ").Append(FormatArgs(args)).Append(" )");
+                builder.Append("( ").Append(FormatArgs(args)).Append(" )");
             }
             if (result != null)
             {
                 // The result uses plain ToString, so an exception thrown there is not caught like
                 // those from SafeToString.
-                bw.Append(" = ").Append(result);
+                builder.Append(" = ").Append(result);
 
             }
 
-            return bw.ToString();
+            return builder.ToString();
 
         }
 
