@@ -162,10 +162,9 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 
         public virtual int FindIndexSearchNeutral(List<double> possibleValues, double number, int indexAfterValue)
         {
-            var index = indexAfterValue;
-            checkIndexInRangeForFinders(possibleValues, index);
-            double valueBefore = possibleValues[index - 1];
-            double valueAfter = possibleValues[index];
+            checkIndexInRangeForFinders(possibleValues, indexAfterValue);
+            double valueBefore = possibleValues[indexAfterValue - 1];
+            double valueAfter = possibleValues[indexAfterValue];
             // Rounds to the nearer neighbour, and an exact midpoint goes up: with 1 and 2, 1.5
             // gives the index of 2.
             if ((number - valueBefore) / (valueAfter - valueBefore) < 0.5)

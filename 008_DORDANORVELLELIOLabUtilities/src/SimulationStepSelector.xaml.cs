@@ -204,8 +204,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
                     // range is only right when PossibleValues is sorted ascending.
                     stepSelector.valueSlider.Minimum = newValues[0];
                     stepSelector.valueSlider.Maximum = newValues[newValues.Count - 1];
-                    var l = new DoubleCollection(newValues);
-                    stepSelector.valueSlider.Ticks = l;
+                    stepSelector.valueSlider.Ticks = new DoubleCollection(newValues);
 
                     // The text is captured before the indices are clamped so the sync below
                     // reparses the user's text against the new value list.

@@ -29,8 +29,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         {
             MenuOptions = new ObservableCollection<VizMenuItem<ICommand>>();
 
-            Style style = TabControlDc.GetResourceDictionary()["TabControlDc"] as System.Windows.Style;
-            Style = style;
+            Style = TabControlDc.GetResourceDictionary()["TabControlDc"] as System.Windows.Style;
         }
 
         /// <summary>
@@ -85,10 +84,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
                                                                true);
 
                 // Keys in these resources are lower-case paths with spaces encoded as %20.
-                ResourceDictionary themeDictionary =
+                _rDictionary =
                     (ResourceDictionary)XamlReader.Load(_resourceSet.GetObject("ui%20tools/tab%20control/" + resourceName, true) as UnmanagedMemoryStream);
-
-                _rDictionary = themeDictionary;
             }
             return _rDictionary;
         }

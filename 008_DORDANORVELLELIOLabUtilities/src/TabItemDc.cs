@@ -18,8 +18,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         {
             DataContext = this;
             // Requires the key "TabItemDc" in the shared, cached dictionary.
-            Style style = TabControlDc.GetResourceDictionary()["TabItemDc"] as System.Windows.Style;
-            Style = style;
+            Style = TabControlDc.GetResourceDictionary()["TabItemDc"] as System.Windows.Style;
             IsDelitable = true;
             PreviewMouseRightButtonUp += TabItemDc_PreviewMouseRightButtonUp;
         }

@@ -73,9 +73,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         }
 
         internal static FileFormat CreateHdmbFileFormat() {
-            Func<string> functionFileDisplaynameDe = () => Resource.HdmbDisplayName;
             return new FileFormat(
-                functionFileDisplaynameDe,
+                () => Resource.HdmbDisplayName,
                 Properties.Resources.VELLELIO_lab,
                 new List<string> {
                     Resource.DefaultDataFileFileExt

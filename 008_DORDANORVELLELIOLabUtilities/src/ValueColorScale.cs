@@ -130,8 +130,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 
             System.Drawing.Color c = GetColorForValue(value);
 
-            Brush b = new SolidColorBrush(System.Windows.Media.Color.FromRgb(c.R, c.G, c.B));
-            return b;
+            return new SolidColorBrush(System.Windows.Media.Color.FromRgb(c.R, c.G, c.B));
 
         }
 

@@ -125,7 +125,7 @@ namespace Dordanor.Io.Packaging
             if ((e.EntriesTotal > 0) && (e.EventType == ZipProgressEventType.Saving_AfterWriteEntry))
             {
                 // Integer math rounds down, so 3 of 4 entries gives 300/4 = 75.
-                var percentage = Convert.ToInt32(e.EntriesSaved *100/ e.EntriesTotal);
+                var percentage = e.EntriesSaved * 100 / e.EntriesTotal;
 
                 ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(percentage, null));
             }

@@ -15,12 +15,11 @@ namespace Dordanor.Diagnostics
 
         public static ICallbackFunctionLoggingTarget CreateCallbackFunctionLoggingTarget(string name, string layout)
         {
-            var callbackFunctionLoggingTarget = new CallbackFunctionLoggingTarget
+            return new CallbackFunctionLoggingTarget
             {
                 Name = name,
                 Layout = layout
             };
-            return callbackFunctionLoggingTarget;
         }
 
         public static ICallbackFunctionLoggingTarget CreateCallbackFunctionLoggingTarget(string name)

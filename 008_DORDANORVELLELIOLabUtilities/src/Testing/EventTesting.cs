@@ -26,8 +26,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities.Testing
                 {
                     // This is null when the event has no subscribers, or when the field is not a
                     // delegate.
-                    MulticastDelegate list = field.GetValue(classInstance) as MulticastDelegate;
-                    return list;
+                    return field.GetValue(classInstance) as MulticastDelegate;
                 }
             }
             // Also null when no class in the chain declares a field of that name.
