@@ -89,10 +89,7 @@ namespace HdmbComparer.ViewModels
                 if (_updateAvailable != value)
                 {
                     _updateAvailable = value;
-                    // The notification name is the translation key's text, which reads
-                    // "UpdateAvailable". That equals this property's name, so bindings refresh
-                    // only while the two strings stay identical.
-                    OnPropertyChanged(UpdateAvailableTranslationKey);
+                    OnPropertyChanged(nameof(UpdateAvailable));
                 }
             }
         }
