@@ -58,7 +58,9 @@ namespace HdmbComparer.Views
 
         private void DropDownContentButton_OnClick(object sender, RoutedEventArgs e)
         {
-            //Reason for closing dropdown when child element receives focus: https://github.com/telerik/xaml-sdk/issues/566
+            // A button inside the drop-down takes focus when clicked, but the drop-down does not
+            // close by itself, so it is closed here instead of staying open over what the button
+            // opens.
             SettingsButton.IsOpen = false;
         }
     }
