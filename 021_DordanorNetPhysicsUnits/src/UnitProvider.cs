@@ -16,10 +16,10 @@ namespace Dordanor.Net.Physics.Units
 
         private UnitProvider()
         {
-            const double fahrenheit = 5.0 / 9.0;
+            const double fahrenheitToKelvinFactor = 5.0 / 9.0;
             Add<Pressure>("Pa", 1, "kPa", 1e3, "MPa", 1e6, "bar", 1e5, "mbar", 1e2, "hPa", 1e2, "psi", 6894.757293168);
-            Add<Temperature>("K", 1, "°C", new UnitConversion(1, 273.15), "°F", new UnitConversion(fahrenheit, 459.67 * fahrenheit));
-            Add<TemperatureDifference>("K", 1, "°C", 1, "°F", fahrenheit);
+            Add<Temperature>("K", 1, "°C", new UnitConversion(1, 273.15), "°F", new UnitConversion(fahrenheitToKelvinFactor, 459.67 * fahrenheitToKelvinFactor));
+            Add<TemperatureDifference>("K", 1, "°C", 1, "°F", fahrenheitToKelvinFactor);
             Add<MassFlow>("kg/s", 1, "kg/h", 1 / 3600.0, "kg/min", 1 / 60.0, "g/s", 1e-3, "t/h", 1 / 3.6);
             Add<VolumeFlow>("m^3/s", 1, "m^3/h", 1 / 3600.0, "l/s", 1e-3, "l/min", 1e-3 / 60, "l/h", 1e-3 / 3600);
             Add<Power>("W", 1, "kW", 1e3, "MW", 1e6);

@@ -85,12 +85,12 @@ namespace DORDANOR.Common.Core.Configuration
                 configuration.Sections.Add(PathSettingsSection.Name, new PathSettingsSection());
             }
 
-            PathSettingsSection circuitSolver = (PathSettingsSection)configuration.GetSection(PathSettingsSection.Name);
-            if (circuitSolver != null)
+            PathSettingsSection pathSettingsSection = (PathSettingsSection)configuration.GetSection(PathSettingsSection.Name);
+            if (pathSettingsSection != null)
             {
                 // A clone detaches the settings from this Configuration, so they can be added to
                 // the fresh Configuration that Save opens.
-                PathSettings = circuitSolver.Clone();
+                PathSettings = pathSettingsSection.Clone();
             }
 
         }
@@ -103,10 +103,10 @@ namespace DORDANOR.Common.Core.Configuration
         {
             // Cloning again is needed because the held section may already be bound to an earlier
             // Configuration.
-            var anycirc = (PathSettingsSection)PathSettings;
-            if (anycirc != null)
+            var currentSection = (PathSettingsSection)PathSettings;
+            if (currentSection != null)
             {
-                PathSettings = (PathSettingsSection)anycirc.Clone();
+                PathSettings = (PathSettingsSection)currentSection.Clone();
             }
 
             // Remove and add replaces any existing section under the same name.

@@ -219,8 +219,8 @@ namespace Dordanor.VellelioLab.Io.Hdmb
         /// </summary>
         private void GetComponentData(VizTypeNode compNode, IHdmbComponent component)
         {
-            IHdmbValueGroup status = component.GetStaticVal();
-            if (status == null) //happens sometimes for MassFlow-com
+            IHdmbValueGroup staticValueGroup = component.GetStaticVal();
+            if (staticValueGroup == null) //happens sometimes for MassFlow-com
             {
                 return;
             }
@@ -229,7 +229,7 @@ namespace Dordanor.VellelioLab.Io.Hdmb
 
             TrySetAliasName(compNode, component);
 
-            GetGroupData(staticNode, status);
+            GetGroupData(staticNode, staticValueGroup);
 
             if (staticNode.Nodes.Count > 0)
             {
@@ -250,23 +250,23 @@ namespace Dordanor.VellelioLab.Io.Hdmb
 
         private static void CheckPartsAndRemoveUnused(VizTypeNode componentNode)
         {
-            VizTypeBase p;
+            VizTypeBase partsContainer;
             // Only the first parts container found is checked, in this order: RadiatorParts, then
             // Parts, then CabinCells.
-            if (!componentNode.Nodes.TryGetValue(@"RadiatorParts", out p) &&
-                 !componentNode.Nodes.TryGetValue(@"Parts", out p))
+            if (!componentNode.Nodes.TryGetValue(@"RadiatorParts", out partsContainer) &&
+                 !componentNode.Nodes.TryGetValue(@"Parts", out partsContainer))
             {
-                componentNode.Nodes.TryGetValue(@"CabinCells", out p);
+                componentNode.Nodes.TryGetValue(@"CabinCells", out partsContainer);
             }
 
-            if (p == null)
+            if (partsContainer == null)
             {
                 return;
             }
 
             var idsToRemove = new List<string>();
 
-            var dynamicParts = p as VizTypeNode;
+            var dynamicParts = partsContainer as VizTypeNode;
             if (dynamicParts != null)
             {
                 // A part is dropped when every value in its Height series is NaN. The other series
@@ -471,7 +471,7 @@ namespace Dordanor.VellelioLab.Io.Hdmb
         {
             var hdmbValue = (HdmbBaseType<TInput>)HdmbBase;
             var newValue = new TOutput();
-            CreateTypeA(newValue, hdmbValue);
+            InitializeFromHdmb(newValue, hdmbValue);
             parentNode.AddNode(newValue.ID, newValue);
             //copy values
             newValue.AddValues(hdmbValue.Values);
@@ -511,7 +511,7 @@ namespace Dordanor.VellelioLab.Io.Hdmb
         {
             var hdmbValue = (HdmbBaseArray<TInput>)HdmbBase;
             var newValue = new TOutput();
-            CreateTypeA(newValue, HdmbBase);
+            InitializeFromHdmb(newValue, HdmbBase);
             parentNode.AddNode(newValue.ID, newValue);
             // The whole array is added as a single iteration.
             newValue.AddIteration(hdmbValue.Val);
@@ -550,30 +550,30 @@ namespace Dordanor.VellelioLab.Io.Hdmb
             CreateFillArray<TInput, TOutput>(table, hdmbTable.GetColumnByID(colName));
         }
 
-        private void SetTableArrayValue(VizTypeNode ta, IHdmbValueTableArray hdmbTa)
+        private void SetTableArrayValue(VizTypeNode tableArrayNode, IHdmbValueTableArray hdmbTableArray)
         {
-            int tables = hdmbTa.GetTableCount();
-            for (int i = 0; i < tables; i++)
+            int tableCount = hdmbTableArray.GetTableCount();
+            for (int i = 0; i < tableCount; i++)
             {
-                var hdmbTable = hdmbTa.GetTable(i) as HdmbTable;
+                var hdmbTable = hdmbTableArray.GetTable(i) as HdmbTable;
                 // Tables that share an ID are merged into one node. Columns from later tables are
                 // added to the node created for the first one.
-                if (hdmbTable != null && !ta.Nodes.ContainsKey(hdmbTable.ID))
+                if (hdmbTable != null && !tableArrayNode.Nodes.ContainsKey(hdmbTable.ID))
                 {
                     var newTable = (VizTypeTable)CreateGroup(new VizTypeTable(), hdmbTable);
-                    ta.AddNode(hdmbTable.ID, newTable);
+                    tableArrayNode.AddNode(hdmbTable.ID, newTable);
                 }
 
                 if (hdmbTable != null)
                 {
-                    SetTableValue((VizTypeTable)ta.Nodes[hdmbTable.ID], hdmbTable);
+                    SetTableValue((VizTypeTable)tableArrayNode.Nodes[hdmbTable.ID], hdmbTable);
                 }
             }
         }
 
         private VizTypeNode CreateGroup(VizTypeNode newGroup, IHdmbBaseType HdmbValue)
         {
-            CreateTypeA(newGroup, HdmbValue);
+            InitializeFromHdmb(newGroup, HdmbValue);
             return newGroup;
         }
 
@@ -581,7 +581,7 @@ namespace Dordanor.VellelioLab.Io.Hdmb
         /// The order here sets which name wins. First the translation is used, then the resolved ID
         /// if the name is still empty, and last an alias or a component numbering.
         /// </summary>
-        private void CreateTypeA(VizTypeBase newType, IHdmbBaseType HdmbValue)
+        private void InitializeFromHdmb(VizTypeBase newType, IHdmbBaseType HdmbValue)
         {
             newType.ID = HdmbValue.ID;
             TryGetTranslation(newType, HdmbValue);

@@ -173,9 +173,9 @@ namespace Dordanor.Fmu.Common.UiServices
          _openFileDialog.FileOk += OpenFileDialog_FileOk;
          // The result is true on OK and false on cancel; the null case comes from the WPF
          // signature.
-         var nullable = _openFileDialog.ShowDialog();
+         var result = _openFileDialog.ShowDialog();
          _openFileDialog.FileOk -= OpenFileDialog_FileOk;
-         return nullable;
+         return result;
       }
 
       /// <summary>
@@ -186,9 +186,9 @@ namespace Dordanor.Fmu.Common.UiServices
          // Uses the same attach and detach pattern, with the dialog made modal to the owner
          // window.
          _openFileDialog.FileOk += OpenFileDialog_FileOk;
-         var nullable = _openFileDialog.ShowDialog(owner);
+         var result = _openFileDialog.ShowDialog(owner);
          _openFileDialog.FileOk -= OpenFileDialog_FileOk;
-         return nullable;
+         return result;
       }
 
       /// <summary>

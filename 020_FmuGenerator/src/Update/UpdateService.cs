@@ -44,14 +44,14 @@ namespace FmuGenerator.Update
                 {
                     _logger.Info("Starting check for updates");
 
-                    var checkForUpdates = await updateManager.CheckForUpdate();
+                    var updateInfo = await updateManager.CheckForUpdate();
 
                     _logger.Info("Check for updates done...");
 
                     // The highest pending release is taken. With no releases the installed version
                     // is used, so UpdateAvailable becomes false.
-                    var latestReleaseVersion = checkForUpdates.ReleasesToApply.Count > 0
-                                                   ? checkForUpdates.ReleasesToApply.OrderBy(x => x.Version).Last().Version.Version
+                    var latestReleaseVersion = updateInfo.ReleasesToApply.Count > 0
+                                                   ? updateInfo.ReleasesToApply.OrderBy(x => x.Version).Last().Version.Version
                                                    : _currentVersion;
 
                     _eventAggregator.GetEvent<CheckForUpdatesCompleted>().Publish(new CheckForUpdatesCompletedEventArgs
