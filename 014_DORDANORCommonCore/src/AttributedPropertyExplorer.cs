@@ -70,19 +70,17 @@ namespace DORDANOR.Common.Core
       var properties = objectTree.GetProperties();
       foreach (var propertyInfo in properties)
       {
-        var info = propertyInfo;
         foreach (var lookupAttributeType in lookupAttributeTypes)
         {
-          var customAttributes = info.GetCustomAttributes(lookupAttributeType);
+          var customAttributes = propertyInfo.GetCustomAttributes(lookupAttributeType);
           // One result per matching attribute instance, so a property carrying the same attribute
           // twice is reported twice.
-          resultList.AddRange(customAttributes.Select(attribute => new PropertyExplorationResult { Attribute = attribute, PropertyInfo = info, FullPropertyPath = propertyPath + "." + info.Name }));
+          resultList.AddRange(customAttributes.Select(attribute => new PropertyExplorationResult { Attribute = attribute, PropertyInfo = propertyInfo, FullPropertyPath = propertyPath + "." + propertyInfo.Name }));
         }
 
         if (entryPointAttributeTypes != null && entryPointAttributeTypes.Any())
         {
-          var info1 = propertyInfo;
-          var customAttributes = entryPointAttributeTypes.Where(entryPointAttributeType => info1.GetCustomAttributes(entryPointAttributeType).FirstOrDefault() != null);
+          var customAttributes = entryPointAttributeTypes.Where(entryPointAttributeType => propertyInfo.GetCustomAttributes(entryPointAttributeType).FirstOrDefault() != null);
           // Recursion runs once however many entry point attributes mark the property.
           if (customAttributes.Any())
           {

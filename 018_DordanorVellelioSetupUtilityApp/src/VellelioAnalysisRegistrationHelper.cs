@@ -25,8 +25,7 @@ namespace Dordanor.Vellelio.SetupUtilityApp
 
                 try
                 {
-                    var regRegUserProcessStarted = p.Start();
-                    if (regRegUserProcessStarted == false)
+                    if (!p.Start())
                         return (false, "Registry clean up failed during " + commandLongText);
                     // Blocks the calling thread until the registration run ends, so the caller's
                     // steps happen strictly one after another.

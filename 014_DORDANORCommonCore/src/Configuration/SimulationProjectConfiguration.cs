@@ -106,7 +106,7 @@ namespace DORDANOR.Common.Core.Configuration
             var currentSection = (PathSettingsSection)PathSettings;
             if (currentSection != null)
             {
-                PathSettings = (PathSettingsSection)currentSection.Clone();
+                PathSettings = currentSection.Clone();
             }
 
             // Remove and add replaces any existing section under the same name.
@@ -122,8 +122,7 @@ namespace DORDANOR.Common.Core.Configuration
             // {AppData}/DORDANOR/Config/{prefix}.config
             var configurationFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\DORDANOR\\Config", configurationFileName);
 
-            var fileMap = new ExeConfigurationFileMap { ExeConfigFilename = configurationFilePath };
-            return fileMap;
+            return new ExeConfigurationFileMap { ExeConfigFilename = configurationFilePath };
         }
 
         /// <summary>

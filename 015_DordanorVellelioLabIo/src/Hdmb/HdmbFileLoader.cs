@@ -667,9 +667,7 @@ namespace Dordanor.VellelioLab.Io.Hdmb
             // The synchronous Load runs on a thread-pool thread. A failed load completes with a
             // null result rather than a faulted task, except when Load throws before its try
             // block.
-            System.Threading.Tasks.Task<VizDocument> createTask = System.Threading.Tasks.Task.Run<VizDocument>(() => Load(fileBinding));
-            await createTask;
-            return createTask.Result;
+            return await System.Threading.Tasks.Task.Run(() => Load(fileBinding));
         }
         #endregion
 

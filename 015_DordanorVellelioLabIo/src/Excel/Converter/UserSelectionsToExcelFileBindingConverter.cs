@@ -46,10 +46,8 @@ namespace Dordanor.VellelioLab.Io.Excel.Converter
 
             // A value range is split into single rows when the reference is a row selection, and
             // into single columns otherwise. Each slice becomes one data series.
-            var bindings = CreateSeparatedCellRangesByOrientation(valueRanges, userSelections.ReferenceSelection)
+            return CreateSeparatedCellRangesByOrientation(valueRanges, userSelections.ReferenceSelection)
                 .Select(selectedRange => CreateDataSeriesBinding(selectedRange, userSelections)).ToList();
-
-            return bindings;
         }
 
         internal string GetContentAtIntersection(ISelection userSelection, CellRange selectionToIntersect)
@@ -145,7 +143,7 @@ namespace Dordanor.VellelioLab.Io.Excel.Converter
             var cellRanges = intersectionSelection.ToList();
 
             // If none of the data ranges overlaps the slice, the series gets no data range (null).
-            if (!cellRanges.ToList().Any(sel => sel.IntersectsWith(selection)))
+            if (!cellRanges.Any(sel => sel.IntersectsWith(selection)))
             {
                 return null;
             }
