@@ -29,12 +29,12 @@ public class LegacyUnitConverter
   }
 
   /// <summary>
-  /// Returns (EUnit)0 for any type not in the table, including subclasses of a mapped type, since
+  /// Returns EUnit.Unknown for any type not in the table, including subclasses of a mapped type, since
   /// lookup is by exact Type.
   /// </summary>
   public EUnit ConvertUnitGroup(Type unitType)
   {
-    return !this.legacyUnitMapping_.ContainsKey(unitType) ? (EUnit) 0 : (EUnit) this.legacyUnitMapping_[unitType];
+    return !this.legacyUnitMapping_.ContainsKey(unitType) ? EUnit.Unknown : (EUnit) this.legacyUnitMapping_[unitType];
   }
 
   private void Init()
