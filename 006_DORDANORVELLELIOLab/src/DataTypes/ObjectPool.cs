@@ -33,7 +33,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         {
             while (true)
             {
-                bool goto_sleep = false;
+                bool itemCreated = false;
                 lock (this)
                 {
                     // Lock on this instance; other code locking the same pool would contend with
@@ -42,11 +42,11 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                     {
                         _store.Enqueue(_creator());
 
-                        goto_sleep = true;
+                        itemCreated = true;
                         _created.Set();
                     }
                 }
-                if (!goto_sleep)
+                if (!itemCreated)
                 {
                     Thread.Sleep(10);
                 }

@@ -437,11 +437,11 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
 			}
 		}
 
-		public VizDocument GetDocumentByIndex(Int32 iCount)
+		public VizDocument GetDocumentByIndex(Int32 index)
 		{
 			lock (this)
 			{
-				return _dataSources.Values.ElementAt(iCount);
+				return _dataSources.Values.ElementAt(index);
 			}
 		}
 

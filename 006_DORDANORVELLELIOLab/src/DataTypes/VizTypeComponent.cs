@@ -121,107 +121,107 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         /// <summary>
         ///     Creates a new <see cref="VizTypeComponent"/>.
         /// </summary>
-        /// <param name="id">ID of the component.</param>
-        /// <param name="compID">Name of the component in the sys file.</param>
-        public static VizTypeComponent CreateComponent(string id, string compID)
+        /// <param name="typeId">ID of the component.</param>
+        /// <param name="componentId">Name of the component in the sys file.</param>
+        public static VizTypeComponent CreateComponent(string typeId, string componentId)
         {
             // The match is exact and case sensitive; an unknown or differently cased ID falls to
             // the default and yields a plain VizTypeComponent with no type specific behaviour.
-            switch (id)
+            switch (typeId)
             {
                 case VELLELIO_CompID_Pump:
                     {
-                        return new VizTypeVellelioCompPump(id, compID);
+                        return new VizTypeVellelioCompPump(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_MechanicalFan:
                     {
-                        return new VizTypeVellelioCompMFan(id, compID);
+                        return new VizTypeVellelioCompMFan(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_ElectricalFan:
                     {
-                        return new VizTypeVellelioCompEFan(id, compID);
+                        return new VizTypeVellelioCompEFan(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_OilCooler:
                     {
-                        return new VizTypeVellelioCompOilCooler(id, compID);
+                        return new VizTypeVellelioCompOilCooler(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_ChargeAirCooler:
                     {
-                        return new VizTypeVellelioCompOilChargeAirCooler(id, compID);
+                        return new VizTypeVellelioCompOilChargeAirCooler(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_CCFC:
                     {
-                        return new VizTypeVellelioCompGenericCooler(id, compID);
+                        return new VizTypeVellelioCompGenericCooler(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_WaterCooler:
                     {
-                        return new VizTypeVellelioCompWaterCooler(id, compID);
+                        return new VizTypeVellelioCompWaterCooler(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_Cabin:
                     {
-                        return new VizTypeVellelioCompCabin(id, compID);
+                        return new VizTypeVellelioCompCabin(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_AreaResistance:
                     {
-                        return new VizTypeVellelioCompAreaResistance(id, compID);
+                        return new VizTypeVellelioCompAreaResistance(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_AirFlap:
                     {
-                        return new VizTypeVellelioCompAirFlap(id, compID);
+                        return new VizTypeVellelioCompAirFlap(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_Evaporator:
                     {
-                        return new VizTypeVellelioCompEvaporator(id, compID);
+                        return new VizTypeVellelioCompEvaporator(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_Condenser:
                     {
-                        return new VizTypeVellelioCompCondenser(id, compID);
+                        return new VizTypeVellelioCompCondenser(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_AirNet:
                     {
-                        return new VizTypeVellelioCompAirNet(id, compID);
+                        return new VizTypeVellelioCompAirNet(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_ACPHE:
                     {
-                        return new VizTypeVellelioCompAcPhe(id, compID);
+                        return new VizTypeVellelioCompAcPhe(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_HeatingExchanger:
                     {
-                        return new VizTypeVellelioCompHeatingExchanger(id, compID);
+                        return new VizTypeVellelioCompHeatingExchanger(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_Battery:
                     {
-                        return new VizTypeVellelioCompBattery(id, compID);
+                        return new VizTypeVellelioCompBattery(typeId, componentId);
                     }
 
                 case VELLELIO_CompID_BatteryModule:
                     {
-                        return new VizTypeVellelioCompBatteryModule(id, compID);
+                        return new VizTypeVellelioCompBatteryModule(typeId, componentId);
                     }
                 case CompID_ExcelWorksheet:
                     {
-                        return new VizTypeComponentExcelWorksheet(id, compID);
+                        return new VizTypeComponentExcelWorksheet(typeId, componentId);
                     }
 
                 default:
                     {
                         // Also reached for a null id, since no case matches null.
-                        return new VizTypeComponent(id, compID);
+                        return new VizTypeComponent(typeId, componentId);
                     }
             }
         }

@@ -5,7 +5,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
     /// </summary>
     public class VizTypeComponentExcelWorksheet : VizTypeComponent
     {
-        public VizTypeComponentExcelWorksheet(string id, string compId) : base(id, compId)
+        public VizTypeComponentExcelWorksheet(string typeId, string componentId) : base(typeId, componentId)
         {
         }
     }

@@ -418,18 +418,18 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                     childAsNode.GroupComponents();
                 }
             }
-            foreach (var component in
+            foreach (var group in
                 from item in groups 
                 where item.Value.Count >= 3
                 select item)
             {
-                var newGrp = new VizTypeGroup(component.Key);
-                int index = this.Nodes.IndexOfKey(component.Value[0].ID);
+                var newGrp = new VizTypeGroup(group.Key);
+                int index = this.Nodes.IndexOfKey(group.Value[0].ID);
                 this.InsertNode(index, newGrp);
-                foreach (var unit in component.Value)
+                foreach (var component in group.Value)
                 {
-                    unit.RemoveFromTree();
-                    newGrp.AddNode(unit);
+                    component.RemoveFromTree();
+                    newGrp.AddNode(component);
                 }
                 newGrp.Sort();
             }

@@ -289,12 +289,12 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             VizTypeGroup g = GetPathGroup(path);
             if (g != null)
             {
-                string nodeName = PathNumsListName;
-                VizTypeLong nodeNames = g.GetVizTypeByPathname(nodeName) as VizTypeLong;
-                if (nodeNames == null)
+                string nodeNumsId = PathNumsListName;
+                VizTypeLong nodeNums = g.GetVizTypeByPathname(nodeNumsId) as VizTypeLong;
+                if (nodeNums == null)
                 {
-                    nodeNames = (new VizTypeLong() { ID = nodeName });
-                    g.AddNode(nodeNames);
+                    nodeNums = (new VizTypeLong() { ID = nodeNumsId });
+                    g.AddNode(nodeNums);
                 }
 
                 // Entry/exit quantities give two points per node, so each node number is repeated,
@@ -314,8 +314,8 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                     ++num;
                 }
 
-                nodeNames.SetSeries(lValue.ToArray());
-                return nodeNames;
+                nodeNums.SetSeries(lValue.ToArray());
+                return nodeNums;
             }
             return null;
         }

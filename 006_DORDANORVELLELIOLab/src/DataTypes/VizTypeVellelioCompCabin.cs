@@ -260,9 +260,9 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
 
             // Heights of the cells in row 0 across all columns are summed; for example, cells of
             // 500 and 700 give a cabin height of 1200. Cells without values add nothing.
-            for (int iRaw = 0; iRaw < this.PartColomns; iRaw++)
+            for (int column = 0; column < this.PartColomns; column++)
             {
-                PartPositionPhysical p = new PartPositionPhysical(0,iRaw,0);
+                PartPositionPhysical p = new PartPositionPhysical(0,column,0);
                 h = GetPartHeight(p,0);
                 if (h != null)
                 {
@@ -324,9 +324,9 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             VizTypeSingle v = null;
 
             // Widths of the cells in column 0 across all rows are summed.
-            for (int iCol = 0; iCol < this.PartRows; iCol++)
+            for (int row = 0; row < this.PartRows; row++)
             {
-                PartPositionPhysical p = new PartPositionPhysical(iCol,0,0);
+                PartPositionPhysical p = new PartPositionPhysical(row,0,0);
                 v = GetPartWidth(p,0);
                 if (v != null)
                 {
@@ -386,9 +386,9 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             VizTypeSingle v = null;
 
             // Depths of the three layers at row 0 and column 0 are summed.
-            for (int iCol = 0; iCol < this.LayersCount; iCol++)
+            for (int layer = 0; layer < this.LayersCount; layer++)
             {
-                PartPositionPhysical p = new PartPositionPhysical(0,0,iCol );
+                PartPositionPhysical p = new PartPositionPhysical(0,0,layer );
                 v = GetPartDepth(p,0);
                 if (v != null)
                 {

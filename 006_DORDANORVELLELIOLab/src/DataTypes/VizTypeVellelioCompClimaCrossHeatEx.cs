@@ -43,7 +43,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
 
         private VizTypeFloat CreateDepthElement(PartPositionPhysical partPos)
         {
-            var orgDepth = GetVizTypeByPathname(DepthName) as VizTypeSingle;
+            var depthVariable = GetVizTypeByPathname(DepthName) as VizTypeSingle;
             float origDepth = 0;
             // The first original value is used whichever of float or int the data holds.
             if (OrigDepth.OfType<float>().Any()) //some times it takes data as list of float and some times as list of int
@@ -59,7 +59,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             float length = origDepth / LayersCount;
             VizTypeFloat result = new VizTypeFloat();
             result.ID = "Depth";
-            result.OrigUnit = orgDepth.OrigUnit;
+            result.OrigUnit = depthVariable.OrigUnit;
             result.AddValue(length);
             result.AssignUnitCategory();
             // The single value is extended to the iteration count of the original depth series.
@@ -73,13 +73,13 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         {
             get
             {
-                var orgDepth = GetVizTypeByPathname(DepthName) as VizTypeSingle;
-                if (orgDepth != null)
+                var depthVariable = GetVizTypeByPathname(DepthName) as VizTypeSingle;
+                if (depthVariable != null)
                 {
-                    orgDepth.AssignUnitCategory();
-                    orgDepth.PropagateChanges(true);
+                    depthVariable.AssignUnitCategory();
+                    depthVariable.PropagateChanges(true);
                 }
-                return orgDepth.Value;
+                return depthVariable.Value;
             }
         }
 
@@ -87,12 +87,12 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         {
             get
             {
-                var orgDepth = GetVizTypeByPathname(DepthName) as VizTypeSingle;
-                if (orgDepth != null)
+                var depthVariable = GetVizTypeByPathname(DepthName) as VizTypeSingle;
+                if (depthVariable != null)
                 {
-                    orgDepth.PropagateChanges(true);
+                    depthVariable.PropagateChanges(true);
                 }
-                return orgDepth.OrigValue;
+                return depthVariable.OrigValue;
             }
         }
         public override VizTypeSingle GetHeightVariable(int subLayerCount)

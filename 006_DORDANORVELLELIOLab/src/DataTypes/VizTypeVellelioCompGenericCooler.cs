@@ -203,10 +203,9 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
 
         private void PartWidthChanged(object sender, ListChangedEventArgs e)
         {
-            // The variable holds a width part despite its name.
-            var partHeight = _partWidths.Keys.FirstOrDefault(el => el.OrigValue == sender);
-            if (partHeight != null)
-                UpdatePartWidth(partHeight);
+            var partWidth = _partWidths.Keys.FirstOrDefault(el => el.OrigValue == sender);
+            if (partWidth != null)
+                UpdatePartWidth(partWidth);
         }
     }
 }

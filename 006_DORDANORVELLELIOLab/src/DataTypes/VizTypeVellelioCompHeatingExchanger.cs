@@ -5,8 +5,8 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
     /// </summary>
     public class VizTypeVellelioCompHeatingExchanger : VizTypeVellelioCompCooler
     {
-        public VizTypeVellelioCompHeatingExchanger(string id, string compID)
-            : base(id, compID)
+        public VizTypeVellelioCompHeatingExchanger(string typeId, string componentId)
+            : base(typeId, componentId)
         {
         }
     }

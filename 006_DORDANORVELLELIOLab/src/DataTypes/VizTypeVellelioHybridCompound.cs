@@ -139,8 +139,8 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         {
             // Events are suspended while the lists are rebuilt and the previous setting restored
             // afterwards, so binders see one reset instead of one event per element.
-            var heightChanged = _height.RaiseListChangedEvents;
-            var origHeightChanged = _origHeight.RaiseListChangedEvents;
+            var heightEventsEnabled = _height.RaiseListChangedEvents;
+            var origHeightEventsEnabled = _origHeight.RaiseListChangedEvents;
             _height.RaiseListChangedEvents = false;
             _height.Clear();
             _origHeight.RaiseListChangedEvents = false;
@@ -191,20 +191,20 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                         heightData.SetSeries(_origHeight.ToList().ConvertAll(Convert.ToInt32).ToArray());
                 }
             }
-            _height.RaiseListChangedEvents = heightChanged;
+            _height.RaiseListChangedEvents = heightEventsEnabled;
             // ResetBindings is raised after restoring the flag so listeners get a single full
             // reset.
             _height.ResetBindings();
-            _origHeight.RaiseListChangedEvents = origHeightChanged;
+            _origHeight.RaiseListChangedEvents = origHeightEventsEnabled;
             _origHeight.ResetBindings();
         }
 
         private void RecalculateWidth()
         {
-            var widthChanged = _width.RaiseListChangedEvents;
+            var widthEventsEnabled = _width.RaiseListChangedEvents;
             _width.RaiseListChangedEvents = false;
             _width.Clear();
-            var origWidthChanged = _origWidth.RaiseListChangedEvents;
+            var origWidthEventsEnabled = _origWidth.RaiseListChangedEvents;
             _origWidth.RaiseListChangedEvents = false;
             _origWidth.Clear();
             var currentWidth = 0.0f;
@@ -251,18 +251,18 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                         widthData.SetSeries(_origWidth.ToList().ConvertAll(Convert.ToInt32).ToArray());
                 }
             }
-            _width.RaiseListChangedEvents = widthChanged;
+            _width.RaiseListChangedEvents = widthEventsEnabled;
             _width.ResetBindings();
-            _origWidth.RaiseListChangedEvents = origWidthChanged;
+            _origWidth.RaiseListChangedEvents = origWidthEventsEnabled;
             _origWidth.ResetBindings();
         }
 
         private void RecalculateDepth()
         {
-            var depthChanged = _depth.RaiseListChangedEvents;
+            var depthEventsEnabled = _depth.RaiseListChangedEvents;
             _depth.RaiseListChangedEvents = false;
             _depth.Clear();
-            var origDepthChanged = _origDepth.RaiseListChangedEvents;
+            var origDepthEventsEnabled = _origDepth.RaiseListChangedEvents;
             _origDepth.RaiseListChangedEvents = false;
             _origDepth.Clear();
             var currentDepth = 0.0f;
@@ -312,9 +312,9 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                         depthData.SetSeries(_origDepth.ToList().ConvertAll(Convert.ToInt32).ToArray());
                 }
             }
-            _depth.RaiseListChangedEvents = depthChanged;
+            _depth.RaiseListChangedEvents = depthEventsEnabled;
             _depth.ResetBindings();
-            _origDepth.RaiseListChangedEvents = origDepthChanged;
+            _origDepth.RaiseListChangedEvents = origDepthEventsEnabled;
             _origDepth.ResetBindings();
         }
         #endregion

@@ -86,13 +86,13 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes.DataSource
                 // Without one, the absolute path is written.
                 string documentFullName = projectPath != null ? PathUtil.GetRelativePath(Source.FullName, Path.GetDirectoryName(projectPath), true) : Source.FullName;
 
-                string escapedDocumentFullName = documentFullName;
+                string unescapedDocumentFullName = documentFullName;
 
                 // Encoded spaces are turned back into real spaces, e.g. "a%20b.kdt" becomes "a
                 // b.kdt".
-                if (documentFullName.Contains("%20")) escapedDocumentFullName = documentFullName.Replace("%20", " ");
+                if (documentFullName.Contains("%20")) unescapedDocumentFullName = documentFullName.Replace("%20", " ");
 
-                XElement doc = new XElement(KeywordElementDocument, new XElement(KeywordElementName, escapedDocumentFullName));
+                XElement doc = new XElement(KeywordElementDocument, new XElement(KeywordElementName, unescapedDocumentFullName));
 
                 foreach (XElement element in GetContent())
                 {

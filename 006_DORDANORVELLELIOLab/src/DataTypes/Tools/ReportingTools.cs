@@ -35,8 +35,8 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes.Tools
                         // Relative error is |a-b| divided by the larger value. Example: 8 and 10
                         // give 2/10 = 0.2. A maximum near zero or NaN counts as 0. Non-convertible
                         // elements add nothing but still count in the divisor.
-                        double divider = Math.Abs(maxValue) < Double.Epsilon || Double.IsNaN(maxValue) ? 0.0 : Math.Abs(val1 - val2) / maxValue;
-                        rootMeanSquareDeviation += divider * divider;
+                        double relativeError = Math.Abs(maxValue) < Double.Epsilon || Double.IsNaN(maxValue) ? 0.0 : Math.Abs(val1 - val2) / maxValue;
+                        rootMeanSquareDeviation += relativeError * relativeError;
                     }
                 }
             }

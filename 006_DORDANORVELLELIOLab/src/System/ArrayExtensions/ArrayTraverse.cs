@@ -5,17 +5,17 @@ namespace System.ArrayExtensions
 	internal class ArrayTraverse
 	{
 		public int[] Position;
-		private int[] maxLengths;
+		private int[] maxIndexes;
 
 		/// <summary>
 		/// Position starts at all zeros, the first element. Callers read it before the first Step.
 		/// </summary>
 		public ArrayTraverse(Array array)
 		{
-			this.maxLengths = new int[array.Rank];
+			this.maxIndexes = new int[array.Rank];
 			for (int i = 0; i < array.Rank; ++i)
 			{
-				this.maxLengths[i] = array.GetLength(i) - 1;
+				this.maxIndexes[i] = array.GetLength(i) - 1;
 			}
 			this.Position = new int[array.Rank];
 		}
@@ -29,7 +29,7 @@ namespace System.ArrayExtensions
 		{
 			for (int i = 0; i < Position.Length; i++)
 			{
-				if (Position[i] < maxLengths[i])
+				if (Position[i] < maxIndexes[i])
 				{
 					Position[i]++;
 					for (int j = 0; j < i; ++j)
