@@ -113,8 +113,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             {
                 // Strips the root prefix and this document's ID so the stored path is relative to
                 // the document.
-                var referenceValuePath = _defaultReference.PathnameLogical.Replace(RootNamePrefix + ID + @"\", string.Empty);
-                ReferenceValuePath = referenceValuePath;
+                ReferenceValuePath = _defaultReference.PathnameLogical.Replace(RootNamePrefix + ID + @"\", string.Empty);
             }
         }
 
@@ -124,8 +123,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             //ID-s jump before groupping, and after the renaming, only the default reference constains updated IDs
             if (_defaultReference != null)
             {
-                var referenceValuePath = _defaultReference.PathnameLogical.Replace(RootNamePrefix + ID + @"\", string.Empty);
-                ReferenceValuePath = referenceValuePath;
+                ReferenceValuePath = _defaultReference.PathnameLogical.Replace(RootNamePrefix + ID + @"\", string.Empty);
             }
             return result;
         }

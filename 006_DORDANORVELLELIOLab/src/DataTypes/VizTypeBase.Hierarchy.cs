@@ -145,8 +145,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             {
                 // IDs are concatenated with no separator, so the result is only usable for
                 // searching, not for splitting back into parts.
-                var pathnameFromDoc = (Parent != null ? Parent.PathnameFromDoc : "") + ID;
-                return pathnameFromDoc;
+                return (Parent != null ? Parent.PathnameFromDoc : "") + ID;
             }
         }
 

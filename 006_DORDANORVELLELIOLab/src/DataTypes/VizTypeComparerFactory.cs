@@ -97,8 +97,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                 var unitCategoryName = element.Attribute(ComparerUnitCategoryAttributeKey).Value;
                 var accuracy = Convert.ToDouble(element.Attribute(ComparerAccuracyValueKey).Value,
                     CultureInfo.InvariantCulture);
-                var unit = Convert.ToString(element.Attribute(ComparerAccuracyUnitKey).Value,
-                    CultureInfo.InvariantCulture);
+                var unit = element.Attribute(ComparerAccuracyUnitKey).Value;
                 var thresholdElement = element.Attribute(ConsiderAsZeroThresholdKey);
                 double? threshold = thresholdElement == null
                     ? null

@@ -15,8 +15,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         {
             if (val is DateTime)
             {
-                var dt = (DateTime)val;
-                OrigValue.Add(dt);
+                OrigValue.Add((DateTime)val);
             }
             else if (val is string)
             {

@@ -72,8 +72,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             {
                 if(val is float)
                 {
-                    var f = (float)val;
-                    OrigValue.Add(f);
+                    OrigValue.Add((float)val);
                 }
                 else if (val is double)
                 {

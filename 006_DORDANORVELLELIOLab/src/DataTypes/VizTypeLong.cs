@@ -17,7 +17,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         public override bool IsValidValue(object value)
         {
             // Int32.MinValue marks a missing value and is therefore rejected as valid.
-            return value is Int32 && !((int)Convert.ToInt32(value) == Int32.MinValue);
+            return value is Int32 && !(Convert.ToInt32(value) == Int32.MinValue);
         }
 
         /// <summary>

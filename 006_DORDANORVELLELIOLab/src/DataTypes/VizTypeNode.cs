@@ -71,8 +71,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                     var newChild = pair.Value;
                     newChild.Parent = this;
 
-                    var ev1 = new NotifyCollectionChangedEventArgs(e.Action, newChild, e.NewStartingIndex);
-                    this.FireAddedChild(ev1);
+                    this.FireAddedChild(new NotifyCollectionChangedEventArgs(e.Action, newChild, e.NewStartingIndex));
                 }
             }
             if (e.OldItems != null)
@@ -374,7 +373,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
             {
                 list = new List<VizTypeBase>();
             }
-            list.Add((VizTypeBase)this);
+            list.Add(this);
             foreach (var node in this.Nodes.Values)
             {
                 node.GetAllRecursively(list);

@@ -82,8 +82,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
 
             // Each child of the air net data node is assumed to be a node with one child per
             // component, in the same order as the components list.
-            foreach (var node in airNetNode.Nodes
-                .Where(_ => true))
+            foreach (var node in airNetNode.Nodes)
             {
                 var prevNextTable = node.Value as VizTypeNode;
 
@@ -470,7 +469,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
                 }
                 // Path node numbers are 1-based while components are indexed from 0, hence the
                 // minus one; nodes past the end are skipped.
-                var l = ((pathGroup.GetVizTypeByPathname(PathListName) as VizTypeLong).OrigValue.Select(t => GetComponent(t - 1)).Where(it => it != null).Select(it => it.OrigValue[0])).Select(obj => obj).ToList();
+                var l = ((pathGroup.GetVizTypeByPathname(PathListName) as VizTypeLong).OrigValue.Select(t => GetComponent(t - 1)).Where(it => it != null).Select(it => it.OrigValue[0])).ToList();
 
                 if(l.Count > 0)
                 {
@@ -599,9 +598,9 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
 
         public void CreateData(VizTypeNode contextData, IEnumerable<int> path, int iteration)
         {
-            VizTypeSingle VtValues = GetPathValues(contextData, path, iteration);
-            VizTypeString VtNodenames = GetPathNodeNames(path);
-            VizTypeLong VtNodeList = GetPathNodeList(path);
+            GetPathValues(contextData, path, iteration);
+            GetPathNodeNames(path);
+            GetPathNodeList(path);
         }
 
         /// <summary>

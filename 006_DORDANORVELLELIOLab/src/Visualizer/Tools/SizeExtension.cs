@@ -14,8 +14,8 @@ namespace Visualizer.Tools
         public static System.Windows.Size GetRescaledToFit(this System.Windows.Size originalSize, double areaW, double areaH)
         {
             // A zero dimension gives ratio 1, so an all-zero size returns the area unchanged.
-            double smallestWidthRatio = originalSize.Width == 0 ? 1 : (double)originalSize.Width / areaW;
-            double smallestHeightRatio = originalSize.Height == 0 ? 1 : (double)originalSize.Height / areaH;
+            double smallestWidthRatio = originalSize.Width == 0 ? 1 : originalSize.Width / areaW;
+            double smallestHeightRatio = originalSize.Height == 0 ? 1 : originalSize.Height / areaH;
 
             // The smaller ratio wins and the result keeps the area's aspect ratio. E.g. 200x100 in
             // 400x400: ratios 0.5 and 0.25, result 100x100.
