@@ -92,7 +92,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private void DoAddRange(int indStart, int indEnd)
         {
             //Safe read/write access
-            sync.AcquireWriterLock(-1);
+            sync.AcquireWriterLock(Timeout.Infinite);
 
             // The write lock is not released if Add throws, which would block every later reader
             // and writer.
@@ -122,7 +122,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private void DoAddIndex(PropertyDescriptor property)
         {
             ////Safe read/write access
-            sync.AcquireWriterLock(-1);
+            sync.AcquireWriterLock(Timeout.Infinite);
 
             ((IBindingList)collection).AddIndex(property);
 
@@ -145,7 +145,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private object DoAddNew()
         {
             ////Safe read/write access
-            sync.AcquireWriterLock(-1); object res = collection.AddNew();
+            sync.AcquireWriterLock(Timeout.Infinite); object res = collection.AddNew();
 
             sync.ReleaseWriterLock();
 
@@ -159,7 +159,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1);
+                sync.AcquireReaderLock(Timeout.Infinite);
 
                 bool res = collection.AllowEdit;
 
@@ -174,7 +174,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1);
+                sync.AcquireReaderLock(Timeout.Infinite);
                 bool res = collection.AllowNew;
 
                 sync.ReleaseReaderLock();
@@ -188,7 +188,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1);
+                sync.AcquireReaderLock(Timeout.Infinite);
                 bool res = collection.AllowRemove;
 
                 sync.ReleaseReaderLock();
@@ -212,7 +212,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private void DoApplySort(PropertyDescriptor property, ListSortDirection direction)
         {
             ////Safe read/write access
-            sync.AcquireWriterLock(-1);
+            sync.AcquireWriterLock(Timeout.Infinite);
 
             ((IBindingList)collection).ApplySort(property, direction);
 
@@ -222,7 +222,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         public int Find(PropertyDescriptor property, object key)
         {
             ////Safe read access
-            sync.AcquireReaderLock(-1); int res = ((IBindingList)collection).Find(property, key);
+            sync.AcquireReaderLock(Timeout.Infinite); int res = ((IBindingList)collection).Find(property, key);
 
             sync.ReleaseReaderLock();
 
@@ -234,7 +234,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1); bool res = ((IBindingList)collection).IsSorted;
+                sync.AcquireReaderLock(Timeout.Infinite); bool res = ((IBindingList)collection).IsSorted;
 
                 sync.ReleaseReaderLock();
 
@@ -259,7 +259,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private void DoRemoveIndex(PropertyDescriptor property)
         {
             ////Safe read/write access
-            sync.AcquireWriterLock(-1);
+            sync.AcquireWriterLock(Timeout.Infinite);
 
             ((IBindingList)collection).RemoveIndex(property);
 
@@ -281,7 +281,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private void DoRemoveSort()
         {
             ////Safe read/write access
-            sync.AcquireWriterLock(-1);
+            sync.AcquireWriterLock(Timeout.Infinite);
             ((IBindingList)collection).RemoveSort(); sync.ReleaseWriterLock();
         }
 
@@ -290,7 +290,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1); ListSortDirection res = ((IBindingList)collection).SortDirection;
+                sync.AcquireReaderLock(Timeout.Infinite); ListSortDirection res = ((IBindingList)collection).SortDirection;
 
                 sync.ReleaseReaderLock();
 
@@ -303,7 +303,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1);
+                sync.AcquireReaderLock(Timeout.Infinite);
 
                 PropertyDescriptor res = ((IBindingList)collection).SortProperty;
 
@@ -317,7 +317,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1);
+                sync.AcquireReaderLock(Timeout.Infinite);
 
                 bool res = ((IBindingList)collection).SupportsChangeNotification;
 
@@ -332,7 +332,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1);
+                sync.AcquireReaderLock(Timeout.Infinite);
 
                 bool res = ((IBindingList)collection).SupportsSearching;
 
@@ -347,7 +347,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1);
+                sync.AcquireReaderLock(Timeout.Infinite);
 
                 bool res = ((IBindingList)collection).SupportsSorting;
 
@@ -380,7 +380,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private void DoAdd(object value)
         {
             //Safe read/write access
-            sync.AcquireWriterLock(-1);
+            sync.AcquireWriterLock(Timeout.Infinite);
             collection.Add((T)value);
 
             sync.ReleaseWriterLock();
@@ -401,13 +401,13 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private void DoClear()
         {
             ////Safe read/write access
-            sync.AcquireWriterLock(-1); collection.Clear(); sync.ReleaseWriterLock();
+            sync.AcquireWriterLock(Timeout.Infinite); collection.Clear(); sync.ReleaseWriterLock();
         }
 
         public bool Contains(object value)
         {
             ////Safe read access
-            sync.AcquireReaderLock(-1); bool res = collection.Contains((T)value);
+            sync.AcquireReaderLock(Timeout.Infinite); bool res = collection.Contains((T)value);
 
             sync.ReleaseReaderLock();
 
@@ -417,7 +417,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         public int IndexOf(object value)
         {
             ////Safe read access
-            sync.AcquireReaderLock(-1); int res = ((IList)collection).IndexOf(value);
+            sync.AcquireReaderLock(Timeout.Infinite); int res = ((IList)collection).IndexOf(value);
 
             sync.ReleaseReaderLock();
 
@@ -439,7 +439,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private void DoInsert(int index, object value)
         {
             ////Safe read/write access
-            sync.AcquireWriterLock(-1);
+            sync.AcquireWriterLock(Timeout.Infinite);
 
             // An index past Count is ignored silently instead of throwing; inserting at Count
             // appends. A negative index still reaches Insert and throws.
@@ -458,7 +458,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1); bool res =
+                sync.AcquireReaderLock(Timeout.Infinite); bool res =
 
                 ((IList)collection).IsFixedSize; sync.ReleaseReaderLock(); return res;
             }
@@ -469,7 +469,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1);
+                sync.AcquireReaderLock(Timeout.Infinite);
 
                 bool res = ((IList)collection).IsReadOnly;
 
@@ -496,7 +496,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private bool DoRemove(T item)
         {
             ////Safe read/write access
-            sync.AcquireWriterLock(-1);
+            sync.AcquireWriterLock(Timeout.Infinite);
 
             // Returns false without removing when the item is absent; callers of Remove never see
             // this result.
@@ -528,7 +528,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         private void DoRemoveAt(int index)
         {
             ////Safe read/write access
-            sync.AcquireWriterLock(-1);
+            sync.AcquireWriterLock(Timeout.Infinite);
             // An index at or past Count is ignored; a negative index still reaches RemoveAt and
             // throws.
             if (collection.Count == 0 || collection.Count <= index)
@@ -553,13 +553,13 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1); T res = collection[index]; sync.ReleaseReaderLock(); return res;
+                sync.AcquireReaderLock(Timeout.Infinite); T res = collection[index]; sync.ReleaseReaderLock(); return res;
             }
 
             set
             {
                 ////Safe read/write access
-                sync.AcquireWriterLock(-1);
+                sync.AcquireWriterLock(Timeout.Infinite);
 
                 if (collection.Count == 0 || collection.Count <= index)
                 {
@@ -575,7 +575,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         public void CopyTo(Array array, int index)
         {
             ////Safe read access
-            sync.AcquireReaderLock(-1);
+            sync.AcquireReaderLock(Timeout.Infinite);
 
             // Copies a snapshot taken under the read lock, so later writes do not affect the
             // target array.
@@ -589,7 +589,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1); int res = collection.Count; sync.ReleaseReaderLock(); return res;
+                sync.AcquireReaderLock(Timeout.Infinite); int res = collection.Count; sync.ReleaseReaderLock(); return res;
             }
         }
 
@@ -598,7 +598,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1);
+                sync.AcquireReaderLock(Timeout.Infinite);
 
                 bool res = ((ICollection)collection).IsSynchronized;
 
@@ -613,7 +613,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             get
             {
                 ////Safe read access
-                sync.AcquireReaderLock(-1);
+                sync.AcquireReaderLock(Timeout.Infinite);
 
                 object res = ((ICollection)collection).SyncRoot;
 
@@ -628,7 +628,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         public IEnumerator GetEnumerator()
         {
             ////Safe read access
-            sync.AcquireReaderLock(-1); var res = collection.GetEnumerator(); sync.ReleaseReaderLock(); return res;
+            sync.AcquireReaderLock(Timeout.Infinite); var res = collection.GetEnumerator(); sync.ReleaseReaderLock(); return res;
         }
     }
 }
