@@ -220,7 +220,7 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
 
                 default:
                     {
-                        // Also reached for a null id, since no case matches null.
+                        // Also reached for a null typeId, since no case matches null.
                         return new VizTypeComponent(typeId, componentId);
                     }
             }
