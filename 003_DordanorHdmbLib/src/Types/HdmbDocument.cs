@@ -755,40 +755,10 @@ namespace Dordanor.HdmbLib.Types
         /// </summary>
         /// <param name="fileName">Hdmb file to load.</param>
         /// <returns>True if succesfull.</returns>
-        [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         public int LoadStructure(string fileName)
         {
-            if (!ValidateFileName(fileName))
-            {
-                // The file is not valid
-                _logger?.Error(CallerMemberInfo.Create(GetType()), Resources.NoSuchFile);
-                return 1;
-            }
-
-            try
-            {
-                Cleanup();
-
-                _package = Package.Open(fileName, FileMode.Open, FileAccess.Read);
-
-                GetPackageInfo(_package);
-
-                LoadClassInfo(_package);
-
-                _hdmbFileName = fileName;
-
-                LoadTypes(_package);
-                LoadTypeExtensions(_package);
-            }
-            catch (Exception exc)
-            {
-                HdmbState = HdmbDocumentState.Corrupt;
-                _logger?.Error(CallerMemberInfo.Create(GetType()), string.Format(Resources.ErrFailedToLoad, fileName), exc);
-
-                Cleanup();
-                return 1;
-            }
-            return 0;
+            // Loading the structure is loading the types without the components.
+            return LoadWithoutComponents(fileName);
         }
 
         /// <summary>
