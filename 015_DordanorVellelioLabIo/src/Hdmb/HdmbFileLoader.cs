@@ -78,7 +78,6 @@ namespace Dordanor.VellelioLab.Io.Hdmb
                 int result = hdmbDoc.LoadWithoutComponents(fileName);
                 if (result != 0)
                 {
-                    hdmbDoc.Cleanup();
                     return AbortLoading(new HdmbDocumentException(@"failed to load HDMB document (which is possibly corrupted)"));
                 }
 
