@@ -132,7 +132,7 @@ namespace DORDANOR.Common.Core
         // The type attribute is read before the start element is consumed, because
         // ReadStartElement moves past the attributes.
         reader.MoveToFirstAttribute();
-        Type keyType = GetType(reader.Value);
+        Type keyType = GetType(reader.Value, typeof(TKey));
         
         reader.MoveToElement();
         reader.ReadStartElement(KeyNodeName);
@@ -143,7 +143,7 @@ namespace DORDANOR.Common.Core
         /* <Value> */
         reader.MoveToElement();
         reader.MoveToFirstAttribute();
-        Type valueType = GetType(reader.Value);
+        Type valueType = GetType(reader.Value, typeof(TValue));
         
         reader.MoveToElement();
         reader.ReadStartElement(ValueNodeName);
@@ -153,7 +153,6 @@ namespace DORDANOR.Common.Core
 
         reader.ReadEndElement();
 
-        // The casts throw when the stored types do not match TKey and TValue.
         Add((TKey)key, (TValue)value);
 
         // Skips whitespace so the loop condition sees the next Item or the end tag.
@@ -173,6 +172,21 @@ namespace DORDANOR.Common.Core
     #region Methods
 
     /// <summary>
+    /// Only <paramref name="expectedType"/> or a type derived from it is read, whatever type the
+    /// file names.
+    /// </summary>
+    private static Type GetType(string fullName, Type expectedType)
+    {
+      var type = GetType(fullName);
+      if (type == null || !expectedType.IsAssignableFrom(type))
+      {
+        throw new InvalidOperationException($"The type '{fullName}' is not a {expectedType.FullName}.");
+      }
+
+      return type;
+    }
+
+    /// <summary>
     /// Resolves a type by full name, searching all loaded assemblies when Type.GetType fails
     /// because the name lacks an assembly.
     /// </summary>
@@ -184,8 +198,7 @@ namespace DORDANOR.Common.Core
         return type;
       }
 
-      // Returns null when no loaded assembly defines the type, which then fails when the
-      // serializer is created.
+      // Returns null when no loaded assembly defines the type.
       type = AppDomain.CurrentDomain
                 .GetAssemblies()
                 .SelectMany(assembly => assembly.GetTypes(), (assembly, assemblyType) => new { assembly, assemblyType })

@@ -24,6 +24,12 @@ namespace LabUtilities.Tests
         public string After;
     }
 
+    public class Intruder
+    {
+        public static bool Built;
+        public Intruder() { Built = true; }
+    }
+
     /// <summary>Test double for the file system watcher: raises Changed on demand.</summary>
     class ManualWatcher : IConfigFileWatcher
     {
@@ -200,6 +206,16 @@ namespace LabUtilities.Tests
             back = (DictionaryHolder)serializer.Deserialize(new StringReader(text.ToString()));
             Assert.Empty(back.Map);
             Assert.Equal("end", back.After);
+        }
+
+        [Fact]
+        public void L7_SerializableDictionary_ReadsNoTypeButTheDeclaredOnes()
+        {
+            var xml = "<DictionaryHolder><Map><Item><Key Type=\"System.String\"><string>a</string></Key>" +
+                      "<Value Type=\"LabUtilities.Tests.Intruder\"><Intruder /></Value></Item></Map></DictionaryHolder>";
+
+            Assert.Throws<InvalidOperationException>(() => new XmlSerializer(typeof(DictionaryHolder)).Deserialize(new StringReader(xml)));
+            Assert.False(Intruder.Built);
         }
 
         [Fact] // L7: version string
