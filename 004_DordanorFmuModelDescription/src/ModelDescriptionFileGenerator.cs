@@ -23,8 +23,8 @@ namespace Dordanor.Fmu.ModelDescription
     public class ModelDescriptionFileGenerator : IModelDescriptionFileGeneratorAsync
     {
         /// <summary>
-        /// Created once per instance, so after Cancel every later run of this generator reports
-        /// itself as cancelled.
+        /// Created once per instance, so after Cancel every later run of this generator stops as
+        /// cancelled.
         /// </summary>
         private readonly CancellationTokenSource _cancellationTokenSource;
 
@@ -81,13 +81,14 @@ namespace Dordanor.Fmu.ModelDescription
             var modelDescription = UnityContainer.Resolve<IModelDescriptionFactory>(name: fmiStandard)
                                                  .Create(modelInterface: modelInterface, descriptionMetaData: metadata,
                                                     experiment: modelExperiment);
+            // A cancelled run stops here and leaves the target as it is.
+            _cancellationTokenSource.Token.ThrowIfCancellationRequested();
             // The file is deleted first because File.OpenWrite does not truncate, and a shorter
             // document would keep the old file's trailing bytes.
             if(File.Exists(path: target.FileName))
                 File.Delete(path: target.FileName);
             FileService.Serialize(filePath: target.FileName, data: modelDescription);
-            // The cancelled flag only reports the token; the work itself is not stopped, because
-            // Create never checks the token.
+            // The cancelled flag is set only by a Cancel that came after the check above.
             AsyncCompleted?.Invoke(sender: this,
                 e: new AsyncCompletedEventArgs(error: null, cancelled: _cancellationTokenSource.IsCancellationRequested,
                     userState: null));

@@ -10,6 +10,7 @@ using System.Xml.Linq;
 using Dordanor.Fmu.Common;
 using Dordanor.Fmu.Common.Exceptions;
 using Dordanor.Fmu.Common.UiServices;
+using Dordanor.Fmu.ModelDescription;
 using Dordanor.Fmu.ModelDescription.ModelDefinition;
 using Dordanor.Translation;
 using FmuGenerator.Commands;
@@ -134,6 +135,30 @@ namespace FmuGenerator.Tests
                 Assert.True(completion.Result.Cancelled);
                 await Task.Delay(1000);
                 Assert.False(File.Exists(Path.Combine(data.GetOutputDirectoryPath(), "Cooler.fmu")));
+            }
+        }
+
+        [Fact]
+        public async Task F4_CancelledStages_LeaveTheirTargetsAndCompleteOnce()
+        {
+            using (var host = new Host())
+            {
+                var source = new FileBasedData { FileName = host.ModelPath };
+                var target = new FileBasedData { FileName = Path.Combine(host.Root, "target") };
+                File.WriteAllText(target.FileName, "old");
+                var completions = 0;
+                var resetter = new CoolingSystemPathResetter();
+                var generator = Program.Start(host.ModelPath).Resolve<IModelDescriptionFileGeneratorAsync>();
+                resetter.AsyncCompleted += (s, a) => completions++;
+                generator.AsyncCompleted += (s, a) => completions++;
+                resetter.Cancel();
+                generator.Cancel();
+
+                await Assert.ThrowsAsync<OperationCanceledException>(() => resetter.ProcessAsync(source, target));
+                var data = new UserData(host.Root);
+                await Assert.ThrowsAsync<OperationCanceledException>(() => generator.CreateAsync("FMI20", data.GetModelDescriptionMetaData(), source, target));
+                Assert.Equal("old", File.ReadAllText(target.FileName));
+                Assert.Equal(2, completions);
             }
         }
 

@@ -36,7 +36,8 @@ namespace FmuGenerator.Processors
         }
 
         /// <summary>
-        /// A repeated Cancel is a no-op, so completion is raised at most once from here.
+        /// A repeated Cancel is a no-op, so completion is raised at most once from here. A running
+        /// Process then stops with an OperationCanceledException instead of completing.
         /// </summary>
         public void Cancel()
         {
@@ -58,7 +59,9 @@ namespace FmuGenerator.Processors
                 throw new FmuSourceNotFoundException(new[] { dataSource.FileName });
             }
 
-            // Any existing target is deleted up front. It stays deleted if a later step fails.
+            // A cancelled run stops before the target is touched. Any existing target is deleted
+            // up front. It stays deleted if a later step fails or the run is cancelled meanwhile.
+            _cancellationTokenSource.Token.ThrowIfCancellationRequested();
             if (File.Exists(dataTarget.FileName))
             {
                 File.Delete(dataTarget.FileName);
@@ -68,6 +71,7 @@ namespace FmuGenerator.Processors
             ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(40, null));
 
             var scsDirectories = file.CoolingSystem.Root.FirstOrNull("SCS_DIRECTORIES") as ObjectGroup;
+            _cancellationTokenSource.Token.ThrowIfCancellationRequested();
 
             // Files without SCS_DIRECTORIES or already defined by root are copied unchanged.
             if (scsDirectories == null || Convert.ToBoolean(scsDirectories.GetFirstNumericValue("PathDefinedByRoot").Value))
