@@ -190,6 +190,14 @@ namespace Engine.Tests
             Assert.Equal(26.85, UnitManager.Convert("Temperature_absolute", new[] { 300.0 }, "K")[0], 6);
         }
 
+        [Fact]
+        public void L5_VizUnitManager_ConvertsArraysAsSingleValues()
+        {
+            var units = new VizUnitManager();
+            Assert.Equal(new[] { 1.5, 2.0 }, units.ConvertArray(new[] { 1.5, 2.0 }, "UnitLess", "-", "%"));
+            Assert.All(units.ConvertArray(new[] { 1.5 }, "NoSuchGroup", "bar", "Pa"), v => Assert.True(double.IsNaN(v)));
+        }
+
         // 006 list views: a SubList edits its source through the selection mask.
         [Fact]
         public void L6_SubList_RemoveAtShiftsTheMaskBeforeTheSourceDeletes()

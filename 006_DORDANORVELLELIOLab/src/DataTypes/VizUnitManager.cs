@@ -82,14 +82,13 @@ namespace DORDANOR.VELLELIO.Lab.DataTypes
         /// <returns>Converted Value.</returns>
         public double[] ConvertArray(double[] sourceValueArray, string groupName, string sourceUnit, string targetUnit)
         {
-            // Unlike the scalar Convert, this has no UnitLess shortcut and no null-type check.
-            Type unitType = UnitConverter.GetUnitType(VerifyGroupName(groupName));
+            // Each value goes through the scalar Convert, so a UnitLess group keeps its values and
+            // an unknown group gives NaN.
             var resultValueList = new List<double>();
 
             foreach (var sourceValue in sourceValueArray)
             {
-                var baseValue = UnitConverter.ConvertValueToSiUnit(sourceValue, sourceUnit, unitType);
-                resultValueList.Add(UnitConverter.ConvertValueToTargetUnit(baseValue, targetUnit, unitType));
+                resultValueList.Add(Convert(sourceValue, groupName, sourceUnit, targetUnit));
             }
             return resultValueList.ToArray();
         }
