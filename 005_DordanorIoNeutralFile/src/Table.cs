@@ -291,9 +291,9 @@ namespace Dordanor.Io.NeutralFile {
             // The hash sums the hashes of the cells and the joined headers, so reordering rows or
             // cells within a column gives the same hash, while Equals is order-sensitive. Unequal
             // tables can therefore share a hash, which is allowed. Each cell must be non-null, or
-            // GetHashCode throws.
-            return (Rows != null) ? Rows.Sum(row => row.Sum(value => value.GetHashCode())) +
-                                    string.Join("", ColumnHeaders).GetHashCode() : string.Join("", ColumnHeaders).GetHashCode();
+            // GetHashCode throws. The sum wraps around instead of overflowing.
+            return (Rows != null) ? unchecked(Rows.Aggregate(0, (sum, row) => row.Aggregate(sum, (rowSum, value) => rowSum + value.GetHashCode())) +
+                                    string.Join("", ColumnHeaders).GetHashCode()) : string.Join("", ColumnHeaders).GetHashCode();
         }
 
         public bool Equals(Table table) {

@@ -76,6 +76,17 @@ namespace Basics.Tests
             Assert.Equal(new Value[] { new NumericValue(3) }, table.Content["A"]);
         }
 
+        // Cells whose hashes add up past int.MaxValue (2.0 and 3.0) still hash.
+        [Fact]
+        public void L3_TableWithLargeCellHashesHashes()
+        {
+            var table = new Table(new[] { "A", "B" });
+            table.AddRow(new Value[] { new NumericValue(2), new NumericValue(3) });
+            var copy = new Table(new[] { "A", "B" });
+            copy.AddRow(new Value[] { new NumericValue(2), new NumericValue(3) });
+            Assert.Equal(table.GetHashCode(), copy.GetHashCode());
+        }
+
         // A value that does not parse is kept as InvalidValue; a table row that does not parse aborts the load.
         [Fact]
         public void L3_UnparsableLines()
