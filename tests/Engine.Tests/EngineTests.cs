@@ -149,6 +149,19 @@ namespace Engine.Tests
         }
 
         [Fact]
+        public void L1_ComponentKeepsTheStaticDateOfItsType()
+        {
+            var doc = new HdmbDocument(HdmbSampleFile.CreateContainer());
+            doc.SetFileName(Path.Combine(_dir, "d.hdmb"));
+            var type = doc.RegisterType("PUMP");
+            type.StaticValues.RegisterDateValue("Built");
+            ((Dordanor.HdmbLib.Interfaces.IHdmbValueGroup)type.StaticValues).SetDateValue("Built", new DateTime(2021, 5, 4));
+
+            Assert.Equal(new DateTime(2021, 5, 4), doc.CreateComponent("PUMP", "PUMP1").GetStaticVal().GetDateValue("Built"));
+            doc.Close();
+        }
+
+        [Fact]
         public void H3_EqualFilesGiveNoEntry()
         {
             Assert.Empty(Compare(Sample("r", Pressure(1f, 1.5f, 2f)), Sample("t", Pressure(1f, 1.5f, 2f))));

@@ -24,8 +24,8 @@ namespace Dordanor.HdmbLib.Types
         }
 
         /// <summary>
-        /// Each constructor resets the value to DateTime.MinValue, including the copy constructor,
-        /// so a clone does not keep the source date.
+        /// Each constructor starts the value at DateTime.MinValue, except the copy constructor,
+        /// whose clone keeps the source date.
         /// </summary>
         public HdmbTypeDate()
         {
@@ -44,7 +44,6 @@ namespace Dordanor.HdmbLib.Types
 
         protected HdmbTypeDate(HdmbTypeDate tDate) : base(tDate)
         {
-            Init();
         }
 
         private void Init()
