@@ -229,6 +229,19 @@ namespace Engine.Tests
         }
 
         [Fact]
+        public void L6_SubList_AddsAndInsertsIntoAnEmptyView()
+        {
+            var source = new BindingListWithCourier<int>(new int[0]);
+            var view = new SubList(source);
+            view.Add(7);
+            Assert.Equal(new[] { 7 }, source);
+            source.Clear();
+            view.Insert(0, 8);
+            Assert.Equal(new[] { 8 }, source);
+            Assert.Equal(new[] { 0 }, view.SelectionMask);
+        }
+
+        [Fact]
         public void L6_SubList_CopyToStartsAtTheArrayIndex()
         {
             var array = new object[6];

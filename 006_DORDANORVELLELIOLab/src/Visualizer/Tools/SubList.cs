@@ -390,9 +390,9 @@ namespace Visualizer.Tools
 
             EnableListChangeEvent = false;
 
-            // Needs a non-empty mask, because Last() throws on an empty one. For example, mask
-            // {1,4} inserts at source index 5 and becomes {1,4,5}.
-            int maskSourceIndex = SelectionMask.Last() + 1;
+            // For example, mask {1,4} inserts at source index 5 and becomes {1,4,5}; an empty mask
+            // inserts at source index 0.
+            int maskSourceIndex = SelectionMask.DefaultIfEmpty(-1).Last() + 1;
 
             // Add in source
             _source.Insert(maskSourceIndex, value);
@@ -445,7 +445,7 @@ namespace Visualizer.Tools
             EnableListChangeEvent = false;
 
             // Insert in source
-            int maskSourceIndex = index < Count ? SelectionMask[index] : SelectionMask.Last() + 1;
+            int maskSourceIndex = index < Count ? SelectionMask[index] : SelectionMask.DefaultIfEmpty(-1).Last() + 1;
             _source.Insert(maskSourceIndex, value);
 
             // Insert to mask
