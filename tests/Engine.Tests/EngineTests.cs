@@ -250,6 +250,16 @@ namespace Engine.Tests
         }
 
         [Fact]
+        public void L6_PostponedDictionary_CopyToWritesEveryPairFromTheArrayIndex()
+        {
+            var dictionary = new PostponedDictionary<string, int> { { "a", 1 } };
+            dictionary.AddDelayed("b", key => 2);
+            var array = new KeyValuePair<string, int>[3];
+            dictionary.CopyTo(array, 1);
+            Assert.Equal(new[] { default, new KeyValuePair<string, int>("a", 1), new KeyValuePair<string, int>("b", 2) }, array);
+        }
+
+        [Fact]
         public void L6_SafeBindingList_InsertAtCountAppendsEvenToAnEmptyList()
         {
             var list = new SafeBindingList<int>();

@@ -238,7 +238,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         /// Copies all of the key value pairs (triggers all postponed values) in the dictionary to an array.
         /// </summary>
         /// <param name="array">The array to copy values to.</param>
-        /// <param name="startFromIndex">The start index of the key-value pairs to copy.</param>
+        /// <param name="startFromIndex">The index in the array at which the first pair is written.</param>
         public void CopyTo(KeyValuePair<TKey, TValue>[] array, int startFromIndex)
         {
             var offset = 0;
@@ -248,11 +248,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 
             foreach (var entry in _dictionary)
             {
-                if (offset >= startFromIndex)
-                {
-                    array[offset - startFromIndex] = entry;
-                }
-
+                array[startFromIndex + offset] = entry;
                 offset++;
             }
 
@@ -263,12 +259,9 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             // delayed[1].
             for (; offset < end && _postponed.Count > 0; ++offset)
             {
-                if (offset >= startFromIndex)
-                {
-                    TKey key = delayed[offset - dictCount].Key;
-                    TValue value = CreateDelayedEntry(key);
-                        array[offset - startFromIndex] = new KeyValuePair<TKey, TValue>(key, value);
-                }
+                TKey key = delayed[offset - dictCount].Key;
+                TValue value = CreateDelayedEntry(key);
+                array[startFromIndex + offset] = new KeyValuePair<TKey, TValue>(key, value);
             }
         }
 
