@@ -102,6 +102,12 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
             foreach (PropertyInfo property in target.GetType().GetProperties()) {
                 if (NestedConfigs != null && NestedConfigs.ContainsKey(property.Name)) {
                     object propertyValue = property.GetValue(target, null);
+                    // A null target property, as in a fresh instance, gets its own restored object
+                    // instead of the source's.
+                    if (propertyValue == null && property.CanWrite && NestedConfigs[property.Name].StoredType.GetConstructor(Type.EmptyTypes) != null) {
+                        property.SetValue(target, NestedConfigs[property.Name].CreateRestoredTarget(), null);
+                        continue;
+                    }
                     // When the nested config matches exactly, it restores into the existing
                     // instance, so the target keeps its own object reference.
                     if (NestedConfigs[property.Name].RestorableAsNested(propertyValue)) {
@@ -264,7 +270,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
             }
 
             if (property.PropertyType.IsArray) {
-                // An array counts as storable once any one element is storable.
+                // An array counts as storable once any one element is storable; a null array
+                // does not.
                 return PropertyIsStorableArray(property, source);
             }
             else {
@@ -324,7 +331,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
 
         private static bool PropertyIsStorableArray(PropertyInfo property, object source) {
             if (property.PropertyType.IsArray) {
-                foreach (object item in (Array)property.GetValue(source, null)) {
+                foreach (object item in (Array)property.GetValue(source, null) ?? Array.Empty<object>()) {
                     if (ItemIsStorable(item)){
                         return true;
                     }

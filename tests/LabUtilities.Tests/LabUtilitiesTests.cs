@@ -39,6 +39,8 @@ namespace LabUtilities.Tests
         public int Count { get; set; }
         public string Name { get; set; }
         public Part Main { get; set; } = new Part();
+        public Part Spare { get; set; }
+        public int[] Slots { get; set; }
         public List<Part> Parts { get; set; } = new List<Part>();
         [NonStorableProperty] public int Scratch { get; set; }
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)] public int Hidden { get; set; }
@@ -134,7 +136,7 @@ namespace LabUtilities.Tests
         static Setup NewSetup() => new Setup
         {
             Count = 3, Name = "rig", Scratch = 4, Hidden = 5,
-            Main = new Part { Size = 10, Tag = "main" },
+            Main = new Part { Size = 10, Tag = "main" }, Spare = new Part { Size = 7 },
             Parts = { new Part { Size = 1, Tag = "a" }, new Part { Size = 2, Tag = "b" } }
         };
 
@@ -146,6 +148,8 @@ namespace LabUtilities.Tests
 
             Assert.Equal((3, "rig", 10, "main"), (copy.Count, copy.Name, copy.Main.Size, copy.Main.Tag));
             Assert.NotSame(source.Main, copy.Main);
+            Assert.NotSame(source.Spare, copy.Spare);
+            Assert.Equal(7, copy.Spare.Size);
             Assert.Equal(new[] { "a", "b" }, copy.Parts.Select(p => p.Tag));
             Assert.DoesNotContain(copy.Parts, p => source.Parts.Contains(p));
             Assert.Equal((0, 0), (copy.Scratch, copy.Hidden));
