@@ -11,7 +11,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
     /// <summary>
     /// Wraps a BindingList behind a ReaderWriterLock. Mutations run on the dispatcher of the thread
     /// that constructed the instance; calls from other threads are queued with BeginInvoke and
-    /// return before the change is applied.
+    /// return before the change is applied, except AddNew, which waits for its new item.
     /// </summary>
     public class SafeBindingList<T> : IBindingList
     {
@@ -137,8 +137,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             }
             else
             {
-                //Aufruf nicht gethreadsafe...
-                return dispatcher.BeginInvoke((Action)(() => { DoAddNew(); })).Result;
+                // Waits for the dispatcher, because the caller needs the new item.
+                return dispatcher.Invoke((Delegate)new Func<object>(DoAddNew));
             }
         }
 
