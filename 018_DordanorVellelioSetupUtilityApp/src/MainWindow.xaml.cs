@@ -326,8 +326,7 @@ namespace Dordanor.Vellelio.SetupUtilityApp
         return;
       }
 
-      // Extraction errors from a corrupt or non-zip file are not caught here and leave the created
-      // temp folder behind.
+      // A file that cannot be unpacked leaves no folder, so nothing more runs.
       var unpackFolder = UnpackFmu(fmuPath);
       if (Directory.Exists(unpackFolder))
       {
@@ -372,7 +371,22 @@ namespace Dordanor.Vellelio.SetupUtilityApp
       var unpackFolder =
         Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
       Directory.CreateDirectory(unpackFolder);
-      ZipFile.ExtractToDirectory(fmuPath, unpackFolder);
+      try
+      {
+        ZipFile.ExtractToDirectory(fmuPath, unpackFolder);
+      }
+      catch (InvalidDataException)
+      {
+        // A corrupt or non-zip file: the folder goes again and the failure is listed.
+        CleanUnpackFolder(unpackFolder);
+        RegistryCleanUpStatesStatus.Add(
+          new StateMessage
+          {
+            Message = "Could not unpack the FMU!",
+            State = false,
+            StateString = "Failed"
+          });
+      }
       return unpackFolder;
     }
 
