@@ -32,6 +32,23 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             pressedpropertyDescriptor.AddValueChanged(ToRightStep, NavigationIsPressedChanged);
             pressedpropertyDescriptor.AddValueChanged(ToRightPage, NavigationIsPressedChanged);
             pressedpropertyDescriptor.AddValueChanged(ToRightmost, NavigationIsPressedChanged);
+            // The descriptor holds its handlers strongly: they come off while the control is
+            // unloaded, so it and its timer can be freed, and go on again when it is loaded.
+            var navigationButtons = new[] { ToLeftmost, ToLeftPage, ToLeftStep, ToRightStep, ToRightPage, ToRightmost };
+            Unloaded += (sender, args) =>
+            {
+                _timer.Stop();
+                foreach (var button in navigationButtons)
+                    pressedpropertyDescriptor.RemoveValueChanged(button, NavigationIsPressedChanged);
+            };
+            Loaded += (sender, args) =>
+            {
+                foreach (var button in navigationButtons)
+                {
+                    pressedpropertyDescriptor.RemoveValueChanged(button, NavigationIsPressedChanged);
+                    pressedpropertyDescriptor.AddValueChanged(button, NavigationIsPressedChanged);
+                }
+            };
 
             // The timer drives the repeat while a navigation button stays pressed; its interval is
             // set on each press and tick, not here.
@@ -125,13 +142,15 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
         /// <summary>
         /// Slider movement is reported as a Walkthrough, so it only stores an undo state when no
         /// drag, key or button action is already in progress; that action stores once when it ends.
+        /// A slider moved by the sync itself stores nothing, as the sync stores its own step.
         /// </summary>
         private static void OnSliderValueChanged(DependencyObject src, DependencyPropertyChangedEventArgs e)
         {
             var selector = (SimulationStepSelector) src;
             if (e.NewValue != null)
             {
-                selector.OnUndoableAction(ActionState.Walkthrough);
+                if (!selector._syncUpdateRunning)
+                    selector.OnUndoableAction(ActionState.Walkthrough);
 
                 var value = (double) e.NewValue;
                 // The slider value is snapped to the nearest index in PossibleValues, so the text
@@ -343,7 +362,8 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
 
         /// <summary>
         /// Fills in whichever of text, slider value and indices is null from the others, preferring
-        /// text over slider value; afterwards indices is never null or empty.
+        /// text over slider value; afterwards indices is never null or empty. Indices outside
+        /// PossibleValues give no text and no slider value of their own.
         /// </summary>
         private static void CalculateMissingParameters(SimulationStepSelector source, ref string selectionText,
             ref double? sliderValue, ref List<int> indices)
@@ -385,7 +405,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
                 source.PossibleValues.Count != 0 /* indices may be out of range */ &&
                 (selectionText == null || selectionText.Length == 0))
             {
-                foreach (var index in indices)
+                foreach (var index in indices.Where(i => i >= 0 && i < source.PossibleValues.Count))
                 {
                     if (selectionText == null || selectionText.Length == 0)
                     {
@@ -409,7 +429,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
                 }
                 else
                 {
-                    if (indices.Count == 1 && indices[0] < source.PossibleValues.Count)
+                    if (indices.Count == 1 && indices[0] >= 0 && indices[0] < source.PossibleValues.Count)
                     {
                         sliderValue = source.PossibleValues[indices[0]];
                     }
@@ -421,7 +441,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities
             }
 
             //sync selectiontext
-            if (indices.Count == 1 && source.PossibleValues != null && source.PossibleValues.Count != 0)
+            if (indices.Count == 1 && source.PossibleValues != null && indices[0] >= 0 && indices[0] < source.PossibleValues.Count)
             {
                 selectionText = source.PossibleValues[indices[0]].ToString();
             }
