@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -212,7 +213,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         /// place. With ReverseOrder, source index k sits at child Count-1-k.
         /// </summary>
         private void ReplaceItems(Int32 startingIndex, Int32 itemsCount) {
-            IList itemsSource = ItemsSource as IList;
+            IList itemsSource = ItemsSource as IList ?? ItemsSource.Cast<Object>().ToList();
             for (Int32 i = 0; i < itemsCount; i++) {
                 if (ReverseOrder) {
                     (_grid.Children[_grid.Children.Count - startingIndex - i - 1] 
@@ -266,7 +267,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         /// </summary>
         private void AddItems(Int32 startingIndex, Int32 newItemsCount) {
             if (ItemsSource != null) {
-                IList itemsSource = ItemsSource as IList;
+                IList itemsSource = ItemsSource as IList ?? ItemsSource.Cast<Object>().ToList();
                 if (startingIndex + newItemsCount == itemsSource.Count && !ReverseOrder) {
                     AppendItems(newItemsCount);
                 } else {
@@ -281,7 +282,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         /// slot 2 ahead of the first.
         /// </summary>
         private void InsertItems(Int32 startingIndex, Int32 newItemsCount) {
-            IList itemsSource = ItemsSource as IList;
+            IList itemsSource = ItemsSource as IList ?? ItemsSource.Cast<Object>().ToList();
             if (ReverseOrder) {
                 for (Int32 i = 0; i < newItemsCount; i++) {
 
@@ -317,7 +318,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         /// it fills indexes 5 and 6.
         /// </summary>
         private void AppendItems(Int32 newItemsCount) {
-            IList itemsSource = ItemsSource as IList;
+            IList itemsSource = ItemsSource as IList ?? ItemsSource.Cast<Object>().ToList();
             for (Int32 i = itemsSource.Count - newItemsCount; i < itemsSource.Count; i++) {
                 switch (Orientation) {
                     case System.Windows.Controls.Orientation.Horizontal:
@@ -344,12 +345,14 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
 
         private ObjectPool<UIElement> ItemContentPool;
         private DataTemplate _ItemTemplate;
+        private Thread _fillThread;
 
         /// <summary>
         /// Every full rebuild throws away all rows, columns and children, and then adds items one
-        /// at a time.
+        /// at a time. A background fill that is still running stops at its next step.
         /// </summary>
         private void UpdateList(IEnumerable oldSource) {
+            _fillThread = null;
             _grid.RowDefinitions.Clear();
             _grid.ColumnDefinitions.Clear();
             _grid.Children.Clear();
@@ -357,14 +360,14 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
 
                 if (ReverseOrder) {
                     if (Application.Current != null && Application.Current.MainWindow != null && PosponePopulation) {
-                        Thread thread = new Thread(InsertReverse);
+                        Thread thread = _fillThread = new Thread(InsertReverse);
                         thread.Start(false);
                     } else {
                         InsertReverse(true);
                     }
                 } else {
                     if (Application.Current != null && Application.Current.MainWindow != null && PosponePopulation) {
-                        Thread thread = new Thread(Insert);
+                        Thread thread = _fillThread = new Thread(Insert);
                         thread.Start(false);
                     } else {
                         Insert(true);
@@ -375,16 +378,17 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         /// <summary>
         /// The argument comes in as object so that this method can also serve as a
         /// ParameterizedThreadStart. In the async form every step is marshalled to the UI thread,
-        /// and the loop ends when InsertSync returns false.
+        /// and the loop ends when InsertSync returns false or a newer rebuild has started.
         /// </summary>
         private void Insert(object synchronous) {
 
             if ((Boolean)synchronous) {
                 for (Int32 i = 0; InsertSync(i); i++) { }
             } else {
+                Thread own = Thread.CurrentThread;
                 for (Int32 i = 0;
                     (Boolean)Dispatcher.Invoke(
-                        (Delegate)new InsertSyncDelegate(InsertSync), DispatcherPriority.ApplicationIdle, i);
+                        (Delegate)new InsertSyncDelegate(p => own == _fillThread && InsertSync(p)), DispatcherPriority.ApplicationIdle, i);
                     i++) { }
             }
         }
@@ -393,9 +397,10 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
             if ((Boolean)synchronous) {
                 for (Int32 i = 0; InsertReverseSync(i); i++) { }
             } else {
+                Thread own = Thread.CurrentThread;
                 for (Int32 i = 0;
                     (Boolean)Dispatcher.Invoke(
-                        (Delegate)new InsertSyncDelegate(InsertReverseSync), DispatcherPriority.ApplicationIdle, i);
+                        (Delegate)new InsertSyncDelegate(p => own == _fillThread && InsertReverseSync(p)), DispatcherPriority.ApplicationIdle, i);
                     i++) { }
             }
         }
@@ -409,7 +414,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         /// change where the loop stops.
         /// </summary>
         private Boolean InsertSync(Int32 position) {
-            IList itemsSource = ItemsSource as IList;
+            IList itemsSource = ItemsSource as IList ?? ItemsSource.Cast<Object>().ToList();
             if (position < itemsSource.Count) {
                 Object item = itemsSource[position];
                 switch (Orientation) {
@@ -431,7 +436,7 @@ namespace DORDANOR.VELLELIO.Lab.Utilities {
         /// in slot 0.
         /// </summary>
         private Boolean InsertReverseSync(Int32 position) {
-            IList itemsSource = ItemsSource as IList;
+            IList itemsSource = ItemsSource as IList ?? ItemsSource.Cast<Object>().ToList();
             if (position < itemsSource.Count) {
                 Object item = itemsSource[itemsSource.Count - position - 1];
                 switch (Orientation) {
